@@ -1,0 +1,18 @@
+using UnityEngine;
+
+//stores useful information about the highlights we want
+public struct HighlightObject
+{
+    public bool isBeingUsed;
+    /// <summary>
+    /// As a struct, copies do not share ChangeUse updates; only the instance it is called on
+    /// changes.
+    /// </summary>
+    public GameObject gameObject;
+
+    public void ChangeUse(bool use)
+    {
+        isBeingUsed = use;
+    }
+
+}

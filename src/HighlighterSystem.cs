@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Singleton pool of highlight objects, handed out and returned by index.
+/// </summary>
+public class HighlighterSystem : MonoBehaviour {
+
+	#region Singleton
+	private static HighlighterSystem instance;
+	public static HighlighterSystem Instance {
+		get {
+			// Creates a host object here; its Awake stores the instance before the return.
+			if ( instance == null ) {
+				GameObject newHighlightSystem = new GameObject( "Highlighther System" );
+				newHighlightSystem.AddComponent<HighlighterSystem>( );
+			}
+			return HighlighterSystem.instance;
+		}
+	}
+	#endregion
+
+	private List<HighlightObject> highlightPool;
+
+	void Awake( ) {
+		HighlighterSystem.instance = this;
+		this.highlightPool = new List<HighlightObject>( );
+	}
+
+	public int CreateNewHighlight( Mesh incomingMesh, Transform incomingTransform ) {
+		int unusedHightlighterIndex = -1;
+
+		// Keeps the last unused entry found, not the first.
+		for ( int count = 0; count < this.highlightPool.Count; count++ ) {
+			if ( !this.highlightPool[count].isBeingUsed ) {
+				unusedHightlighterIndex = count;
+			}
+		}
+
+		// The returned index is the handle to pass to SetInactiveHighlight.
+		if ( unusedHightlighterIndex >= 0 ) {
+			if ( Debug.isDebugBuild )
+				Debug.Log( "Found something" );
+			this.highlightPool[unusedHightlighterIndex].ChangeUse( true );
+			this.highlightPool[unusedHightlighterIndex].gameObject.SetActive( true );
+			this.highlightPool[unusedHightlighterIndex].gameObject.GetComponent<MeshFilter>( ).mesh = incomingMesh;
+			this.highlightPool[unusedHightlighterIndex].gameObject.transform.position = incomingTransform.position;
+			this.highlightPool[unusedHightlighterIndex].gameObject.transform.rotation = incomingTransform.rotation;
+			this.highlightPool[unusedHightlighterIndex].gameObject.transform.localScale = incomingTransform.localScale;
+
+			return unusedHightlighterIndex;
+		} else {
+			if ( Debug.isDebugBuild )
+				Debug.Log( "Found nothing." );
+			// Runs only when no entry is free. The pool grows by one and never shrinks.
+			GameObject newHighlightObj = GameObject.Instantiate( Resources.Load( "Prefabs/HighlightObject" ) as GameObject, incomingTransform.position, incomingTransform.rotation );
+			newHighlightObj.transform.localScale = incomingTransform.localScale;
+			newHighlightObj.GetComponent<MeshFilter>( ).mesh = incomingMesh;
+
+			HighlightObject newHighlightObjStruct;
+			newHighlightObjStruct.isBeingUsed = true;
+			newHighlightObjStruct.gameObject = newHighlightObj;
+			this.highlightPool.Add( newHighlightObjStruct );
+
+			return this.highlightPool.Count - 1;
+		}
+	}
+
+	/// <summary>
+	/// index must be one returned by CreateNewHighlight, or the list indexer throws.
+	/// </summary>
+	public void SetInactiveHighlight( int index ) {
+		this.highlightPool[index].ChangeUse( false );
+		this.highlightPool[index].gameObject.SetActive( false );
+	}
+}
