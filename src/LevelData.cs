@@ -517,7 +517,7 @@ static class LevelData
 
     static string BuildLevelDataFileName()
     {
-        string tempfilename = string.Format("{0}\\{1}", Application.streamingAssetsPath, "GameMemory.dll");
+        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameMemory.dll");
         return tempfilename;
     }
 
@@ -617,7 +617,7 @@ static class LevelData
 
     static string BuildCustomerDataFileName()
     {
-        string tempfilename = string.Format("{0}\\{1}", Application.streamingAssetsPath, "GameUpdate.dll");
+        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameUpdate.dll");
         return tempfilename;
     }
 
@@ -809,7 +809,7 @@ static class LevelData
     /// </summary>
     static string BuildLevelCompletionFileName()
     {
-        string tempfilename = string.Format("{0}\\{1}", Application.streamingAssetsPath, "Runtime.dll");
+        string tempfilename = Path.Combine(Application.streamingAssetsPath, "Runtime.dll");
         return tempfilename;
     }
 
@@ -904,13 +904,13 @@ static class LevelData
 
     static string BuildCookingDataFileName()
     {
-        string tempfilename = string.Format("{0}\\{1}", Application.streamingAssetsPath, "GameMemory.dll");
+        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameMemory.dll");
         return tempfilename;
     }
 
     static string BuildFoodItemDataFilename()
     {
-        string tempfilename = string.Format("{0}\\{1}", Application.streamingAssetsPath, "Network.dll");
+        string tempfilename = Path.Combine(Application.streamingAssetsPath, "Network.dll");
         return tempfilename;
     }
 

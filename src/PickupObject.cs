@@ -20,7 +20,7 @@ public class PickupObject : MonoBehaviour
     bool isLeftHandOn = false;
     bool isRightHandOn = false;
 
-    protected void Awake()
+    protected virtual void Awake()
     {
         // Subclasses may assign the body before calling base Awake, so it is fetched only when
         // unset.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static partial class Prefabs
+{
+    public static GameObject FryStation() { return null; }
+}

@@ -1,0 +1,34 @@
+/// <summary>
+/// Item kinds reported to analytics (pulled, despawned, thrown, launched, burnt, served). The
+/// orange drink names are spelled ORANE as the callers use them.
+/// </summary>
+public enum SpawnItemType
+{
+    NONE,
+    BURGER_PATTY,
+    SINGLE_PATTY_BURGER,
+    DOUBLE_PATTY_BURGER,
+    SINGLE_PATTY_CHEESE_BURGER,
+    UNCOOKED_FRIES,
+    EMPTY_SMALL_FRY_BOX,
+    EMPTY_MEDIUM_FRY_BOX,
+    EMPTY_LARGE_FRY_BOX,
+    FILLED_SMALL_FRY_BOX,
+    FILLED_MEDIUM_FRY_BOX,
+    FILLED_LARGE_FRY_BOX,
+    SMALL_DRINK_CUP,
+    SMALL_DRINK_COLA,
+    SMALL_DRINK_ORANE,
+    SMALL_DRINK_GRAPE,
+    MEDIUM_DRINK_CUP,
+    MEDIUM_DRINK_COLA,
+    MEDIUM_DRINK_ORANE,
+    MEDIUM_DRINK_GRAPE,
+    LARGE_DRINK_CUP,
+    LARGE_DRINK_COLA,
+    LARGE_DRINK_ORANE,
+    LARGE_DRINK_GRAPE,
+    SINGLE_BURGER_SMALL_FRY,
+    SINGLE_BURGER_MEDIUM_FRY,
+    SINGLE_BURGER_LARGE_FRY
+}
