@@ -11,6 +11,8 @@ public static partial class Prefabs
     public static void RegisterResources()
     {
         BurgerResources();
+        PlayerResources();
+        MenuResources();
     }
 
     /// <summary>A prefab made of a root and its parts, in no scene until instantiated.</summary>

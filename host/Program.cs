@@ -11,10 +11,23 @@ Play.EnterMainMenu();
 Play.LoadLevel(level);
 Play.StartShift();
 
-SceneController controller = Operator.GetActiveSceneController();
 float timeLimit = LevelData.GetLevelTimeLimit(level - 1);
 Console.WriteLine($"Shift of level {level} started: {timeLimit} s");
-EngineLoop.Run(timeLimit + 5f, Play.Frame);
+for (float time = 0f; time < timeLimit + 5f; time += 0.5f)
+{
+    EngineLoop.Run(0.5f, Play.Frame);
+    // The physics step's part: a customer who has walked into a departure trigger touches it.
+    foreach (DepartingCustomer exit in UnityEngine.Object.FindObjectsOfType<DepartingCustomer>())
+    {
+        foreach (Collider body in UnityEngine.Object.FindObjectsOfType<Collider>())
+        {
+            if (body.CompareTag("Customer") && Vector3.Distance(body.transform.position, exit.transform.position) < 1f)
+            {
+                Contacts.TriggerEnter(exit.GetComponent<Collider>(), body);
+            }
+        }
+    }
+}
 
 GameObject panel = GameObject.Find("End Of Game Panel");
 Console.WriteLine(panel ? "End of shift:\n" + panel.transform.Find("finalScoreText").GetComponent<TextMeshProUGUI>().text : "The shift did not end.");

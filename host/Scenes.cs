@@ -26,6 +26,7 @@ public static class Scenes
         Wire.Child(null, "Game Manager", typeof(GameManager));
         Wire.Child(null, "Title Logo", typeof(Animator), typeof(TitleLogo));
         Prefabs.Startup();
+        Prefabs.PlayerRig();
     }
 
     static void BuildMainMenu()
@@ -33,6 +34,8 @@ public static class Scenes
         Wire.Child(null, "Scene Controller", typeof(SceneController), typeof(SceneStationPlacement));
         Wire.Child(null, "Room Light", typeof(Light));
         Prefabs.MainMenu();
+        Prefabs.MainMenuTutorials();
+        Prefabs.MainMenuEnvironment();
     }
 
     static void BuildGameLevel()
@@ -102,6 +105,7 @@ public static class Scenes
         Wire.Set(controller, "myCustomerQueueReference", queue);
 
         Wire.Child(null, "Room Light", typeof(Light));
+        Prefabs.LevelMenu(controller);
         Prefabs.GameLevel();
     }
 

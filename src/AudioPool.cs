@@ -46,6 +46,8 @@ public static class AudioPool
 
         if (AudioQueue.Count > 0)
         {
+            // Set before the object wakes, so AudioPoolObject waits out this clip and not the last one.
+            AudioQueue.Peek().GetComponent<AudioSource>().clip = audioClip;
             GameObject gameObject = RemoveAudioQueue();
             gameObject.transform.position = position;
             gameObject.GetComponent<AudioSource>().clip = audioClip;

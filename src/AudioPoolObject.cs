@@ -17,8 +17,7 @@ public class AudioPoolObject : MonoBehaviour
             myAudioSource = GetComponent<AudioSource>();
         }
 
-        // This may start playback before PlayClip assigns the new clip, since activation happens
-        // during RemoveAudioQueue.
+        // PlayClip assigns the new clip before activating, so this plays that clip.
         if (!myAudioSource.isPlaying)
         {
             myAudioSource.Play();

@@ -515,11 +515,11 @@ public class CustomerActiveQueue : MonoBehaviour
         {
             case Side.LEFT:
             {
-                returnObject = customerAtServiceCounterWaypoint[1];
+                returnObject = customerAtServiceCounterWaypoint[0];
                 break;
             }
             default:
-                returnObject = customerAtServiceCounterWaypoint[0];
+                returnObject = customerAtServiceCounterWaypoint[1];
                 break;
         
         }

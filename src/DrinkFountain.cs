@@ -220,11 +220,12 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
     }
 
     /// <summary>
-    /// Unity calls this only because stopAction is set to Callback. It clears both pour flags and
-    /// returns the handle, so the next StartPour is accepted.
+    /// Unity calls this only because stopAction is set to Callback. It clears the pour delay and both
+    /// pour flags and returns the handle, so the next StartPour is accepted.
     /// </summary>
     private void OnParticleSystemStopped()
     {
+        newPourDelay = -1f;
         isPouring = false;
         isStoppingPour = false;
         PourEndUpdate?.Invoke();

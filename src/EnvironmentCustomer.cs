@@ -155,5 +155,12 @@ public class EnvironmentCustomer : MonoBehaviour
                 }
                 break;
         }
+
+        // the hat colour follows the type too
+        CustomerHat myHat = GetComponentInChildren<CustomerHat>();
+        if (myHat)
+        {
+            myHat.ChangeHat(newcustomer);
+        }
     }
 }

@@ -21,8 +21,8 @@ public class Fire : MonoBehaviour
     GameObject[] fireAlarms;
     GameObject[] lights;
     /// <summary>
-    /// Filled once by the first fire to hold the original light levels, so later fires don't store
-    /// the already dimmed 0.2 value.
+    /// Filled by the first fire to hold the original light levels, so fires burning with it don't
+    /// store the already dimmed 0.2 value; cleared when the last fire is gone.
     /// </summary>
     public static float[] intesities;
 
@@ -136,6 +136,7 @@ public class Fire : MonoBehaviour
             {
                 lights[i].GetComponent<Light>().intensity = intesities[i];
             }
+            intesities = null;
         }
         // Destroy is called after the counter check so the last fire still restores the lights in
         // the same frame.
@@ -185,5 +186,17 @@ public class Fire : MonoBehaviour
 
         Operator.GetGameManager().PauseGameHandler -= PauseParticle;
         Operator.GetGameManager().UnPauseGameHandler -= StartParticle;
+    }
+
+    /// <summary>
+    /// A fire that goes with its scene, not put out, still leaves the count, so the next level's
+    /// fires can turn the alarm off again.
+    /// </summary>
+    private void OnDestroy()
+    {
+        if (!destroySelf && --firesCurrently == 0)
+        {
+            intesities = null;
+        }
     }
 }

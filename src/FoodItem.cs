@@ -15,10 +15,25 @@ public class FoodItem : PickupObject
 
     private void OnTriggerEnter(Collider other)
     {
+        AddToConstructionSpot(other);
     }
 
     private void OnTriggerStay(Collider other)
     {
+        AddToConstructionSpot(other);
+    }
+
+    /// <summary>
+    /// A bottom bun let go on a free construction spot starts a burger there, as on a plate.
+    /// </summary>
+    private void AddToConstructionSpot(Collider other)
+    {
+        ConstructionSpot spot = other.GetComponent<ConstructionSpot>();
+        if (!alreadyCollided && !isHeld && spot && !spot.constructionStarted)
+        {
+            alreadyCollided = spot.AddFoodItem(myFoodType.myFoodIngredientType);
+            gameObject.SetActive(!alreadyCollided);
+        }
     }
 
     private void OnCollisionEnter(Collision collision)

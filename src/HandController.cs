@@ -179,13 +179,11 @@ public class HandController : MonoBehaviour
     {
         if (isRightHanded)
         {
-            // This branch uses else-if, so the open watch model is hidden only when there is no
-            // pointing watch model.
             if (rightHandWatchPoint)
             {
                 rightHandWatchPoint.SetActive(true);
             }
-            else if (rightHandWatchOpen)
+            if (rightHandWatchOpen)
             {
                 rightHandWatchOpen.SetActive(false);
             }

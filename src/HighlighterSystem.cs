@@ -41,7 +41,9 @@ public class HighlighterSystem : MonoBehaviour {
 		if ( unusedHightlighterIndex >= 0 ) {
 			if ( Debug.isDebugBuild )
 				Debug.Log( "Found something" );
-			this.highlightPool[unusedHightlighterIndex].ChangeUse( true );
+			HighlightObject reused = this.highlightPool[unusedHightlighterIndex];
+			reused.ChangeUse( true );
+			this.highlightPool[unusedHightlighterIndex] = reused;
 			this.highlightPool[unusedHightlighterIndex].gameObject.SetActive( true );
 			this.highlightPool[unusedHightlighterIndex].gameObject.GetComponent<MeshFilter>( ).mesh = incomingMesh;
 			this.highlightPool[unusedHightlighterIndex].gameObject.transform.position = incomingTransform.position;
@@ -70,7 +72,9 @@ public class HighlighterSystem : MonoBehaviour {
 	/// index must be one returned by CreateNewHighlight, or the list indexer throws.
 	/// </summary>
 	public void SetInactiveHighlight( int index ) {
-		this.highlightPool[index].ChangeUse( false );
+		HighlightObject returned = this.highlightPool[index];
+		returned.ChangeUse( false );
+		this.highlightPool[index] = returned;
 		this.highlightPool[index].gameObject.SetActive( false );
 	}
 }

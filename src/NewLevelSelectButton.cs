@@ -39,17 +39,17 @@ public class NewLevelSelectButton : MonoBehaviour
 
         // Uses the shared levelNumber, not myLevelNumber; isLoadingLevel keeps a second press from
         // loading twice.
-        if (LevelData.GetLevelCompletionState(LevelSelectArrow.levelNumber) != LevelCompletedState.CLOSED)
+        if (LevelData.GetLevelCompletionState(LevelSelectArrow.levelNumber - 1) != LevelCompletedState.CLOSED)
             if (!isLoadingLevel)
             {
-                myLevelSelect?.LoadLevel(LevelSelectArrow.levelNumber);
+                myLevelSelect?.LoadLevel(LevelSelectArrow.levelNumber - 1);
                 isLoadingLevel = true;
             }
     }
 
     public void LoadLevel()
     {
-        if(LevelData.GetLevelCompletionState(LevelSelectArrow.levelNumber) != LevelCompletedState.CLOSED)
+        if(LevelData.GetLevelCompletionState(LevelSelectArrow.levelNumber - 1) != LevelCompletedState.CLOSED)
         {
             videoScreen.SetActive(true);
 

@@ -330,7 +330,7 @@ public class SceneController : MonoBehaviour
 	{
 		if (myStationPlacementReference)
 		{
-			myStationPlacementReference.SetStationPlacement(newstationlist, stationWaypoints, myServiceCounterReference, currentLevelRequirements, this);
+			myStationPlacementReference.SetStationPlacement(newstationlist, stationWaypoints, ref myServiceCounterReference, currentLevelRequirements, this);
 		}
 	}
 

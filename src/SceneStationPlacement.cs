@@ -5,7 +5,7 @@ public class SceneStationPlacement : MonoBehaviour
 {
 	public void SetStationPlacement(List<StationList> newstationlist, 
 									List<GameObject> stationWaypoints,
-									ServiceCounter myServiceCounterReference,
+									ref ServiceCounter myServiceCounterReference,
 									LevelRequirement currentLevelRequirements,
 									SceneController myscenecontrollerreference)
 	{
@@ -34,6 +34,9 @@ public class SceneStationPlacement : MonoBehaviour
 								case StationTypes.COUNTERA:
 								case StationTypes.COUNTERB:
 								case StationTypes.COUNTERC:
+								case StationTypes.SERVICE_COUNTER_TWOSLOT:
+								case StationTypes.SERIVCE_COUNTER_THREESLOT:
+								case StationTypes.SERVICE_COUNTER_FOURSLOT:
 									{
 										GameObject tempGo = myWaypointReference.SetStation(sl.stationID, myscenecontrollerreference);
 										// Counter stations carry the service counter, which gets

@@ -22,7 +22,7 @@ public class TickerTape : MonoBehaviour
 
     private float nextTapeTimer = 10f;
 
-    private void Start()
+    private void Awake()
     {
         tickerTapes = new List<GameObject>();
         waitingTickerTapes = new Queue<GameObject>();

@@ -60,7 +60,7 @@ public class VolumeKnob : MonoBehaviour
 		}
 		else if (transform.localRotation.eulerAngles.z > 180.0f)
 		{
-			transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+			transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
 		}
 
 

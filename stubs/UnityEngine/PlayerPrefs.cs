@@ -46,6 +46,11 @@ namespace UnityEngine
 
         public static void SetFloat(string key, float value)
         {
+            // The same value again changes nothing to write.
+            if (Values.TryGetValue(key, out float old) && old.Equals(value))
+            {
+                return;
+            }
             Values[key] = value;
             dirty = true;
         }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (the game engine), not the engine itself: UnityEvent and UnityAction, listeners added at run time.
+// Stand-in for UnityEngine (the game engine), not the engine itself: UnityEvent and UnityAction, listeners added at run time or set in the editor.
 using System;
 using System.Collections.Generic;
 
@@ -8,15 +8,25 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Listeners added by code are not serialized, so a copy made by Instantiate starts without them.</summary>
+    /// <summary>
+    /// Listeners added by code are not serialized, so a copy made by Instantiate starts without them. Persistent
+    /// listeners (set in the editor) are serialized: a copy gets them, pointed at the copied objects.
+    /// </summary>
     [Serializable]
     public class UnityEvent
     {
         [NonSerialized] private List<UnityAction> listeners;
+        private List<UnityAction> persistentCalls;
 
         public void AddListener(UnityAction call)
         {
             (listeners ??= new List<UnityAction>()).Add(call);
+        }
+
+        /// <summary>Stand-in only: what the editor does when a listener is set on the event in a scene or prefab file.</summary>
+        public void AddPersistentListener(UnityAction call)
+        {
+            (persistentCalls ??= new List<UnityAction>()).Add(call);
         }
 
         public void RemoveListener(UnityAction call)
@@ -26,6 +36,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            foreach (UnityAction call in persistentCalls?.ToArray() ?? new UnityAction[0])
+            {
+                call();
+            }
             if (listeners == null)
             {
                 return;
@@ -42,10 +56,17 @@ namespace UnityEngine.Events
     public class UnityEvent<T0>
     {
         [NonSerialized] private List<UnityAction<T0>> listeners;
+        private List<UnityAction<T0>> persistentCalls;
 
         public void AddListener(UnityAction<T0> call)
         {
             (listeners ??= new List<UnityAction<T0>>()).Add(call);
+        }
+
+        /// <summary>Stand-in only: what the editor does when a listener is set on the event in a scene or prefab file.</summary>
+        public void AddPersistentListener(UnityAction<T0> call)
+        {
+            (persistentCalls ??= new List<UnityAction<T0>>()).Add(call);
         }
 
         public void RemoveListener(UnityAction<T0> call)
@@ -55,6 +76,10 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            foreach (UnityAction<T0> call in persistentCalls?.ToArray() ?? new UnityAction<T0>[0])
+            {
+                call(arg0);
+            }
             if (listeners == null)
             {
                 return;

@@ -1,0 +1,240 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Valve.VR.InteractionSystem;
+using Xunit;
+
+public class DrinkTests : GameTest
+{
+    private readonly Hand hand;
+    private readonly DrinkFountain fountain;
+    private readonly ParticleSystem stream;
+    private readonly Collider slot;
+
+    public DrinkTests()
+    {
+        // Level 6 places the drink station at the north-west waypoint and starts its spawn points.
+        Play.EnterMainMenu();
+        Play.LoadLevel(6);
+        hand = new GameObject("Right Hand").AddComponent<Hand>();
+        fountain = Object.FindObjectOfType<DrinkFountain>();
+        stream = fountain.GetComponent<ParticleSystem>();
+        slot = Object.FindObjectOfType<DrinkMachine>().GetComponent<Collider>();
+    }
+
+    [Fact]
+    public void EachSpawnPointKeepsOneCupOfItsSizeAndChargesTheCupTakenAway()
+    {
+        Assert.Equal(3, Object.FindObjectsOfType<DrinkCup>().Length);
+        Assert.Equal(DrinkSize.SMALL, SpawnedCup("Small Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
+        Assert.Equal(DrinkSize.MEDIUM, SpawnedCup("Medium Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
+        Assert.Equal(DrinkSize.LARGE, SpawnedCup("Large Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
+
+        GameObject cup = TakeCup("Medium Cup Spawn");
+
+        GameObject point = GameObject.Find("Medium Cup Spawn");
+        Assert.Equal("-$0.60", point.GetComponentInChildren<CostDisplay>().GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal(-0.6f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
+
+        // A new cup of the same size stands there 1.5 s later, and costs nothing until taken.
+        EngineLoop.Run(1.6f, Play.Frame);
+        GameObject next = SpawnedCup("Medium Cup Spawn");
+        Assert.NotSame(cup, next);
+        Assert.Equal(point.transform.position, next.transform.position);
+        Assert.Equal(4, Object.FindObjectsOfType<DrinkCup>().Length);
+        Assert.Equal(-0.6f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
+    }
+
+    [Fact]
+    public void ChosenFlavourFillsTheCupInTheMachineUntilFullAndChargesEachSecond()
+    {
+        GameObject cup = TakeCup("Large Cup Spawn");
+        PutInMachine(cup);
+        Assert.Equal(slot.transform.GetChild(0).position, cup.transform.position);
+
+        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor((int)DrinkSelection.GRAPE);
+        EngineLoop.Step(Play.Frame);
+        Assert.True(stream.isPlaying);
+        Assert.Equal((Color)GlobalConstants.GRAPE, stream.main.startColor.color);
+
+        // Half full: the liquid stands halfway up, and the cup is not yet a drink (that takes 80%).
+        Assert.Equal(5, Pour(cup, 2f));
+        MeshRenderer liquid = cup.GetComponentInChildren<DrinkFill>().GetComponent<MeshRenderer>();
+        Assert.Equal(0.5f, liquid.transform.localScale.y, 3);
+        Assert.Equal(ConstructedFoodTypes.UNFILLED_DRINK, cup.GetComponent<DrinkType>().GetConstructedFoodType());
+        Assert.True(stream.isPlaying);
+
+        // Full after five more hits: the stream stops, the cup is a grape drink.
+        Assert.Equal(5, Pour(cup, 3f));
+        Assert.True(stream.isStopped);
+        Assert.Equal(ConstructedFoodTypes.GRAPE, cup.GetComponent<DrinkType>().GetConstructedFoodType());
+        Assert.True(liquid.enabled);
+        Assert.Equal((Color)GlobalConstants.GRAPE, liquid.material.GetColor("_Color"));
+        Assert.Equal(cup.transform.Find("Full Level").localScale, liquid.transform.localScale);
+        // The large cup (0.90) and three whole seconds of pouring (0.10 each).
+        Assert.Equal(-1.2f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
+    }
+
+    [Fact]
+    public void FilledCupCountsAsItsOrderOnATray()
+    {
+        GameObject cup = TakeCup("Small Cup Spawn");
+        PutInMachine(cup);
+        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor(DrinkSelection.COLA);
+        Pour(cup, 3f);
+        Assert.Equal(OrderType.SMALL_COLA, cup.GetComponent<DrinkType>().GetOrder());
+
+        Tray tray = MakeTray();
+        hand.Grab(cup);
+        Contacts.TriggerExit(slot, cup.GetComponent<Collider>());
+        hand.Release();
+        Contacts.TriggerEnter(tray.transform.GetChild(0).GetComponent<Collider>(), cup.GetComponent<Collider>());
+        EngineLoop.Step(Play.Frame);
+
+        Assert.Equal(OrderType.SMALL_COLA, tray.orderCarrying);
+        Assert.Same(tray.transform, cup.transform.parent);
+        Assert.Null(cup.GetComponent<PickupObject>());
+    }
+
+    [Fact]
+    public void CupPulledOutHalfFullStaysUnfilledKeepsItsFirstFlavourAndATrayRefusesIt()
+    {
+        DrinkMachine machine = Object.FindObjectOfType<DrinkMachine>();
+        GameObject cup = TakeCup("Small Cup Spawn");
+        PutInMachine(cup);
+        machine.ChangeFlavor(DrinkSelection.ORANGE);
+        Assert.Equal(3, Pour(cup, 1.5f));
+
+        // Taking the cup out stops the stream at once.
+        hand.Grab(cup);
+        Contacts.TriggerExit(slot, cup.GetComponent<Collider>());
+        Pour(null, 0.1f);
+        Assert.True(stream.isStopped);
+        Assert.Equal(ConstructedFoodTypes.UNFILLED_DRINK, cup.GetComponent<DrinkType>().GetConstructedFoodType());
+
+        Tray tray = MakeTray();
+        hand.Release();
+        Contacts.TriggerEnter(tray.transform.GetChild(0).GetComponent<Collider>(), cup.GetComponent<Collider>());
+        Assert.Equal(OrderType.NONE, tray.orderCarrying);
+        Assert.NotNull(cup.GetComponent<PickupObject>());
+
+        // Topped up with another flavour, the cup keeps the one it was first given.
+        PutInMachine(cup);
+        machine.ChangeFlavor(DrinkSelection.COLA);
+        Pour(cup, 3f);
+        Assert.Equal(OrderType.SMALL_ORANGE, cup.GetComponent<DrinkType>().GetOrder());
+        Assert.True(stream.isStopped);
+    }
+
+    [Fact]
+    public void StreamWithNoCupEndsByItselfAndTheNextPourStillStarts()
+    {
+        DrinkMachine machine = Object.FindObjectOfType<DrinkMachine>();
+        machine.ChangeFlavor(DrinkSelection.COLA);
+        EngineLoop.Step(Play.Frame);
+        Assert.True(stream.isPlaying);
+        Assert.False(stream.main.loop);
+        Pour(null, 1.5f);
+        Assert.True(stream.isStopped);
+
+        GameObject cup = TakeCup("Small Cup Spawn");
+        PutInMachine(cup);
+        machine.ChangeFlavor(DrinkSelection.COLA);
+        Pour(cup, 3f);
+        Assert.Equal(OrderType.SMALL_COLA, cup.GetComponent<DrinkType>().GetOrder());
+    }
+
+    [Fact]
+    public void PauseHoldsTheStreamAndItsChargingUntilUnpaused()
+    {
+        GameManager manager = Operator.GetGameManager();
+        GameObject cup = TakeCup("Large Cup Spawn");
+        PutInMachine(cup);
+        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor(DrinkSelection.ORANGE);
+        Pour(cup, 0.5f);
+        float expenses = Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses();
+
+        manager.PauseGame();
+        Assert.Equal(0, Pour(cup, 3f));
+        Assert.False(stream.isPlaying);
+        Assert.False(stream.isStopped);
+        Assert.Equal(expenses, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses());
+
+        manager.UnPauseGame();
+        Assert.True(stream.isPlaying);
+        Pour(cup, 1f);
+        Assert.Equal(expenses - 0.1f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
+    }
+
+    private GameObject SpawnedCup(string point)
+    {
+        return (GameObject)Wire.Get(GameObject.Find(point).GetComponent<DrinkSpawnPoint>(), "currentSpawn");
+    }
+
+    /// <summary>The player picks the cup up and carries it out of its spawn point.</summary>
+    private GameObject TakeCup(string point)
+    {
+        GameObject cup = SpawnedCup(point);
+        hand.Grab(cup);
+        Contacts.TriggerExit(GameObject.Find(point).GetComponent<Collider>(), cup.GetComponent<Collider>());
+        EngineLoop.Step(Play.Frame);
+        return cup;
+    }
+
+    /// <summary>The player sets the held cup into the machine's slot and lets go of it there.</summary>
+    private void PutInMachine(GameObject cup)
+    {
+        if (!hand.IsHolding(cup))
+        {
+            hand.Grab(cup);
+        }
+        Contacts.TriggerEnter(slot, cup.GetComponent<Collider>());
+        hand.Release();
+        Contacts.TriggerStay(slot, cup.GetComponent<Collider>());
+        EngineLoop.Step(Play.Frame);
+    }
+
+    /// <summary>
+    /// Runs the frames of a pour as the engine would: while the stream plays, a particle hits the
+    /// cup's fill every 0.4 s; a stream that stops raises the stop callback, and a stream that does
+    /// not loop stops by itself once its duration has played. Returns the hits delivered.
+    /// </summary>
+    private int Pour(GameObject cup, float seconds)
+    {
+        int hits = 0;
+        float played = 0f;
+        int frames = Mathf.RoundToInt(seconds / Play.Frame);
+        for (int i = 0; i < frames; i++)
+        {
+            if (stream.isPlaying && cup != null && i % 20 == 0)
+            {
+                Contacts.ParticleCollision(stream.gameObject, cup.GetComponentInChildren<DrinkFill>().gameObject);
+                hits++;
+            }
+            bool wasRunning = !stream.isStopped;
+            EngineLoop.Step(Play.Frame);
+            played = stream.isPlaying ? played + Play.Frame : played;
+            if (wasRunning && (stream.isStopped || (!stream.main.loop && played >= stream.main.duration)))
+            {
+                Contacts.ParticleSystemStopped(stream);
+                played = 0f;
+            }
+        }
+        return hits;
+    }
+
+    /// <summary>A tray with one slot, made of the game's Tray and TrayTrigger as the counter's trays are.</summary>
+    private static Tray MakeTray()
+    {
+        GameObject prefab = Prefabs.Make("Tray", root =>
+        {
+            root.AddComponent<BoxCollider>();
+            Wire.Set(root.AddComponent<Tray>(), "trayMeshes", new TrayMeshes[0]);
+            GameObject trigger = Wire.Child(root, "Tray Trigger", typeof(BoxCollider), typeof(TrayTrigger));
+            trigger.tag = "TrayTrigger";
+            trigger.GetComponent<BoxCollider>().isTrigger = true;
+            Wire.Set(trigger.GetComponent<TrayTrigger>(), "trayObjects", new List<TrayObjects> { new TrayObjects { orderType = OrderType.SMALL_COLA, scale = Vector3.one } });
+            Wire.Child(trigger, "Preview", typeof(MeshFilter));
+        });
+        return Object.Instantiate(prefab).GetComponent<Tray>();
+    }
+}
