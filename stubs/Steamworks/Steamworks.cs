@@ -1,5 +1,4 @@
 // Stand-in for Steamworks.NET (a platform service), not Steamworks itself: achievements kept in memory, the persona name, and callbacks the host or a test raises.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

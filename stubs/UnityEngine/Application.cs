@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (the game engine), not the engine itself: Application (paths, quit) and ThreadPriority.
+// Stand-in for UnityEngine (the game engine), not the engine itself: Application (paths, editor and play flags, loading priority) and ThreadPriority.
 using System;
 using System.IO;
 
@@ -14,9 +14,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>Stand-in only: set by Quit; the host ends its run when it sees it.</summary>
-        public static bool HasQuit { get; private set; }
-
         /// <summary>False: the game runs as a player build.</summary>
         public static bool isEditor
         {
@@ -51,21 +48,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends OnApplicationQuit to the active scripts, saves PlayerPrefs and sets HasQuit.</summary>
-        public static void Quit()
-        {
-            if (HasQuit)
-            {
-                return;
-            }
-            HasQuit = true;
-            Engine.SendToAll("OnApplicationQuit", null);
-            PlayerPrefs.Flush();
-        }
-
         internal static void Reset()
         {
-            HasQuit = false;
             backgroundLoadingPriority = ThreadPriority.BelowNormal;
         }
     }

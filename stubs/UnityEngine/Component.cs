@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: Component and Behaviour.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -45,19 +43,9 @@ namespace UnityEngine
             return go.CompareTag(tag);
         }
 
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -73,16 +61,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return go.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.BroadcastMessage(methodName, value, options);
         }
     }
 

@@ -81,37 +81,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
-    }
-
-    /// <summary>Waits this many seconds of unscaled time.</summary>
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            until = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < until - 1e-5f; }
-        }
-    }
-
     /// <summary>A scene load or unload that advances over frames (see SceneManager).</summary>
     public class AsyncOperation : YieldInstruction
     {
@@ -264,7 +233,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Pending Invoke and InvokeRepeating calls.</summary>
+    /// <summary>Pending Invoke calls.</summary>
     internal static class Invokes
     {
         private sealed class Pending
@@ -272,37 +241,30 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string method;
             internal double due;
-            internal float repeatRate;
             internal bool cancelled;
         }
 
         private static readonly List<Pending> pending = new List<Pending>();
 
-        internal static void Add(MonoBehaviour owner, string method, float time, float repeatRate)
+        internal static void Add(MonoBehaviour owner, string method, float time)
         {
             Pending p = new Pending();
             p.owner = owner;
             p.method = method;
             p.due = Time.timeDouble + time;
-            p.repeatRate = repeatRate;
             pending.Add(p);
         }
 
-        internal static void Cancel(MonoBehaviour owner, string method)
+        internal static void Cancel(MonoBehaviour owner)
         {
             foreach (Pending p in pending)
             {
-                if (ReferenceEquals(p.owner, owner) && (method == null || p.method == method))
+                if (ReferenceEquals(p.owner, owner))
                 {
                     p.cancelled = true;
                 }
             }
             pending.RemoveAll(p => p.cancelled);
-        }
-
-        internal static bool IsPending(MonoBehaviour owner, string method)
-        {
-            return pending.Exists(p => ReferenceEquals(p.owner, owner) && (method == null || p.method == method));
         }
 
         internal static void Clear()
@@ -318,18 +280,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (p.owner.destroyed)
-                {
-                    p.cancelled = true;
-                }
-                else if (p.repeatRate > 0f)
-                {
-                    p.due += p.repeatRate;
-                }
-                else
-                {
-                    p.cancelled = true;
-                }
+                p.cancelled = true;
                 pending.RemoveAll(x => x.cancelled);
                 if (!p.owner.destroyed)
                 {

@@ -19,7 +19,7 @@ namespace UnityEngine
         /// <summary>Raised at the end of Reset; stand-ins with static state clear it here.</summary>
         public static event Action OnReset;
 
-        /// <summary>Runs one frame of deltaTime seconds (unscaled; Time.timeScale applies to the game time).</summary>
+        /// <summary>Runs one frame of deltaTime seconds.</summary>
         public static void Step(float deltaTime)
         {
             if (deltaTime < 0f)
@@ -47,7 +47,7 @@ namespace UnityEngine
             PlayerPrefs.Flush();
         }
 
-        /// <summary>Steps frames of deltaTime until seconds of frame (unscaled) time have passed.</summary>
+        /// <summary>Steps frames of deltaTime until seconds of frame time have passed.</summary>
         public static void Run(float seconds, float deltaTime = 0.02f)
         {
             if (deltaTime <= 0f)
@@ -104,12 +104,6 @@ namespace UnityEngine
             {
                 Engine.prefabDepth--;
             }
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to the scripts of every active object, as when the player pauses the application.</summary>
-        public static void SetApplicationPaused(bool paused)
-        {
-            Engine.SendToAll("OnApplicationPause", paused);
         }
     }
 
@@ -184,7 +178,7 @@ namespace UnityEngine
                             Call(mb, "OnDisable");
                         }
                         Coroutines.StopAll(mb);
-                        Invokes.Cancel(mb, null);
+                        Invokes.Cancel(mb);
                     }
                 }
             }
@@ -260,21 +254,6 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.enableCalled && mb.started)
                 {
                     Call(mb, message);
-                }
-            }
-        }
-
-        internal static void SendToAll(string message, object value)
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (!mb.destroyed && mb.go.activeCached)
-                {
-                    MethodInfo m = FindMethod(mb.GetType(), message, value == null ? 0 : 1);
-                    if (m != null)
-                    {
-                        Invoke(m, mb, value == null ? null : new object[] { value });
-                    }
                 }
             }
         }
@@ -475,7 +454,7 @@ namespace UnityEngine
                     Call(mb, "OnDisable");
                 }
                 Coroutines.StopAll(mb);
-                Invokes.Cancel(mb, null);
+                Invokes.Cancel(mb);
                 if (mb.awoken)
                 {
                     Call(mb, "OnDestroy");
@@ -494,7 +473,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Coroutines.StopAll(mb);
-                    Invokes.Cancel(mb, null);
+                    Invokes.Cancel(mb);
                     RemoveRef(behaviours, mb);
                 }
                 c.destroyed = true;

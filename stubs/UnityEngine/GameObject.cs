@@ -22,10 +22,6 @@ namespace UnityEngine
         internal bool destroying;
         internal bool active = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
             : this(name, Engine.CreationScene(), typeof(Transform))
         {
@@ -252,25 +248,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = Broadcast(methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        private bool Broadcast(string methodName, object value)
-        {
-            bool received = Engine.SendMessageTo(this, methodName, value);
-            foreach (Transform child in transformRef.children.ToArray())
-            {
-                received |= child.go.Broadcast(methodName, value);
-            }
-            return received;
-        }
-
         // ---- finding (active objects in loaded scenes only) ----
 
         public static GameObject Find(string name)
@@ -283,11 +260,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

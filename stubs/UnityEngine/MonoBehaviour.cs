@@ -45,45 +45,10 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
         /// <summary>Calls the method of that name (no parameters) after time seconds of game time.</summary>
         public void Invoke(string methodName, float time)
         {
-            Invokes.Add(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invokes.Add(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.Cancel(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsPending(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsPending(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
+            Invokes.Add(this, methodName, time);
         }
     }
 }

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    /// <summary>Saved preferences. Read from PlayerPrefs.txt (lines "key=value") on first use; written back at the end of a frame that changed them, and on Quit.</summary>
+    /// <summary>Saved preferences. Read from PlayerPrefs.txt (lines "key=value") on first use; written back at the end of a frame that changed them.</summary>
     public static class PlayerPrefs
     {
         private static Dictionary<string, float> values;

@@ -1,12 +1,10 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: Time, advanced by EngineLoop.Step.
 namespace UnityEngine
 {
-    /// <summary>Frame timing. realtimeSinceStartup is the sum of the frames' unscaled deltas (the run is simulated).</summary>
+    /// <summary>Frame timing (the run is simulated).</summary>
     public static class Time
     {
         internal static double timeDouble;
-        internal static double unscaledDouble;
-        private static float scale = 1f;
 
         public static float deltaTime { get; private set; }
 
@@ -19,22 +17,6 @@ namespace UnityEngine
             get { return (float)timeDouble; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledDouble; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)unscaledDouble; }
-        }
-
-        public static float timeScale
-        {
-            get { return scale; }
-            set { scale = value < 0f ? 0f : value; }
-        }
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static int frameCount { get; private set; }
@@ -43,9 +25,8 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = unscaledDelta;
-            deltaTime = unscaledDelta * scale;
+            deltaTime = unscaledDelta;
             smoothDeltaTime = deltaTime;
-            unscaledDouble += unscaledDelta;
             timeDouble += deltaTime;
         }
 
@@ -60,8 +41,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeDouble = 0;
-            unscaledDouble = 0;
-            scale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
             deltaTime = 0f;

@@ -49,7 +49,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -67,7 +66,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         /// <summary>The scales multiplied down the hierarchy.</summary>
@@ -84,11 +82,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * new Vector3(0f, 1f, 0f); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * new Vector3(1f, 0f, 0f); }
         }
 
         public Vector3 TransformPoint(Vector3 position)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -99,5 +100,25 @@ public class CoreTests : GameTest
         EngineLoop.Run(5f, Play.Frame);
         Assert.Equal(remaining - 5f, clock.GetTimeRemaining(), 1);
         Assert.False((bool)Wire.Get(Operator.GetCurrentSceneCustomerQueue(), "isPaused"));
+    }
+
+    [Fact]
+    public void HostRunsFromTheTitleToTheShiftsResult()
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            typeof(Play).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "1" } });
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+
+        Assert.Contains("Shift of level 1 started: 450 s", output.ToString());
+        Assert.Contains("level_fail", output.ToString());
+        Assert.EndsWith("Level 1 result: OPENED, next level: CLOSED" + Environment.NewLine, output.ToString());
     }
 }

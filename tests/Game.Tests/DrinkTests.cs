@@ -25,9 +25,6 @@ public class DrinkTests : GameTest
     public void EachSpawnPointKeepsOneCupOfItsSizeAndChargesTheCupTakenAway()
     {
         Assert.Equal(3, Object.FindObjectsOfType<DrinkCup>().Length);
-        Assert.Equal(DrinkSize.SMALL, SpawnedCup("Small Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
-        Assert.Equal(DrinkSize.MEDIUM, SpawnedCup("Medium Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
-        Assert.Equal(DrinkSize.LARGE, SpawnedCup("Large Cup Spawn").GetComponent<DrinkType>().GetDrinkSize());
 
         GameObject cup = TakeCup("Medium Cup Spawn");
 

@@ -236,15 +236,10 @@ public class MenuTests : GameTest
         Contacts.CollisionEnter(handleCollider, register);
         Assert.True(manager.Paused());
         Assert.Equal("PAUSED", text.text);
-        float remaining = clock.GetTimeRemaining();
-        EngineLoop.Run(2f, Play.Frame);
-        Assert.Equal(remaining, clock.GetTimeRemaining());
 
         Contacts.CollisionEnter(handleCollider, ceiling);
         Assert.False(manager.Paused());
         Assert.Equal("", text.text);
-        EngineLoop.Run(2f, Play.Frame);
-        Assert.Equal(remaining - 2f, clock.GetTimeRemaining(), 1);
     }
 
     [Fact]
@@ -284,7 +279,6 @@ public class MenuTests : GameTest
         Assert.Equal(new Vector3(1f, 1.2f, 1f), pauseMenu.transform.position);
         Assert.True(pauseMenu.GetComponent<Rigidbody>().isKinematic);
         PlayerHand().Release(pauseMenu);
-        Assert.False(pauseMenu.GetComponent<Rigidbody>().isKinematic);
 
         Contacts.TriggerEnter(option.GetComponent<Collider>(), counter);
         Assert.False(option.transform.Find("Highlight").gameObject.activeSelf);

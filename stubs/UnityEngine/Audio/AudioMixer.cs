@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Audio (the game engine's mixer), not the engine itself: mixers keep their exposed float parameters; groups are routing targets.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio

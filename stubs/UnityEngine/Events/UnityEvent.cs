@@ -29,11 +29,6 @@ namespace UnityEngine.Events
             (persistentCalls ??= new List<UnityAction>()).Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners?.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in persistentCalls?.ToArray() ?? new UnityAction[0])
@@ -56,30 +51,14 @@ namespace UnityEngine.Events
     public class UnityEvent<T0>
     {
         [NonSerialized] private List<UnityAction<T0>> listeners;
-        private List<UnityAction<T0>> persistentCalls;
 
         public void AddListener(UnityAction<T0> call)
         {
             (listeners ??= new List<UnityAction<T0>>()).Add(call);
         }
 
-        /// <summary>Stand-in only: what the editor does when a listener is set on the event in a scene or prefab file.</summary>
-        public void AddPersistentListener(UnityAction<T0> call)
-        {
-            (persistentCalls ??= new List<UnityAction<T0>>()).Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners?.Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in persistentCalls?.ToArray() ?? new UnityAction<T0>[0])
-            {
-                call(arg0);
-            }
             if (listeners == null)
             {
                 return;

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: Matrix4x4 for transform math
-// (TRS, product, inverse, points and directions, rotation and lossy scale).
+// (TRS, product, inverse and points).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Matrix4x4 : IEquatable<Matrix4x4>
+    public struct Matrix4x4
     {
         // Fields are named m<row><column>.
         public float m00, m10, m20, m30;
@@ -56,11 +55,6 @@ namespace UnityEngine
                 m.m00 = m.m11 = m.m22 = m.m33 = 1f;
                 return m;
             }
-        }
-
-        public Vector4 GetColumn(int index)
-        {
-            return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
         }
 
         public void SetColumn(int index, Vector4 column)
@@ -158,98 +152,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Full projective transform of a point (divides by w).</summary>
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            Vector3 v = MultiplyPoint3x4(p);
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            return w != 0f ? v / w : v;
-        }
-
         /// <summary>Transforms a point by the affine part (rotation, scale and translation).</summary>
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
             return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03,
                 m10 * p.x + m11 * p.y + m12 * p.z + m13,
                 m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        /// <summary>Transforms a direction (no translation).</summary>
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
-        private float Determinant3x3
-        {
-            get
-            {
-                return m00 * (m11 * m22 - m12 * m21) - m01 * (m10 * m22 - m12 * m20) + m02 * (m10 * m21 - m11 * m20);
-            }
-        }
-
-        private void RotationAxes(out Vector3 r, out Vector3 u, out Vector3 f)
-        {
-            Vector3 c0 = GetColumn(0), c1 = GetColumn(1);
-            if (Determinant3x3 < 0f)
-            {
-                c0 = -c0;
-            }
-            r = c0.normalized;
-            u = (c1 - Vector3.Project(c1, r)).normalized;
-            f = Vector3.Cross(r, u);
-        }
-
-        /// <summary>The rotation part (shear removed; a mirrored matrix counts as a negative x scale).</summary>
-        public Quaternion rotation
-        {
-            get
-            {
-                RotationAxes(out Vector3 r, out Vector3 u, out Vector3 f);
-                return r.sqrMagnitude == 0f || u.sqrMagnitude == 0f ? Quaternion.identity : Quaternion.FromAxes(r, u, f);
-            }
-        }
-
-        /// <summary>The scale along the rotated axes; exact when the matrix has no shear.</summary>
-        public Vector3 lossyScale
-        {
-            get
-            {
-                RotationAxes(out Vector3 r, out Vector3 u, out Vector3 f);
-                return new Vector3(Vector3.Dot(r, GetColumn(0)), Vector3.Dot(u, GetColumn(1)), Vector3.Dot(f, GetColumn(2)));
-            }
-        }
-
-        public bool Equals(Matrix4x4 other)
-        {
-            for (int i = 0; i < 16; i++)
-            {
-                if (!this[i].Equals(other[i]))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
-        public override bool Equals(object other) { return other is Matrix4x4 m && Equals(m); }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(GetColumn(0), GetColumn(1), GetColumn(2), GetColumn(3));
-        }
-
-        public override string ToString()
-        {
-            string row = "{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n";
-            string text = "";
-            for (int r = 0; r < 4; r++)
-            {
-                text += string.Format(CultureInfo.InvariantCulture, row, this[r, 0], this[r, 1], this[r, 2], this[r, 3]);
-            }
-            return text;
         }
     }
 }

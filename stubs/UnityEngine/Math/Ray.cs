@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: Ray, an origin and a unit direction.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Ray
@@ -17,21 +15,12 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return m_Origin; }
-            set { m_Origin = value; }
         }
 
         /// <summary>Always of unit length (or zero).</summary>
         public Vector3 direction
         {
             get { return m_Direction; }
-            set { m_Direction = value.normalized; }
-        }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
 
     internal sealed class SceneData
     {
-        internal int handle;
         internal string name;
         internal int buildIndex;
         internal bool isLoaded;
@@ -70,16 +69,6 @@ namespace UnityEngine.SceneManagement
         {
             return a.data != b.data;
         }
-
-        public override bool Equals(object other)
-        {
-            return other is Scene s && s == this;
-        }
-
-        public override int GetHashCode()
-        {
-            return data == null ? 0 : data.handle;
-        }
     }
 
     /// <summary>
@@ -109,8 +98,6 @@ namespace UnityEngine.SceneManagement
         private static readonly List<SceneData> loaded = new List<SceneData>();
         private static readonly List<Operation> queue = new List<Operation>();
         private static SceneData active;
-        private static SceneData dontDestroy;
-        private static int nextHandle;
 
         internal static SceneData ActiveData
         {
@@ -123,19 +110,6 @@ namespace UnityEngine.SceneManagement
                     loaded.Add(active);
                 }
                 return active;
-            }
-        }
-
-        internal static SceneData DontDestroyScene
-        {
-            get
-            {
-                if (dontDestroy == null)
-                {
-                    dontDestroy = NewScene("DontDestroyOnLoad", -1);
-                    dontDestroy.isLoaded = true;
-                }
-                return dontDestroy;
             }
         }
 
@@ -187,7 +161,7 @@ namespace UnityEngine.SceneManagement
 
         public static bool SetActiveScene(Scene scene)
         {
-            if (!scene.isLoaded || scene.data == dontDestroy)
+            if (!scene.isLoaded)
             {
                 Debug.LogError("SceneManager.SetActiveScene failed; the scene is not loaded.");
                 return false;
@@ -200,19 +174,6 @@ namespace UnityEngine.SceneManagement
         {
             registered.TryGetValue(sceneBuildIndex, out Registration r);
             return QueueLoad(r, "build index " + sceneBuildIndex, mode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            Registration found = null;
-            foreach (Registration r in registered.Values)
-            {
-                if (r.name == sceneName)
-                {
-                    found = r;
-                }
-            }
-            return QueueLoad(found, "'" + sceneName + "'", mode);
         }
 
         private static AsyncOperation QueueLoad(Registration r, string what, LoadSceneMode mode)
@@ -232,7 +193,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
-            if (!scene.isLoaded || scene.data == dontDestroy)
+            if (!scene.isLoaded)
             {
                 Debug.LogError("Scene to unload is invalid or not loaded.");
                 return null;
@@ -242,23 +203,6 @@ namespace UnityEngine.SceneManagement
             o.unload = scene.data;
             queue.Add(o);
             return o.op;
-        }
-
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex)
-        {
-            return UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex));
-        }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            foreach (SceneData s in loaded)
-            {
-                if (s.name == sceneName)
-                {
-                    return UnloadSceneAsync(new Scene(s));
-                }
-            }
-            return UnloadSceneAsync(new Scene(null));
         }
 
         /// <summary>Called once a frame by EngineLoop.Step: moves the first queued operation on.</summary>
@@ -358,7 +302,6 @@ namespace UnityEngine.SceneManagement
         private static SceneData NewScene(string name, int buildIndex)
         {
             SceneData s = new SceneData();
-            s.handle = ++nextHandle;
             s.name = name;
             s.buildIndex = buildIndex;
             return s;
@@ -370,7 +313,6 @@ namespace UnityEngine.SceneManagement
             loaded.Clear();
             queue.Clear();
             active = null;
-            dontDestroy = null;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         /// <summary>Stand-in only: the player clicks the button. A disabled or inactive button ignores it, as in the engine.</summary>
         public void Press()

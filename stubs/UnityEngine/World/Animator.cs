@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: the Animator, which keeps its parameters (nothing animates).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -44,16 +43,6 @@ namespace UnityEngine
         public int GetInteger(string name)
         {
             return (int)Get(name);
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            Set(name, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            return Get(name);
         }
 
         private void Set(string name, float value)

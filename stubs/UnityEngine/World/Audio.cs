@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: audio sources, clips and the listener (nothing is heard).
-using System;
-using System.Collections.Generic;
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -9,7 +7,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         public float length
@@ -22,7 +19,6 @@ namespace UnityEngine
             AudioClip clip = new AudioClip();
             clip.name = name;
             clip.samples = lengthSamples;
-            clip.channels = channels;
             clip.frequency = frequency;
             return clip;
         }
@@ -62,20 +58,6 @@ namespace UnityEngine
         /// <summary>Playback position in seconds; setting it seeks (or sets where Play starts).</summary>
         public float time
         {
-            get
-            {
-                if (!playing)
-                {
-                    return startPosition;
-                }
-                float length = clip != null ? clip.length : 0f;
-                if (length <= 0f)
-                {
-                    return 0f;
-                }
-                float position = paused ? startPosition : Position();
-                return loop ? position % length : Math.Min(position, length);
-            }
             set
             {
                 startPosition = value;

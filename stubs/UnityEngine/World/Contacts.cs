@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: the host's and tests' way to deliver what the physics step, particle system and animations would raise.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,19 +26,19 @@ namespace UnityEngine
             Pair(a, b, "OnTriggerExit", b, a);
         }
 
-        public static void CollisionEnter(Collider a, Collider b, Vector3 relativeVelocity = default(Vector3))
+        public static void CollisionEnter(Collider a, Collider b)
         {
-            CollisionPair(a, b, "OnCollisionEnter", relativeVelocity);
+            CollisionPair(a, b, "OnCollisionEnter");
         }
 
-        public static void CollisionStay(Collider a, Collider b, Vector3 relativeVelocity = default(Vector3))
+        public static void CollisionStay(Collider a, Collider b)
         {
-            CollisionPair(a, b, "OnCollisionStay", relativeVelocity);
+            CollisionPair(a, b, "OnCollisionStay");
         }
 
-        public static void CollisionExit(Collider a, Collider b, Vector3 relativeVelocity = default(Vector3))
+        public static void CollisionExit(Collider a, Collider b)
         {
-            CollisionPair(a, b, "OnCollisionExit", relativeVelocity);
+            CollisionPair(a, b, "OnCollisionExit");
         }
 
         /// <summary>
@@ -85,13 +84,13 @@ namespace UnityEngine
             }
         }
 
-        private static void CollisionPair(Collider a, Collider b, string message, Vector3 relativeVelocity)
+        private static void CollisionPair(Collider a, Collider b, string message)
         {
             if (!Live(a) || !Live(b))
             {
                 return;
             }
-            Pair(a, b, message, new Collision(b, relativeVelocity), new Collision(a, relativeVelocity));
+            Pair(a, b, message, new Collision(b), new Collision(a));
         }
 
         private static void Pair(Collider a, Collider b, string message, object toA, object toB)

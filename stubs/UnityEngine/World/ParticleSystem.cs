@@ -12,19 +12,12 @@ namespace UnityEngine
 
     public enum ParticleSystemStopAction
     {
-        None = 0,
-        Disable = 1,
-        Destroy = 2,
         Callback = 3
     }
 
     public enum ParticleSystemGradientMode
     {
-        Color = 0,
-        Gradient = 1,
-        TwoColors = 2,
-        TwoGradients = 3,
-        RandomColor = 4
+        Color = 0
     }
 
     /// <summary>

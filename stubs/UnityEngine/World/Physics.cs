@@ -19,10 +19,6 @@ namespace UnityEngine
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
         FreezeRotation = 112,
         FreezeAll = 126
     }
@@ -30,19 +26,13 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezeRotation = 4,
-        FreezePosition = 3,
-        FreezeAll = 7
+        None = 0
     }
 
     public enum QueryTriggerInteraction
     {
         UseGlobal = 0,
-        Ignore = 1,
-        Collide = 2
+        Ignore = 1
     }
 
     /// <summary>
@@ -55,7 +45,7 @@ namespace UnityEngine
         private Vector3 linearVelocity;
         private bool sleeping;
 
-        public float mass { get; set; } = 1f;
+        public float mass { get; } = 1f;
         public float drag { get; set; }
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
@@ -179,7 +169,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
+        public Vector3 center { get; } = Vector3.zero;
         public Vector3 size { get; set; } = Vector3.one;
 
         internal override void LocalBox(out Vector3 boxCenter, out Vector3 boxSize)
@@ -198,15 +188,13 @@ namespace UnityEngine
     {
         private readonly Rigidbody otherBody;
 
-        internal Collision(Collider other, Vector3 relativeVelocity)
+        internal Collision(Collider other)
         {
             collider = other;
             otherBody = other.attachedRigidbody;
-            this.relativeVelocity = relativeVelocity;
         }
 
         public Collider collider { get; private set; }
-        public Vector3 relativeVelocity { get; private set; }
 
         /// <summary>The other body's object if it has a Rigidbody, else the other collider's.</summary>
         public GameObject gameObject
@@ -219,7 +207,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
 
         public Transform transform
         {
@@ -270,7 +257,6 @@ namespace UnityEngine
                 {
                     RaycastHit hit = new RaycastHit();
                     hit.collider = c;
-                    hit.distance = enter;
                     hit.point = o + d * enter;
                     hits.Add(hit);
                 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine (the game engine), not the engine itself: renderers, materials, shaders, meshes, lights and render settings (nothing is drawn).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -21,7 +21,6 @@ namespace Valve.VR.InteractionSystem
             public GameObject attachedObject;
             public Interactable interactable;
             public Rigidbody attachedRigidbody;
-            public AttachmentFlags attachmentFlags;
             public bool attachedRigidbodyWasKinematic;
             public bool attachedRigidbodyUsedGravity;
         }
@@ -103,11 +102,6 @@ namespace Valve.VR.InteractionSystem
             return true;
         }
 
-        public void HoverOff()
-        {
-            HoverOn(null);
-        }
-
         /// <summary>
         /// Attaches the object as Throwable does on a grab, with the Throwable's attachmentFlags (none
         /// without one): DetachFromOtherHand makes another hand holding it let go first, TurnOnKinematic and
@@ -142,7 +136,6 @@ namespace Valve.VR.InteractionSystem
             AttachedObject entry = new AttachedObject();
             entry.attachedObject = obj;
             entry.interactable = interactable;
-            entry.attachmentFlags = flags;
             entry.attachedRigidbody = obj.GetComponent<Rigidbody>();
             if (entry.attachedRigidbody != null)
             {
@@ -164,11 +157,6 @@ namespace Valve.VR.InteractionSystem
             }
             obj.SendMessage("OnAttachedToHand", this, SendMessageOptions.DontRequireReceiver);
             return true;
-        }
-
-        public bool Grab(Interactable interactable)
-        {
-            return interactable != null && Grab(interactable.gameObject);
         }
 
         /// <summary>Lets go of the object attached last; false when the hand is empty.</summary>

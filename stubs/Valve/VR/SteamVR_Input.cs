@@ -107,10 +107,6 @@ namespace Valve.VR
     {
         public struct Pulse
         {
-            public float secondsFromNow;
-            public float durationSeconds;
-            public float frequency;
-            public float amplitude;
             public SteamVR_Input_Sources inputSource;
         }
 
@@ -120,10 +116,6 @@ namespace Valve.VR
         public void Execute(float secondsFromNow, float durationSeconds, float frequency, float amplitude, SteamVR_Input_Sources inputSource)
         {
             Pulse pulse = new Pulse();
-            pulse.secondsFromNow = secondsFromNow;
-            pulse.durationSeconds = durationSeconds;
-            pulse.frequency = frequency;
-            pulse.amplitude = amplitude;
             pulse.inputSource = inputSource;
             if (Executed == null)
             {
