@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using TMPro;
@@ -51,7 +52,14 @@ public static class Scenes
 
         GameObject panel = Wire.Child(null, "End Of Game Panel", typeof(EndGameButtons));
         EndGameButtons buttons = panel.GetComponent<EndGameButtons>();
-        foreach (string name in new[] { "restartLevelButton", "nextLevelButton", "mainMenuButton", "oneStar", "twoStar", "threeStar" })
+        foreach ((string name, UnityAction press) in new (string, UnityAction)[] {
+            ("restartLevelButton", buttons.RestartTheGame), ("nextLevelButton", buttons.StartNextLevel), ("mainMenuButton", buttons.ReturnToMainMenu) })
+        {
+            GameObject button = Wire.Child(panel, name, typeof(Button));
+            button.GetComponent<Button>().onClick.AddPersistentListener(press);
+            Wire.Set(buttons, name, button);
+        }
+        foreach (string name in new[] { "oneStar", "twoStar", "threeStar" })
         {
             Wire.Set(buttons, name, Wire.Child(panel, name));
         }

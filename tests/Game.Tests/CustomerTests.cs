@@ -170,7 +170,7 @@ public class CustomerTests : GameTest
         Assert.True(scrolled);
 
         Assert.True(panel.transform.Find("nextLevelButton").gameObject.activeSelf);
-        panel.GetComponent<EndGameButtons>().StartNextLevel();
+        Play.Press("nextLevelButton");
         EngineLoop.Run(3f, Play.Frame);
         Assert.Equal(1, Operator.GetActiveSceneController().GetCurrentLevelDataNumber());
         Assert.Equal(9, ((Queue<GameObject>)Wire.Get(Operator.GetCurrentSceneCustomerQueue(), "outsideWaitingCustomers")).Count);
@@ -305,14 +305,14 @@ public class CustomerTests : GameTest
         Assert.False(panel.transform.Find("nextLevelButton").gameObject.activeSelf);
         Assert.True(panel.transform.Find("restartLevelButton").gameObject.activeSelf);
 
-        panel.GetComponent<EndGameButtons>().RestartTheGame();
+        Play.Press("restartLevelButton");
         EngineLoop.Run(3f, Play.Frame);
         Assert.Equal(0, Operator.GetActiveSceneController().GetCurrentLevelDataNumber());
         Assert.Null(GameObject.Find("End Of Game Panel"));
         Play.StartShift();
         RunOutTheShift();
 
-        GameObject.Find("End Of Game Panel").GetComponent<EndGameButtons>().ReturnToMainMenu();
+        Play.Press("mainMenuButton");
         EngineLoop.Run(3f, Play.Frame);
         Assert.Equal(BuildSceneIndex.MAIN_MENU, Operator.GetGameManager().GetCurrentLevel());
     }
