@@ -54,11 +54,7 @@ public static class Play
         {
             LevelData.UpdateLevelCompletionState(level - 1, LevelCompletedState.OPENED);
         }
-        Hand hand = Object.FindObjectOfType<Hand>();
-        if (hand == null)
-        {
-            hand = new GameObject("Hand").AddComponent<Hand>();
-        }
+        Hand hand = Operator.GetRightHand();
         GameObject tablet = GameObject.Find("Tablet");
         hand.Grab(tablet);
         Press("Level Select Button");
