@@ -53,23 +53,9 @@ public static partial class Prefabs
             grill.GetComponent<BoxCollider>().isTrigger = true;
             Wire.Set(grill.GetComponent<NewBurgerGrill>(), "myStationReference", station);
 
-            GameObject dispenser = Wire.Child(root, "Patty Dispenser", typeof(BoxCollider), typeof(BurgerPattySpawn));
+            BurgerPattySpawn spawn = Dispenser(root, "Patty Dispenser", patty, BurgerIngredientTypes.PATTY, 0.15f, costDisplay);
+            GameObject dispenser = spawn.gameObject;
             dispenser.transform.localPosition = new Vector3(1f, 1f, 0f);
-            dispenser.GetComponent<BoxCollider>().isTrigger = true;
-            BurgerPattySpawn spawn = dispenser.GetComponent<BurgerPattySpawn>();
-            List<Transform> backPoints = new List<Transform>();
-            for (int i = 0; i < 5; i++)
-            {
-                backPoints.Add(Wire.Child(dispenser, "Back Spawn Point " + i).transform);
-                backPoints[i].localPosition = new Vector3(0f, 0f, -0.15f * (i + 1));
-            }
-            Wire.Set(spawn, "spawnCount", 5u);
-            Wire.Set(spawn, "burgerPattyPrefab", patty);
-            Wire.Set(spawn, "initialSpawnPoint", Wire.Child(dispenser, "Spawn Point").transform);
-            Wire.Set(spawn, "backSpawnPoints", backPoints);
-            Wire.Set(spawn, "mySpawnType", BurgerIngredientTypes.PATTY);
-            Wire.Set(spawn, "spawnDelay", 0.5f);
-            Wire.Set(spawn, "myCostUI", BurgerCostUI(dispenser, costDisplay));
             GameObject pull = Wire.Child(dispenser, "Pull", typeof(BoxCollider), typeof(BurgerPattySpawnPull));
             pull.GetComponent<BoxCollider>().isTrigger = true;
             Wire.Set(pull.GetComponent<BurgerPattySpawnPull>(), "mySpawnReference", spawn);
@@ -262,7 +248,7 @@ public static partial class Prefabs
         Wire.Set(spawn, "spawnPrefab", item);
         Wire.Set(spawn, "respawnTime", 1f);
         Wire.Set(spawn, "mySpawnType", type);
-        Wire.Set(spawn, "myCostUI", BurgerCostUI(point, costDisplay));
+        Wire.Set(spawn, "myCostUI", CostUI(point, costDisplay));
     }
 
     static void BurgerStack(GameObject parent, string name, GameObject item, Vector3 position)
@@ -282,13 +268,6 @@ public static partial class Prefabs
         bottle.transform.localPosition = position;
         BurgerSound(bottle, "FIN_Condiment_Squirt_01", 0.5f, false);
         Wire.Set(bottle.AddComponent<KetchupBottle>(), "bottleSprayCount", 5);
-    }
-
-    static SpawnCostUI BurgerCostUI(GameObject parent, GameObject costDisplay)
-    {
-        SpawnCostUI costUI = Wire.Child(parent, "Cost UI", typeof(SpawnCostUI)).GetComponent<SpawnCostUI>();
-        Wire.Set(costUI, "costDisplayPrefab", costDisplay);
-        return costUI;
     }
 
     static GameObject BurgerCostDisplay()

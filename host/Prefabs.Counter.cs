@@ -42,23 +42,7 @@ public static partial class Prefabs
                 Wire.Set(point.GetComponent<TraySpawnPoint>(), "spawnPrefab", tray);
             }
 
-            GameObject dispenser = Wire.Child(root, "Bun Dispenser", typeof(BoxCollider), typeof(BurgerPattySpawn));
-            dispenser.GetComponent<BoxCollider>().isTrigger = true;
-            BurgerPattySpawn spawn = dispenser.GetComponent<BurgerPattySpawn>();
-            List<Transform> backPoints = new List<Transform>();
-            for (int i = 0; i < 5; i++)
-            {
-                backPoints.Add(Wire.Child(dispenser, "Back Spawn Point " + i).transform);
-                backPoints[i].localPosition = new Vector3(0f, 0f, -0.1f * (i + 1));
-            }
-            Wire.Set(spawn, "burgerPattyPrefab", bun);
-            Wire.Set(spawn, "initialSpawnPoint", Wire.Child(dispenser, "Spawn Point").transform);
-            Wire.Set(spawn, "backSpawnPoints", backPoints);
-            Wire.Set(spawn, "mySpawnType", BurgerIngredientTypes.BOTTOM_BUN);
-            Wire.Set(spawn, "spawnDelay", 0.5f);
-            GameObject costUI = Wire.Child(dispenser, "Cost UI", typeof(SpawnCostUI));
-            Wire.Set(costUI.GetComponent<SpawnCostUI>(), "costDisplayPrefab", costDisplay);
-            Wire.Set(spawn, "myCostUI", costUI.GetComponent<SpawnCostUI>());
+            Dispenser(root, "Bun Dispenser", bun, BurgerIngredientTypes.BOTTOM_BUN, 0.1f, costDisplay);
         });
     }
 

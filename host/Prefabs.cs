@@ -20,4 +20,36 @@ public static partial class Prefabs
     {
         return EngineLoop.CreatePrefab(name, build);
     }
+
+    /// <summary>
+    /// A BurgerPattySpawn dispenser: a trigger keeping a queue of items, the first at its spawn point
+    /// and the rest behind it, spacing apart, each charged through its cost popup when taken.
+    /// </summary>
+    static BurgerPattySpawn Dispenser(GameObject parent, string name, GameObject item, BurgerIngredientTypes type, float spacing, GameObject costDisplay)
+    {
+        GameObject dispenser = Wire.Child(parent, name, typeof(BoxCollider), typeof(BurgerPattySpawn));
+        dispenser.GetComponent<BoxCollider>().isTrigger = true;
+        BurgerPattySpawn spawn = dispenser.GetComponent<BurgerPattySpawn>();
+        List<Transform> backPoints = new List<Transform>();
+        for (int i = 0; i < 5; i++)
+        {
+            backPoints.Add(Wire.Child(dispenser, "Back Spawn Point " + i).transform);
+            backPoints[i].localPosition = new Vector3(0f, 0f, -spacing * (i + 1));
+        }
+        Wire.Set(spawn, "spawnCount", 5u);
+        Wire.Set(spawn, "burgerPattyPrefab", item);
+        Wire.Set(spawn, "initialSpawnPoint", Wire.Child(dispenser, "Spawn Point").transform);
+        Wire.Set(spawn, "backSpawnPoints", backPoints);
+        Wire.Set(spawn, "mySpawnType", type);
+        Wire.Set(spawn, "spawnDelay", 0.5f);
+        Wire.Set(spawn, "myCostUI", CostUI(dispenser, costDisplay));
+        return spawn;
+    }
+
+    static SpawnCostUI CostUI(GameObject parent, GameObject costDisplay)
+    {
+        SpawnCostUI costUI = Wire.Child(parent, "Cost UI", typeof(SpawnCostUI)).GetComponent<SpawnCostUI>();
+        Wire.Set(costUI, "costDisplayPrefab", costDisplay);
+        return costUI;
+    }
 }
