@@ -33,12 +33,22 @@ public static class Play
     /// <summary>Game time until the last splash logo (the dissolve) is up.</summary>
     public const float SplashTime = 12.5f;
 
-    /// <summary>The title is pressed; its animation ends in the EnterGame event, which loads the main menu.</summary>
+    /// <summary>
+    /// The player's hand hovers the title and presses it; once its animator has the Start trigger,
+    /// the animation ends in the EnterGame event, which loads the main menu.
+    /// </summary>
     public static void EnterMainMenu()
     {
         GameObject title = GameObject.Find("Title Logo");
-        title.GetComponent<TitleLogo>().PlayGame();
-        Contacts.AnimationEvent(title, "EnterGame");
+        Hand hand = Operator.GetRightHand();
+        hand.HoverOn(title.GetComponent<Interactable>());
+        title.GetComponent<HoverButton>().Press(hand);
+        title.GetComponent<HoverButton>().Release(hand);
+        EngineLoop.Step(Frame);
+        if (title.GetComponent<Animator>().GetBool("Start"))
+        {
+            Contacts.AnimationEvent(title, "EnterGame");
+        }
         Settle();
     }
 

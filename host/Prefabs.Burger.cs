@@ -71,9 +71,12 @@ public static partial class Prefabs
             BurgerSound(extinguisher, "FIN_Fire_Ext_Loop_01", 2f, true);
             GameObject spray = Wire.Child(extinguisher, "Spray", typeof(ParticleSystem));
             spray.tag = "Fire Extinguisher";
-            Wire.Set(extinguisher.AddComponent<FireExtinguisher>(), "particleSystem", spray.GetComponent<ParticleSystem>());
-            GameObject button = Wire.Child(extinguisher, "Button");
+            FireExtinguisher fireExtinguisher = Wire.Set(extinguisher.AddComponent<FireExtinguisher>(), "particleSystem", spray.GetComponent<ParticleSystem>());
+            GameObject button = Wire.Child(extinguisher, "Button", typeof(Interactable), typeof(HoverButton));
             button.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+            // Holding the button in sprays: the push calls OnButtonUp (which starts the spray), letting go OnButtonDown (which stops it).
+            button.GetComponent<HoverButton>().onButtonDown.AddPersistentListener(fireExtinguisher.OnButtonUp);
+            button.GetComponent<HoverButton>().onButtonUp.AddPersistentListener(fireExtinguisher.OnButtonDown);
             FireExtinguisherHandle handle = Wire.Child(extinguisher, "Handle", typeof(FireExtinguisherHandle)).GetComponent<FireExtinguisherHandle>();
             Wire.Set(handle, "buttonTransform", button.transform);
             Wire.Set(handle, "startRotation", 0f);

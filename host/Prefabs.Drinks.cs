@@ -55,6 +55,12 @@ public static partial class Prefabs
             Wire.Set(machine, "cupAttachPoint", attach.transform);
             Wire.Set(machine, "myHandle", tilt);
 
+            // The flavour buttons: a click calls the machine with its flavour's value, as set in the editor.
+            foreach ((string name, DrinkSelection flavour) in new[] { ("Cola Button", DrinkSelection.COLA), ("Orange Button", DrinkSelection.ORANGE), ("Grape Button", DrinkSelection.GRAPE) })
+            {
+                Wire.Child(fountainObject, name, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddPersistentListener(machine.ChangeFlavor, (int)flavour);
+            }
+
             // The flavour sign's image; nothing in the game starts its FadeColor.
             Wire.Child(root, "Flavour Sign", typeof(Image), typeof(Fade));
         });

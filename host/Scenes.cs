@@ -5,6 +5,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using TMPro;
+using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// The part the engine's scene files play: registers the build's scenes by the indices that
@@ -25,7 +26,12 @@ public static class Scenes
     static void BuildStartup()
     {
         Wire.Child(null, "Game Manager", typeof(GameManager));
-        Wire.Child(null, "Title Logo", typeof(Animator), typeof(TitleLogo));
+        // The title: hovered by a hand it shows its hover, pressed it starts its animation (a call with no argument).
+        GameObject titleObject = Wire.Child(null, "Title Logo", typeof(Animator), typeof(Interactable), typeof(InteractableHoverEvents), typeof(HoverButton), typeof(TitleLogo));
+        TitleLogo title = titleObject.GetComponent<TitleLogo>();
+        titleObject.GetComponent<InteractableHoverEvents>().onHandHoverBegin.AddPersistentListener(title.StartHover);
+        titleObject.GetComponent<InteractableHoverEvents>().onHandHoverEnd.AddPersistentListener(title.EndHover);
+        titleObject.GetComponent<HoverButton>().onButtonDown.AddPersistentListener(hand => title.PlayGame());
         Prefabs.Startup();
         Prefabs.PlayerRig();
     }

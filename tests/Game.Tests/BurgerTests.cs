@@ -29,8 +29,13 @@ public class BurgerTests : GameTest
 
     static Hand RightHand()
     {
-        Hand hand = Operator.GetRightHand();
-        return hand ? hand : new GameObject("Right Hand").AddComponent<Hand>();
+        return Operator.GetRightHand();
+    }
+
+    /// <summary>The button on the fire extinguisher, which the hand holds in to spray.</summary>
+    static HoverButton ExtinguisherButton()
+    {
+        return Object.FindObjectOfType<FireExtinguisher>().transform.Find("Button").GetComponent<HoverButton>();
     }
 
     static NewBurgerGrill Grill()
@@ -183,9 +188,11 @@ public class BurgerTests : GameTest
         Hand hand = RightHand();
         hand.Grab(extinguisher.gameObject);
 
-        // The handler named OnButtonUp starts the spray (the game's names are the reverse).
-        extinguisher.OnButtonUp(hand);
+        // Holding the button in sprays, with a pulse in the hand.
+        int pulses = hand.hapticAction.Executed.Count;
+        ExtinguisherButton().Press(hand);
         Assert.True(extinguisher.transform.Find("Spray").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(pulses + 1, hand.hapticAction.Executed.Count);
         Spray(extinguisher, fire, 10);
         EngineLoop.Run(1f, Play.Frame);
         Transform flame = fire.transform.Find("Flames/Flame 0");
@@ -198,7 +205,7 @@ public class BurgerTests : GameTest
         Assert.False(Alarm().isPlaying);
         Assert.False(Alarm().GetComponent<Light>().enabled);
 
-        extinguisher.OnButtonDown(hand);
+        ExtinguisherButton().Release(hand);
         Assert.False(extinguisher.transform.Find("Spray").GetComponent<ParticleSystem>().isPlaying);
     }
 
@@ -277,14 +284,14 @@ public class BurgerTests : GameTest
 
         for (int i = 0; i < 6; i++)
         {
-            extinguisher.OnButtonUp(hand);
+            ExtinguisherButton().Press(hand);
             GameObject playing = pool.Find(o => o.activeSelf);
             Assert.Equal("FIN_Fire_Ext_Start_01", playing.GetComponent<AudioSource>().clip.name);
             Assert.True(playing.GetComponent<AudioSource>().isPlaying);
             Assert.Equal(9, AudioPool.AudioQueue.Count);
             EngineLoop.Run(0.6f, Play.Frame);
             Assert.False(playing.activeSelf);
-            extinguisher.OnButtonDown(hand);
+            ExtinguisherButton().Release(hand);
             EngineLoop.Run(0.6f, Play.Frame);
         }
 
@@ -425,7 +432,7 @@ public class BurgerTests : GameTest
     {
         Fire fire = LightFire();
         FireExtinguisher extinguisher = Object.FindObjectOfType<FireExtinguisher>();
-        extinguisher.OnButtonUp(RightHand());
+        ExtinguisherButton().Press(RightHand());
         Operator.GetGameManager().PauseGame();
         Spray(extinguisher, fire, 20);
         Operator.GetGameManager().UnPauseGame();
@@ -441,7 +448,7 @@ public class BurgerTests : GameTest
         Light room = GameObject.Find("Room Light").GetComponent<Light>();
         room.tag = "Light";
         extinguisher = Object.FindObjectOfType<FireExtinguisher>();
-        extinguisher.OnButtonUp(RightHand());
+        ExtinguisherButton().Press(RightHand());
         for (int i = 0; i < 2; i++)
         {
             fire = LightFire();

@@ -15,7 +15,7 @@ public class DrinkTests : GameTest
         // Level 6 places the drink station at the north-west waypoint and starts its spawn points.
         Play.EnterMainMenu();
         Play.LoadLevel(6);
-        hand = new GameObject("Right Hand").AddComponent<Hand>();
+        hand = Operator.GetRightHand();
         fountain = Object.FindObjectOfType<DrinkFountain>();
         stream = fountain.GetComponent<ParticleSystem>();
         slot = Object.FindObjectOfType<DrinkMachine>().GetComponent<Collider>();
@@ -48,8 +48,7 @@ public class DrinkTests : GameTest
         PutInMachine(cup);
         Assert.Equal(slot.transform.GetChild(0).position, cup.transform.position);
 
-        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor((int)DrinkSelection.GRAPE);
-        EngineLoop.Step(Play.Frame);
+        Play.Press("Grape Button");
         Assert.True(stream.isPlaying);
         Assert.Equal((Color)GlobalConstants.GRAPE, stream.main.startColor.color);
 
@@ -76,7 +75,7 @@ public class DrinkTests : GameTest
     {
         GameObject cup = TakeCup("Small Cup Spawn");
         PutInMachine(cup);
-        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor(DrinkSelection.COLA);
+        Play.Press("Cola Button");
         Pour(cup, 3f);
         Assert.Equal(OrderType.SMALL_COLA, cup.GetComponent<DrinkType>().GetOrder());
 
@@ -95,11 +94,10 @@ public class DrinkTests : GameTest
     [Fact]
     public void CupPulledOutHalfFullStaysUnfilledKeepsItsFirstFlavourAndATrayRefusesIt()
     {
-        DrinkMachine machine = Object.FindObjectOfType<DrinkMachine>();
         GameObject cup = TakeCup("Small Cup Spawn");
         PutInMachine(cup);
-        machine.ChangeFlavor(DrinkSelection.ORANGE);
-        Assert.Equal(3, Pour(cup, 1.5f));
+        Play.Press("Orange Button");
+        Assert.Equal(3, Pour(cup, 1.2f));
 
         // Taking the cup out stops the stream at once.
         hand.Grab(cup);
@@ -116,7 +114,7 @@ public class DrinkTests : GameTest
 
         // Topped up with another flavour, the cup keeps the one it was first given.
         PutInMachine(cup);
-        machine.ChangeFlavor(DrinkSelection.COLA);
+        Play.Press("Cola Button");
         Pour(cup, 3f);
         Assert.Equal(OrderType.SMALL_ORANGE, cup.GetComponent<DrinkType>().GetOrder());
         Assert.True(stream.isStopped);
@@ -125,9 +123,7 @@ public class DrinkTests : GameTest
     [Fact]
     public void StreamWithNoCupEndsByItselfAndTheNextPourStillStarts()
     {
-        DrinkMachine machine = Object.FindObjectOfType<DrinkMachine>();
-        machine.ChangeFlavor(DrinkSelection.COLA);
-        EngineLoop.Step(Play.Frame);
+        Play.Press("Cola Button");
         Assert.True(stream.isPlaying);
         Assert.False(stream.main.loop);
         Pour(null, 1.5f);
@@ -135,7 +131,7 @@ public class DrinkTests : GameTest
 
         GameObject cup = TakeCup("Small Cup Spawn");
         PutInMachine(cup);
-        machine.ChangeFlavor(DrinkSelection.COLA);
+        Play.Press("Cola Button");
         Pour(cup, 3f);
         Assert.Equal(OrderType.SMALL_COLA, cup.GetComponent<DrinkType>().GetOrder());
     }
@@ -146,7 +142,7 @@ public class DrinkTests : GameTest
         GameManager manager = Operator.GetGameManager();
         GameObject cup = TakeCup("Large Cup Spawn");
         PutInMachine(cup);
-        Object.FindObjectOfType<DrinkMachine>().ChangeFlavor(DrinkSelection.ORANGE);
+        Play.Press("Orange Button");
         Pour(cup, 0.5f);
         float expenses = Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses();
 

@@ -73,14 +73,21 @@ public class MenuTests : GameTest
         GameObject title = GameObject.Find("Title Logo");
         Assert.NotNull(title);
 
-        TitleLogo logo = title.GetComponent<TitleLogo>();
+        // The player's hand hovers the title and presses it; a second press starts nothing.
         Animator animator = title.GetComponent<Animator>();
+        HoverButton button = title.GetComponent<HoverButton>();
+        Hand hand = Operator.GetRightHand();
         EngineLoop.Step(Play.Frame);
-        logo.PlayGame();
+        hand.HoverOn(title.GetComponent<Interactable>());
+        Assert.True(animator.GetBool("Hover"));
+        button.Press(hand);
+        button.Release(hand);
         Assert.True(animator.GetBool("Start"));
+        Assert.False(animator.GetBool("Hover"));
         animator.ResetTrigger("Start");
-        logo.PlayGame();
+        button.Press(hand);
         Assert.False(animator.GetBool("Start"));
+        hand.HoverOn(null);
 
         Contacts.AnimationEvent(title, "EnterGame");
         Play.Settle();

@@ -17,6 +17,7 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction> listeners;
         private List<UnityAction> persistentCalls;
+        private List<ArgumentCall> argumentCalls;
 
         public void AddListener(UnityAction call)
         {
@@ -29,11 +30,21 @@ namespace UnityEngine.Events
             (persistentCalls ??= new List<UnityAction>()).Add(call);
         }
 
+        /// <summary>Stand-in only: a listener set in the editor with an int argument of its own, which it is called with.</summary>
+        public void AddPersistentListener(UnityAction<int> call, int argument)
+        {
+            (argumentCalls ??= new List<ArgumentCall>()).Add(new ArgumentCall { call = call, argument = argument });
+        }
+
         public void Invoke()
         {
             foreach (UnityAction call in persistentCalls?.ToArray() ?? new UnityAction[0])
             {
                 call();
+            }
+            foreach (ArgumentCall call in argumentCalls?.ToArray() ?? new ArgumentCall[0])
+            {
+                call.call(call.argument);
             }
             if (listeners == null)
             {
@@ -45,20 +56,38 @@ namespace UnityEngine.Events
                 call();
             }
         }
+
+        [Serializable]
+        private class ArgumentCall
+        {
+            public UnityAction<int> call;
+            public int argument;
+        }
     }
 
     [Serializable]
     public class UnityEvent<T0>
     {
         [NonSerialized] private List<UnityAction<T0>> listeners;
+        private List<UnityAction<T0>> persistentCalls;
 
         public void AddListener(UnityAction<T0> call)
         {
             (listeners ??= new List<UnityAction<T0>>()).Add(call);
         }
 
+        /// <summary>Stand-in only: what the editor does when a listener is set on the event in a scene or prefab file.</summary>
+        public void AddPersistentListener(UnityAction<T0> call)
+        {
+            (persistentCalls ??= new List<UnityAction<T0>>()).Add(call);
+        }
+
         public void Invoke(T0 arg0)
         {
+            foreach (UnityAction<T0> call in persistentCalls?.ToArray() ?? new UnityAction<T0>[0])
+            {
+                call(arg0);
+            }
             if (listeners == null)
             {
                 return;

@@ -85,6 +85,7 @@ namespace Valve.VR.InteractionSystem
     public class HoverButton : MonoBehaviour
     {
         public HandEvent onButtonDown = new HandEvent();
+        public HandEvent onButtonUp = new HandEvent();
         [NonSerialized] public bool engaged;
 
         /// <summary>Stand-in only: the hand pushes the button in; raises onButtonDown unless already engaged or disabled.</summary>
@@ -96,6 +97,17 @@ namespace Valve.VR.InteractionSystem
             }
             engaged = true;
             onButtonDown.Invoke(hand);
+        }
+
+        /// <summary>Stand-in only: the hand lets the pushed-in button come back out; raises onButtonUp if it was engaged.</summary>
+        public void Release(Hand hand)
+        {
+            if (!engaged)
+            {
+                return;
+            }
+            engaged = false;
+            onButtonUp.Invoke(hand);
         }
     }
 }
