@@ -44,6 +44,8 @@ public class NewLevelSelectButton : MonoBehaviour
             {
                 myLevelSelect?.LoadLevel(LevelSelectArrow.levelNumber - 1);
                 isLoadingLevel = true;
+                // Reset Level Select, as SkipVideo does
+                LevelSelectArrow.levelNumber = 1;
             }
     }
 

@@ -51,8 +51,7 @@ public class PickupObject : MonoBehaviour
 
     public void ToggleHapticAwareness()
     {
-        // Each hand pulses once per hover; the flag blocks repeats until that hand moves to
-        // something else.
+        // Each hand pulses once per hover; the flag blocks repeats until that hand's hover ends.
         if (!isLeftHandOn)
         {
             Hand leftHand = Operator.GetLeftHand();
@@ -91,6 +90,10 @@ public class PickupObject : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The hover end arrives while the hand still names this object, so the hand hovering it is the
+    /// one whose flag clears.
+    /// </summary>
     public void UnToggleHapticAwareness()
     {
         Hand leftHand = Operator.GetLeftHand();
@@ -100,9 +103,6 @@ public class PickupObject : MonoBehaviour
             if (leftHand.hoveringInteractable != null)
             {
                 if (leftHand.hoveringInteractable.gameObject == this.gameObject)
-                {
-                }
-                else
                 {
                     isLeftHandOn = false;
                 }
@@ -117,9 +117,6 @@ public class PickupObject : MonoBehaviour
             if (leftHand.hoveringInteractable != null)
             {
                 if (leftHand.hoveringInteractable.gameObject == this.gameObject)
-                {
-                }
-                else
                 {
                     isRightHandOn = false;
                 }

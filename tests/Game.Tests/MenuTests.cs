@@ -184,6 +184,28 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void AfterTheTabletsPlayButtonStartsALevelTheLevelSelectIsBackOnDayOne()
+    {
+        LevelData.UpdateLevelCompletionState(1, LevelCompletedState.OPENED);
+        Play.EnterMainMenu();
+        PlayerHand().Grab(GameObject.Find("Tablet"));
+        Play.Press("Level Select Button");
+        Play.Press("Right Arrow");
+        Play.Press("Play Button");
+        Play.Settle();
+        Assert.Equal(1, Operator.GetGameManager().GetCurrentLevelDataNumber());
+
+        Play.Press("Main Menu Option");
+        Play.Settle();
+        Assert.Equal(1f, GameObject.Find("Level Tile 1").transform.localScale.x, 1);
+        PlayerHand().Grab(GameObject.Find("Tablet"));
+        Play.Press("Level Select Button");
+        Play.Press("Left Arrow");
+        Play.Settle();
+        Assert.Equal(0f, GameObject.Find("Level Tiles").transform.localPosition.x, 1);
+    }
+
+    [Fact]
     public void TheLeversLevelGridLoadsOpenLevelsOnly()
     {
         LevelData.UpdateLevelCompletionState(0, LevelCompletedState.THREESTAR);

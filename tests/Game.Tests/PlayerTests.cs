@@ -59,22 +59,28 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void HeldObjectKnowsItIsHeldAndHoveringPulsesThatHand()
+    public void HeldObjectKnowsItIsHeldAndEachHoverPulsesThatHandOnce()
     {
-        PickupObject cup = Wire.Child(null, "Cup", typeof(BoxCollider), typeof(PickupObject)).GetComponent<PickupObject>();
-        EngineLoop.Step(Play.Frame);
+        Play.EnterMainMenu();
+        Tablet tablet = GameObject.Find("Tablet").GetComponent<Tablet>();
         Hand left = Operator.GetLeftHand();
         Hand right = Operator.GetRightHand();
+        int rightPulses = right.hapticAction.Executed.Count;
 
-        left.HoverOn(cup.GetComponent<Interactable>());
+        left.HoverOn(tablet.GetComponent<Interactable>());
         Assert.Equal(SteamVR_Input_Sources.LeftHand, Assert.Single(left.hapticAction.Executed).inputSource);
-        Assert.Empty(right.hapticAction.Executed);
+        Assert.Equal(rightPulses, right.hapticAction.Executed.Count);
 
-        left.Grab(cup.gameObject);
-        Assert.True(cup.isHeld);
-        Assert.False(cup.GetComponent<Rigidbody>().useGravity);
+        // The hand moves off and hovers it again: a new hover, a new pulse.
+        left.HoverOn(null);
+        left.HoverOn(tablet.GetComponent<Interactable>());
+        Assert.Equal(2, left.hapticAction.Executed.Count);
+
+        left.Grab(tablet.gameObject);
+        Assert.True(tablet.isHeld);
+        Assert.False(tablet.GetComponent<Rigidbody>().useGravity);
         left.Release();
-        Assert.False(cup.isHeld);
+        Assert.False(tablet.isHeld);
     }
 
     [Fact]
