@@ -186,10 +186,27 @@ public static partial class Prefabs
             root.AddComponent<MeshRenderer>();
             root.AddComponent<BurgerType>().SetConstructedFoodType(combination);
             root.AddComponent<Burger>();
+            FoodAnalytics(root, BurgerItemType(combination), false);
             GameObject inner = Wire.Child(root, "Inner", typeof(BoxCollider));
             inner.tag = "InnerConstructedFood";
             inner.GetComponent<BoxCollider>().isTrigger = true;
         });
+    }
+
+    /// <summary>The analytics' name for a burger: the three burgers they list, NONE for any other combination.</summary>
+    static SpawnItemType BurgerItemType(ConstructedFoodTypes combination)
+    {
+        switch (combination)
+        {
+            case ConstructedFoodTypes.BOTTOM_BUN | ConstructedFoodTypes.PATTY | ConstructedFoodTypes.TOP_BUN:
+                return SpawnItemType.SINGLE_PATTY_BURGER;
+            case ConstructedFoodTypes.BOTTOM_BUN | ConstructedFoodTypes.PATTY | ConstructedFoodTypes.SECOND_PATTY | ConstructedFoodTypes.TOP_BUN:
+                return SpawnItemType.DOUBLE_PATTY_BURGER;
+            case ConstructedFoodTypes.BOTTOM_BUN | ConstructedFoodTypes.PATTY | ConstructedFoodTypes.CHEESE | ConstructedFoodTypes.TOP_BUN:
+                return SpawnItemType.SINGLE_PATTY_CHEESE_BURGER;
+            default:
+                return SpawnItemType.NONE;
+        }
     }
 
     /// <summary>
@@ -207,6 +224,7 @@ public static partial class Prefabs
             FoodItem food = root.AddComponent<FoodItem>();
             food.myFoodType = new FoodType { myFoodIngredientType = BurgerIngredientTypes.PATTY, myCookedType = CookedType.RAW };
             Wire.Set(root.AddComponent<ItemSpawn>(), "myPickupObjectReferece", food);
+            FoodAnalytics(root, SpawnItemType.BURGER_PATTY, true);
 
             GameObject side = Wire.Child(root, "Grill Side", typeof(BoxCollider), typeof(ParticleSystem), typeof(BurntFoodAnalytics), typeof(GrillableItem));
             Wire.Set(side.GetComponent<BurntFoodAnalytics>(), "myType", SpawnItemType.BURGER_PATTY);
@@ -227,7 +245,7 @@ public static partial class Prefabs
         });
     }
 
-    /// <summary>A bun, cheese or tomato slice: a pickup that joins burgers, thin so it stacks.</summary>
+    /// <summary>A bun, cheese or tomato slice: a pickup that joins burgers, thin so it stacks; the analytics name none of them.</summary>
     static GameObject BurgerIngredient(string name, BurgerIngredientTypes type)
     {
         return Make(name, root =>
@@ -239,12 +257,14 @@ public static partial class Prefabs
             FoodItem food = root.AddComponent<FoodItem>();
             food.myFoodType = new FoodType { myFoodIngredientType = type, myCookedType = CookedType.NONE };
             Wire.Set(root.AddComponent<ItemSpawn>(), "myPickupObjectReferece", food);
+            root.AddComponent<FiveSecondRule>();
         });
     }
 
     static void BurgerIngredientPoint(GameObject parent, string name, GameObject item, BurgerIngredientTypes type, Vector3 position, GameObject costDisplay)
     {
         GameObject point = Wire.Child(parent, name, typeof(BoxCollider), typeof(IngredientSpawnPoint));
+        point.tag = "SpawnPoint";
         point.transform.localPosition = position;
         point.GetComponent<BoxCollider>().isTrigger = true;
         IngredientSpawnPoint spawn = point.GetComponent<IngredientSpawnPoint>();

@@ -15,7 +15,7 @@ public static partial class Prefabs
     {
         GameObject tray = CounterTray();
         GameObject costDisplay = Make("Cost Display", p => { p.AddComponent<TextMeshProUGUI>(); p.AddComponent<CostDisplay>(); });
-        GameObject bun = Make("Bottom Bun", p => { p.AddComponent<BoxCollider>(); p.AddComponent<Rigidbody>(); p.AddComponent<ItemSpawn>(); });
+        GameObject bun = BurgerIngredient("Bottom Bun", BurgerIngredientTypes.BOTTOM_BUN);
         return Make("Service Counter", root =>
         {
             root.AddComponent<AudioSource>();
@@ -115,7 +115,8 @@ public static partial class Prefabs
             Wire.Set(movement, "myAudioReference", root.AddComponent<AudioSource>());
 
             GameObject body = Wire.Child(root, "Body", typeof(BoxCollider), typeof(Rigidbody), typeof(CustomerOrder), typeof(CustomerTypeSelector),
-                typeof(CustomerMaterials), typeof(CustomerScoreUpdating), typeof(CustomerTimeOutAnalytics), typeof(CustomerOrderCompletionAnalytics));
+                typeof(CustomerMaterials), typeof(CustomerScoreUpdating), typeof(CustomerTimeOutAnalytics), typeof(CustomerOrderCompletionAnalytics),
+                typeof(CustomerHitByFoodAnalytics));
             body.tag = "Customer";
             CustomerOrder order = body.GetComponent<CustomerOrder>();
             Wire.Set(movement, "myOrderReference", order);
@@ -131,7 +132,7 @@ public static partial class Prefabs
             string[] fields = { "defaultCustomer", "generousCustomer", "laxCustomer", "impatientCustomer" };
             for (int i = 0; i < looks.Length; i++)
             {
-                GameObject look = Wire.Child(body, "Look " + looks[i], typeof(SkinnedMeshRenderer));
+                GameObject look = Wire.Child(body, "Look " + looks[i], typeof(SkinnedMeshRenderer), typeof(Animator), typeof(CustomerAnimationController));
                 look.SetActive(false);
                 Wire.Set(selector, fields[i], look);
                 foreach (string state in new[] { "Normal", "Normal2", "Angry", "Angry2" })

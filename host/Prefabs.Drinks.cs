@@ -69,6 +69,7 @@ public static partial class Prefabs
     static void CupSpawn(GameObject root, string name, Vector3 position, GameObject cup, DrinkSize size, GameObject costDisplay)
     {
         GameObject point = Wire.Child(root, name, typeof(BoxCollider), typeof(SpawnCostUI), typeof(DrinkSpawnPoint));
+        point.tag = "SpawnPoint";
         point.transform.localPosition = position;
         point.GetComponent<BoxCollider>().isTrigger = true;
         Wire.Set(point.GetComponent<SpawnCostUI>(), "costDisplayPrefab", costDisplay);
@@ -94,6 +95,7 @@ public static partial class Prefabs
             type.SetDrinkSize(size);
             type.SetConstructedFoodType(ConstructedFoodTypes.UNFILLED_DRINK);
             DrinkCup drinkCup = cup.AddComponent<DrinkCup>();
+            FoodAnalytics(cup, size == DrinkSize.SMALL ? SpawnItemType.SMALL_DRINK_CUP : size == DrinkSize.MEDIUM ? SpawnItemType.MEDIUM_DRINK_CUP : SpawnItemType.LARGE_DRINK_CUP, true);
 
             GameObject liquid = Wire.Child(cup, "Drink Fill", typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(DrinkFill));
             liquid.GetComponent<MeshRenderer>().enabled = false;

@@ -66,15 +66,17 @@ public static partial class Prefabs
             List<FryBoxSpawn> boxSpawns = new List<FryBoxSpawn>();
             FriesSize[] sizes = { FriesSize.SMALL, FriesSize.MEDIUM, FriesSize.LARGE };
             uint[] fills = { 10u, 20u, 30u };
+            SpawnItemType[] emptyTypes = { SpawnItemType.EMPTY_SMALL_FRY_BOX, SpawnItemType.EMPTY_MEDIUM_FRY_BOX, SpawnItemType.EMPTY_LARGE_FRY_BOX };
             for (int i = 0; i < sizes.Length; i++)
             {
                 string size = sizes[i].ToString().Substring(0, 1) + sizes[i].ToString().Substring(1).ToLower();
                 GameObject boxSpawnObject = Wire.Child(root, size + " Fry Box Spawn", typeof(BoxCollider), typeof(FryBoxSpawn), typeof(SpawnCostUI));
+                boxSpawnObject.tag = "SpawnPoint";
                 boxSpawnObject.transform.localPosition = new Vector3(1.2f, 0.9f, -0.3f + 0.3f * i);
                 Wire.Set(boxSpawnObject.GetComponent<SpawnCostUI>(), "costDisplayPrefab", costDisplay);
                 FryBoxSpawn boxSpawn = boxSpawnObject.GetComponent<FryBoxSpawn>();
                 Wire.Set(boxSpawn, "mySize", sizes[i]);
-                Wire.Set(boxSpawn, "myFoodItemPrefab", FryBoxPrefab(size + " Fry Box", sizes[i], fills[i]));
+                Wire.Set(boxSpawn, "myFoodItemPrefab", FryBoxPrefab(size + " Fry Box", sizes[i], fills[i], emptyTypes[i]));
                 Wire.Set(boxSpawn, "myCostUI", boxSpawnObject.GetComponent<SpawnCostUI>());
                 boxSpawns.Add(boxSpawn);
             }
@@ -113,7 +115,7 @@ public static partial class Prefabs
     }
 
     /// <summary>An empty fry box of one size; it fills with that many fries from the hopper's pile.</summary>
-    static GameObject FryBoxPrefab(string name, FriesSize size, uint fryCount)
+    static GameObject FryBoxPrefab(string name, FriesSize size, uint fryCount, SpawnItemType emptyType)
     {
         return Make(name, root =>
         {
@@ -123,6 +125,7 @@ public static partial class Prefabs
             FryBox box = root.AddComponent<FryBox>();
             Wire.Set(box, "myFryMeshs", new List<MeshRenderer> { Wire.Child(root, "Fries", typeof(MeshRenderer)).GetComponent<MeshRenderer>() });
             Wire.Set(box, "filledFryCount", fryCount);
+            FoodAnalytics(root, emptyType, true);
         });
     }
 

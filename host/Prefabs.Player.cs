@@ -19,6 +19,7 @@ public static partial class Prefabs
     {
         GameObject player = Wire.Child(null, "Player", typeof(VRControllerInput));
         GameObject head = Wire.Child(player, "VRCamera", typeof(PlayerHeadActivator), typeof(PlayerTutorialLookAt));
+        head.tag = "MainCamera";
         head.transform.localPosition = new Vector3(0f, 1.7f, 0f);
         PlayerHand(player, "LeftHand", SteamVR_Input_Sources.LeftHand, "left", new Vector3(-0.3f, 1.2f, 0.3f));
         PlayerHand(player, "RightHand", SteamVR_Input_Sources.RightHand, "right", new Vector3(0.3f, 1.2f, 0.3f));

@@ -28,6 +28,7 @@ public static partial class Prefabs
     static BurgerPattySpawn Dispenser(GameObject parent, string name, GameObject item, BurgerIngredientTypes type, float spacing, GameObject costDisplay)
     {
         GameObject dispenser = Wire.Child(parent, name, typeof(BoxCollider), typeof(BurgerPattySpawn));
+        dispenser.tag = "SpawnPoint";
         dispenser.GetComponent<BoxCollider>().isTrigger = true;
         BurgerPattySpawn spawn = dispenser.GetComponent<BurgerPattySpawn>();
         List<Transform> backPoints = new List<Transform>();
@@ -44,6 +45,22 @@ public static partial class Prefabs
         Wire.Set(spawn, "spawnDelay", 0.5f);
         Wire.Set(spawn, "myCostUI", CostUI(dispenser, costDisplay));
         return spawn;
+    }
+
+    /// <summary>
+    /// What food the player makes and serves carries: the floor's five-second rule, and the despawn,
+    /// launch and throw reports under its type, with the pull report for an item taken from a spawn point.
+    /// </summary>
+    static void FoodAnalytics(GameObject food, SpawnItemType type, bool pulled)
+    {
+        food.AddComponent<FiveSecondRule>();
+        Wire.Set(food.AddComponent<DespawnedFoodItemAnalytics>(), "myType", type);
+        Wire.Set(food.AddComponent<RocketedFoodItemAnalytics>(), "myType", type);
+        Wire.Set(food.AddComponent<DistanceThrownAnalytics>(), "myType", type);
+        if (pulled)
+        {
+            Wire.Set(food.AddComponent<PulledFoodItemAnalytics>(), "myType", type);
+        }
     }
 
     static SpawnCostUI CostUI(GameObject parent, GameObject costDisplay)

@@ -40,6 +40,7 @@ public static class Scenes
     {
         Wire.Child(null, "Scene Controller", typeof(SceneController), typeof(SceneStationPlacement));
         Wire.Child(null, "Room Light", typeof(Light));
+        Wire.Child(null, "Floor", typeof(BoxCollider)).tag = "Floor";
         Prefabs.MainMenu();
         Prefabs.MainMenuTutorials();
         Prefabs.MainMenuEnvironment();
@@ -118,7 +119,8 @@ public static class Scenes
         Wire.Set(controller, "stationWaypoints", waypoints);
         Wire.Set(controller, "myCustomerQueueReference", queue);
 
-        Wire.Child(null, "Room Light", typeof(Light));
+        Wire.Child(null, "Room Light", typeof(Light)).tag = "Light";
+        Wire.Child(null, "Floor", typeof(BoxCollider)).tag = "Floor";
         Prefabs.LevelMenu(controller);
         Prefabs.GameLevel();
     }

@@ -444,9 +444,8 @@ public class BurgerTests : GameTest
         EngineLoop.Run(3f, Play.Frame);
         Assert.True(fire == null);
 
-        // The room light is one of the scene's lights (tagged "Light") that fires dim.
+        // The room light is one of the scene's lights that fires dim.
         Light room = GameObject.Find("Room Light").GetComponent<Light>();
-        room.tag = "Light";
         extinguisher = Object.FindObjectOfType<FireExtinguisher>();
         ExtinguisherButton().Press(RightHand());
         for (int i = 0; i < 2; i++)

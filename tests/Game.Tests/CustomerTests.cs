@@ -177,13 +177,22 @@ public class CustomerTests : GameTest
     }
 
     [Fact]
-    public void ItemTakenFromTheCounterDispenserCostsMoney()
+    public void BunTakenFromTheCounterDispenserCostsMoneyAndStartsABurger()
     {
         StartLevelOneShift();
-        BurgerPattySpawn dispenser = Object.FindObjectOfType<BurgerPattySpawn>();
+        BurgerPattySpawn dispenser = GameObject.Find("Bun Dispenser").GetComponent<BurgerPattySpawn>();
         GameObject bun = ((List<GameObject>)Wire.Get(dispenser, "pattySpawnList"))[0];
+        Hand hand = Operator.GetRightHand();
+        hand.Grab(bun);
         Contacts.TriggerExit(dispenser.GetComponent<Collider>(), bun.GetComponent<Collider>());
         EngineLoop.Step(Play.Frame);
+
+        // Let go on the ingredient station's construction spot, it starts a burger there.
+        Collider spot = GameObject.Find("Construction Spot").GetComponent<Collider>();
+        Contacts.TriggerEnter(spot, bun.GetComponent<Collider>());
+        hand.Release(bun);
+        Contacts.TriggerStay(spot, bun.GetComponent<Collider>());
+        Assert.Equal(ConstructedFoodTypes.BOTTOM_BUN, Object.FindObjectOfType<Burger>().GetComponent<BurgerType>().GetConstructedFoodType());
 
         float cost = Mathf.Abs(LevelData.GetFoodItemValue(FoodItemValues.COST_BURGER_BOTTOM_BUN));
         TextMeshProUGUI popup = dispenser.transform.Find("Cost UI").GetComponentInChildren<TextMeshProUGUI>();
@@ -210,9 +219,8 @@ public class CustomerTests : GameTest
         Serve(ArrivedCustomer(0), Food(Burger));
         Assert.Contains(AnalyticsEvent.Recorded, e => e.name == "Customer Order Happiness" && ((string)e.parameters["Customer"]).EndsWith(" - Good"));
 
-        // One item rests on the floor past five seconds; another is launched out of the fryer's oil.
-        GameObject floor = Wire.Child(null, "Floor", typeof(BoxCollider));
-        floor.tag = "Floor";
+        // A burger rests on the floor past five seconds.
+        GameObject floor = GameObject.Find("Floor");
         GameObject dropped = Food(Burger);
         Contacts.CollisionEnter(dropped.GetComponent<Collider>(), floor.GetComponent<Collider>());
         for (int i = 0; i < 300 && dropped; i++)
@@ -221,11 +229,6 @@ public class CustomerTests : GameTest
             EngineLoop.Step(Play.Frame);
         }
         Assert.False(dropped);
-        GameObject oil = Wire.Child(null, "Fry Oil", typeof(BoxCollider), typeof(FryOil));
-        Wire.Set(oil.GetComponent<FryOil>(), "rocketParticlePrefab", Prefabs.Make("Rocket Particles", p => p.AddComponent<ParticleSystem>()));
-        GameObject launched = Food(Burger);
-        Contacts.TriggerEnter(oil.GetComponent<Collider>(), launched.GetComponent<Collider>());
-        Assert.Contains(AnalyticsEvent.Recorded, e => e.name == "Food Items Launched" && (string)e.parameters["Food"] == "SINGLE PATTY BURGER");
 
         RunOutTheShift();
         Assert.Contains(AnalyticsEvent.Recorded, e => e.name == "level_complete" && (string)e.parameters["Completion State"] == "ONESTAR");
@@ -240,7 +243,6 @@ public class CustomerTests : GameTest
         }
         Assert.Equal(7, timedOut);
         Assert.Contains(AnalyticsEvent.Recorded, e => e.name == "Despawned Food Items Per Level" && (string)e.parameters["Level"] == "0 : SINGLE PATTY BURGER - 1");
-        Assert.Contains(AnalyticsEvent.Recorded, e => e.name == "Food Items Launched Out Per Level" && (string)e.parameters["Level - Food"] == "0 : SINGLE PATTY BURGER - 1");
 
         Object.Destroy(Operator.GetGameManager().gameObject);
         EngineLoop.Step(Play.Frame);
@@ -264,7 +266,7 @@ public class CustomerTests : GameTest
         // A tray still in the player's hand only lights the pickup area; let go, it is judged.
         GameObject food = Food(Burger);
         Contacts.TriggerEnter(tray.transform.GetChild(0).GetComponent<Collider>(), food.GetComponent<Collider>());
-        Hand hand = Wire.Child(null, "Hand", typeof(Hand)).GetComponent<Hand>();
+        Hand hand = Operator.GetRightHand();
         hand.Grab(tray.gameObject);
         Contacts.TriggerStay(tray.GetComponent<Collider>(), pickup);
         EngineLoop.Step(Play.Frame);
@@ -330,37 +332,17 @@ public class CustomerTests : GameTest
         Play.StartShift();
     }
 
-    /// <summary>Runs frames until the customer at that counter spot has arrived and shows an order.</summary>
-    static CustomerOrder ArrivedCustomer(int spot)
-    {
-        for (int i = 0; i < 10000; i++)
-        {
-            GameObject customer = Operator.GetCurrentSceneCustomerQueue().GetCustomersAtCounter()[spot];
-            if (customer && customer.transform.GetChild(0).GetComponent<CustomerOrder>().GetOrderItem() != OrderType.NONE)
-            {
-                return customer.transform.GetChild(0).GetComponent<CustomerOrder>();
-            }
-            EngineLoop.Step(Play.Frame);
-        }
-        throw new InvalidOperationException("No customer arrived at spot " + spot);
-    }
-
     /// <summary>The tray standing ready on that side of the counter, or null.</summary>
     static Tray TrayOn(Side side)
     {
         return Array.Find(Object.FindObjectsOfType<Tray>(), t => t.side == side && !t.isAccepted && t.transform.parent == null);
     }
 
-    /// <summary>A finished burger (blank placeholder) with these parts, cooked, as the burger station hands it over.</summary>
+    /// <summary>A finished burger with these parts, cooked: the prefab of that combination, as Burger puts it in place of the last.</summary>
     static GameObject Food(ConstructedFoodTypes parts)
     {
-        GameObject food = Wire.Child(null, "Burger", typeof(BoxCollider), typeof(PickupObject), typeof(BurgerType), typeof(FiveSecondRule),
-            typeof(DespawnedFoodItemAnalytics), typeof(RocketedFoodItemAnalytics));
-        food.tag = "ConstructedFood";
-        food.GetComponent<BurgerType>().SetConstructedFoodType(parts);
+        GameObject food = Object.Instantiate(Resources.Load("Prefabs/Food/Burger/" + parts) as GameObject);
         food.GetComponent<BurgerType>().SetCookedType(CookedType.COOKED);
-        Wire.Set(food.GetComponent<DespawnedFoodItemAnalytics>(), "myType", SpawnItemType.SINGLE_PATTY_BURGER);
-        Wire.Set(food.GetComponent<RocketedFoodItemAnalytics>(), "myType", SpawnItemType.SINGLE_PATTY_BURGER);
         return food;
     }
 

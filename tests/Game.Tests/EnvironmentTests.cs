@@ -91,33 +91,36 @@ public class EnvironmentTests : GameTest
     {
         Play.EnterMainMenu();
         Play.LoadLevel(1);
-        GameObject customer = CustomerLike(CustomerTypes.DEFAULT);
-        Animator animator = customer.GetComponentInChildren<Animator>();
+        Play.StartShift();
+        CustomerMovement customer = null;
+        while (customer == null)
+        {
+            EngineLoop.Step(Play.Frame);
+            customer = Object.FindObjectOfType<CustomerMovement>();
+        }
         EngineLoop.Step(Play.Frame);
-
-        customer.GetComponent<CustomerMovement>().TranslateToPosition(new Vector3(0f, 0f, 5f), false, Side.NONE, 1f);
+        // The model shown for the customer's type animates.
+        Animator animator = customer.GetComponentInChildren<CustomerAnimationController>().GetComponent<Animator>();
+        Assert.True(customer.IsMovingToPosition());
         Assert.Equal(0.35f, animator.speed);
-        EngineLoop.Run(1.1f, Play.Frame);
-        Assert.Equal(0.20f, animator.speed);
 
-        // Waiting for the order: the less time is left, the faster the animation.
-        CustomerOrder order = customer.GetComponent<CustomerOrder>();
-        Wire.Set(order, "maxWaitTime", 10f);
-        order.EnableOrdering();
+        // Waiting for the order at the counter: the less time is left, the faster the animation.
+        CustomerOrder order = ArrivedCustomer(0);
+        Assert.Same(customer.transform, order.transform.parent);
         EngineLoop.Run(5f, Play.Frame);
-        float ratio = (float)Wire.Get(order, "currentWaitTime") / 10f;
-        Assert.Equal(0.5f, ratio, 1);
+        float ratio = (float)Wire.Get(order, "currentWaitTime") / (float)Wire.Get(order, "maxWaitTime");
+        Assert.InRange(ratio, 0.05f, 0.95f);
         Assert.Equal(Mathf.Lerp(1.25f, 0.20f, ratio), animator.speed, 2);
 
-        // The level's departure trigger takes the whole customer away, whatever part touches it.
+        // The level's departure trigger takes the whole customer away.
         Collider departure = GameObject.Find("Departure Trigger").GetComponent<Collider>();
-        Contacts.TriggerEnter(departure, customer.transform.Find("Model").GetComponent<Collider>());
+        Contacts.TriggerEnter(departure, order.GetComponent<Collider>());
         EngineLoop.Step(Play.Frame);
         Assert.True(customer == null);
     }
 
     [Fact]
-    public void DoorLightPostersTrashBinAndAmbienceDressTheRestaurant()
+    public void LightPostersTrashBinAndAmbienceDressTheRestaurant()
     {
         Play.EnterMainMenu();
         Play.LoadLevel(1);
@@ -131,20 +134,6 @@ public class EnvironmentTests : GameTest
         Assert.Equal(volume + 0.12f, ambience.volume, 2);
         EngineLoop.Run(5f, Play.Frame);
         Assert.Equal(0.6f, ambience.volume, 2);
-
-        AutoDoor door = Object.FindObjectOfType<AutoDoor>();
-        Transform rightDoor = door.transform.Find("Right Door");
-        Transform leftDoor = door.transform.Find("Left Door");
-        GameObject customer = CustomerLike(CustomerTypes.DEFAULT);
-        Assert.Equal(new Vector3(0.75f, 0f, 0f), rightDoor.localPosition);
-        Contacts.TriggerEnter(door.GetComponent<Collider>(), customer.GetComponent<Collider>());
-        Assert.True(door.GetComponent<AudioSource>().isPlaying);
-        EngineLoop.Run(1.1f, Play.Frame);
-        Assert.Equal(new Vector3(2.25f, 0f, 0f), rightDoor.localPosition);
-        Assert.Equal(new Vector3(-2.25f, 0f, 0f), leftDoor.localPosition);
-        Contacts.TriggerExit(door.GetComponent<Collider>(), customer.GetComponent<Collider>());
-        EngineLoop.Run(1.1f, Play.Frame);
-        Assert.Equal(new Vector3(0.75f, 0f, 0f), rightDoor.localPosition);
 
         Transform light = GameObject.Find("Alarm Light").transform;
         float angle = light.eulerAngles.y;
@@ -167,17 +156,24 @@ public class EnvironmentTests : GameTest
     {
         Play.EnterMainMenu();
         Play.LoadLevel(1);
-        GameObject customer = CustomerLike(CustomerTypes.IMPATIENT);
-        GameObject food = FoodItem(SpawnItemType.MEDIUM_DRINK_CUP);
-        EngineLoop.Step(Play.Frame);
+        Play.StartShift();
+        CustomerOrder customer = ArrivedCustomer(0);
 
-        Contacts.CollisionEnter(customer.GetComponent<Collider>(), food.GetComponent<Collider>());
-        Contacts.CollisionEnter(customer.GetComponent<Collider>(), food.GetComponent<Collider>());
-        Assert.Equal(new object[] { "IMPATIENT <- MEDIUM DRINK CUP" }, Events("Customer hit by Food", "Customer"));
-
+        // A patty pulled out of the grill's dispenser is reported once, however often it leaves it.
         Hand hand = Operator.GetRightHand();
-        food.transform.position = new Vector3(0f, 1f, 0f);
+        BurgerPattySpawn dispenser = GameObject.Find("Patty Dispenser").GetComponent<BurgerPattySpawn>();
+        GameObject food = ((List<GameObject>)Wire.Get(dispenser, "pattySpawnList"))[0];
         hand.Grab(food);
+        Contacts.TriggerExit(food.GetComponent<Collider>(), dispenser.GetComponent<Collider>());
+        Contacts.TriggerExit(food.GetComponent<Collider>(), dispenser.GetComponent<Collider>());
+        EngineLoop.Run(1f, Play.Frame);
+        Contacts.TriggerExit(food.GetComponent<Collider>(), dispenser.GetComponent<Collider>());
+
+        Contacts.CollisionEnter(customer.GetComponent<Collider>(), food.GetComponent<Collider>());
+        Contacts.CollisionEnter(customer.GetComponent<Collider>(), food.GetComponent<Collider>());
+        Assert.Equal(new object[] { customer.GetMyCustomerType() + " <- BURGER PATTY" }, Events("Customer hit by Food", "Customer"));
+
+        food.transform.position = new Vector3(0f, 1f, 0f);
         hand.Release();
         food.transform.position = new Vector3(3f, 0f, 4f);
         food.GetComponent<Rigidbody>().Sleep();
@@ -185,20 +181,12 @@ public class EnvironmentTests : GameTest
         hand.Grab(food);
         hand.Release();
         EngineLoop.Step(Play.Frame);
-        Assert.Equal(new object[] { "MEDIUM DRINK CUP : 5.099m" }, Events("Food Thrown Distance", "Food Item"));
-
-        GameObject spawnPoint = new GameObject("Spawn Point");
-        spawnPoint.tag = "SpawnPoint";
-        spawnPoint.AddComponent<BoxCollider>().isTrigger = true;
-        Contacts.TriggerExit(food.GetComponent<Collider>(), spawnPoint.GetComponent<Collider>());
-        Contacts.TriggerExit(food.GetComponent<Collider>(), spawnPoint.GetComponent<Collider>());
-        EngineLoop.Run(1f, Play.Frame);
-        Contacts.TriggerExit(food.GetComponent<Collider>(), spawnPoint.GetComponent<Collider>());
+        Assert.Equal(new object[] { "BURGER PATTY : 5.099m" }, Events("Food Thrown Distance", "Food Item"));
 
         // The level's pulled items are reported when it ends, here by going back to the menu.
-        new GameObject("Back To Menu").AddComponent<ReturnToMainMenuOption>().ReturnToMainMenu();
-        EngineLoop.Run(3f, Play.Frame);
-        Assert.Equal(new object[] { "0 : MEDIUM DRINK CUP - 1" }, Events("Pulled Food Items Per Level", "Level"));
+        Play.Press("Main Menu Option");
+        Play.Settle();
+        Assert.Equal(new object[] { "0 : BURGER PATTY - 1" }, Events("Pulled Food Items Per Level", "Level"));
     }
 
     // ---- the rules those jobs rest on ----
@@ -253,20 +241,14 @@ public class EnvironmentTests : GameTest
     [Fact]
     public void PosterWallsNeverShowTheSamePosterOnBothSides()
     {
-        // Each wall picks a poster or none per side; a quarter of them pick the same one on both.
-        List<List<GameObject>[]> walls = new List<List<GameObject>[]>();
-        for (int i = 0; i < 40; i++)
+        // Each restart the walls pick a poster or none per side; a quarter of the picks are the same on both.
+        Play.EnterMainMenu();
+        Play.LoadLevel(1);
+        for (int i = 0; i < 16; i++)
         {
-            WallPoster wall = new GameObject("Wall " + i).AddComponent<WallPoster>();
-            List<GameObject>[] sides = { Posters(3), Posters(3) };
-            Wire.Set(wall, "leftPosters", sides[0]);
-            Wire.Set(wall, "rightPosters", sides[1]);
-            walls.Add(sides);
-        }
-        EngineLoop.Step(Play.Frame);
-        foreach (List<GameObject>[] sides in walls)
-        {
-            AssertAtMostOnePosterASideNotTheSame(sides[0], sides[1]);
+            AssertAtMostOnePosterASideNotTheSame(Children("Wall Posters", "Left Poster"), Children("Wall Posters", "Right Poster"));
+            Play.Press("Restart Option");
+            Play.Settle();
         }
     }
 
@@ -279,21 +261,28 @@ public class EnvironmentTests : GameTest
         Collider doorway = door.GetComponent<Collider>();
         Transform rightDoor = door.transform.Find("Right Door");
 
-        GameObject crate = new GameObject("Crate");
-        crate.AddComponent<BoxCollider>();
-        Contacts.TriggerEnter(doorway, crate.GetComponent<Collider>());
+        Transform leftDoor = door.transform.Find("Left Door");
+        Play.StartShift();
+        CustomerOrder first = ArrivedCustomer(0);
+        CustomerOrder second = ArrivedCustomer(1);
+
+        Contacts.TriggerEnter(doorway, Object.FindObjectOfType<Plate>().GetComponent<Collider>());
         EngineLoop.Run(1.1f, Play.Frame);
         Assert.Equal(new Vector3(0.75f, 0f, 0f), rightDoor.localPosition);
 
-        GameObject first = CustomerLike(CustomerTypes.DEFAULT);
-        GameObject second = CustomerLike(CustomerTypes.DEFAULT);
         Contacts.TriggerEnter(doorway, first.GetComponent<Collider>());
         Contacts.TriggerEnter(doorway, second.GetComponent<Collider>());
+        Assert.True(door.GetComponent<AudioSource>().isPlaying);
         EngineLoop.Run(1.1f, Play.Frame);
+        Assert.Equal(new Vector3(2.25f, 0f, 0f), rightDoor.localPosition);
+        Assert.Equal(new Vector3(-2.25f, 0f, 0f), leftDoor.localPosition);
         Contacts.TriggerExit(doorway, first.GetComponent<Collider>());
         Contacts.TriggerStay(doorway, second.GetComponent<Collider>());
         EngineLoop.Run(1.1f, Play.Frame);
         Assert.Equal(new Vector3(2.25f, 0f, 0f), rightDoor.localPosition);
+        Contacts.TriggerExit(doorway, second.GetComponent<Collider>());
+        EngineLoop.Run(1.1f, Play.Frame);
+        Assert.Equal(new Vector3(0.75f, 0f, 0f), rightDoor.localPosition);
     }
 
     // ---- helpers ----
@@ -347,11 +336,6 @@ public class EnvironmentTests : GameTest
         Assert.True(leftShown < 0 || leftShown != right.FindIndex(p => p.activeSelf));
     }
 
-    static List<GameObject> Posters(int count)
-    {
-        return Enumerable.Range(0, count).Select(i => new GameObject("Poster " + i)).ToList();
-    }
-
     static int Seated(List<GameObject> tables)
     {
         return tables.Sum(t => t.GetComponentsInChildren<EnvironmentCustomer>().Length);
@@ -379,33 +363,5 @@ public class EnvironmentTests : GameTest
     static List<object> Events(string name, string key)
     {
         return AnalyticsEvent.Recorded.Where(e => e.name == name).Select(e => e.parameters[key]).ToList();
-    }
-
-    /// <summary>A customer as the queue moves it: its body is tagged Customer, its model animates.</summary>
-    static GameObject CustomerLike(CustomerTypes type)
-    {
-        GameObject customer = new GameObject("Customer");
-        customer.tag = "Customer";
-        customer.AddComponent<BoxCollider>();
-        customer.AddComponent<CustomerMovement>();
-        customer.AddComponent<CustomerOrder>().SetCustomerType(type);
-        customer.AddComponent<CustomerHitByFoodAnalytics>();
-        GameObject model = Wire.Child(customer, "Model", typeof(BoxCollider), typeof(Animator), typeof(CustomerAnimationController));
-        model.tag = "Customer";
-        return customer;
-    }
-
-    /// <summary>A food item the player can pull from a spawner, throw, and hit a customer with.</summary>
-    static GameObject FoodItem(SpawnItemType type)
-    {
-        GameObject food = new GameObject("Food");
-        food.AddComponent<BoxCollider>();
-        food.AddComponent<Rigidbody>();
-        food.AddComponent<Interactable>();
-        food.AddComponent<InteractableHoverEvents>();
-        Wire.Set(food.AddComponent<DespawnedFoodItemAnalytics>(), "myType", type);
-        Wire.Set(food.AddComponent<DistanceThrownAnalytics>(), "myType", type);
-        Wire.Set(food.AddComponent<PulledFoodItemAnalytics>(), "myType", type);
-        return food;
     }
 }

@@ -23,6 +23,21 @@ public abstract class GameTest : IDisposable
         get { return Path.Combine(Application.streamingAssetsPath, "Runtime.dll"); }
     }
 
+    /// <summary>Runs frames until the customer at that counter spot has arrived and shows an order.</summary>
+    protected static CustomerOrder ArrivedCustomer(int spot)
+    {
+        for (int i = 0; i < 10000; i++)
+        {
+            GameObject customer = Operator.GetCurrentSceneCustomerQueue().GetCustomersAtCounter()[spot];
+            if (customer && customer.transform.GetChild(0).GetComponent<CustomerOrder>().GetOrderItem() != OrderType.NONE)
+            {
+                return customer.transform.GetChild(0).GetComponent<CustomerOrder>();
+            }
+            EngineLoop.Step(Play.Frame);
+        }
+        throw new InvalidOperationException("No customer arrived at spot " + spot);
+    }
+
     public void Dispose()
     {
         EngineLoop.Reset();

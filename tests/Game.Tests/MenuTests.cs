@@ -52,6 +52,8 @@ public class MenuTests : GameTest
         Assert.False(manager.activeSelf);
         Assert.NotNull(GameObject.Find("Engine Logo"));
         Assert.Null(GameObject.Find("School Logo"));
+        // The logos stand at the height of the player's head.
+        Assert.Equal(1.7f, GameObject.Find("Splash Logos").transform.position.y, 3);
 
         EngineLoop.Run(2f, Play.Frame);
         Assert.False(Child(canvas, "Studio Logo").activeSelf);
@@ -445,5 +447,12 @@ public class MenuTests : GameTest
         Assert.False(Child(tablet, "Home Button").activeSelf);
         Assert.False(roll.GetBool("Play"));
         Assert.False(Operator.GetGameManager().Paused());
+
+        // Dropped, it lands on the floor and goes back to where it lay.
+        Vector3 home = tablet.transform.position;
+        tablet.transform.position = new Vector3(1f, 0f, 1f);
+        Contacts.CollisionEnter(tablet.GetComponent<Collider>(), GameObject.Find("Floor").GetComponent<Collider>());
+        EngineLoop.Run(4.1f, Play.Frame);
+        Assert.True(Vector3.Distance(home, tablet.transform.position) < 1e-4f);
     }
 }
