@@ -332,12 +332,6 @@ public class CustomerTests : GameTest
         Play.StartShift();
     }
 
-    /// <summary>The tray standing ready on that side of the counter, or null.</summary>
-    static Tray TrayOn(Side side)
-    {
-        return Array.Find(Object.FindObjectsOfType<Tray>(), t => t.side == side && !t.isAccepted && t.transform.parent == null);
-    }
-
     /// <summary>A finished burger with these parts, cooked: the prefab of that combination, as Burger puts it in place of the last.</summary>
     static GameObject Food(ConstructedFoodTypes parts)
     {

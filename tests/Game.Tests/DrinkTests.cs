@@ -79,7 +79,7 @@ public class DrinkTests : GameTest
         Pour(cup, 3f);
         Assert.Equal(OrderType.SMALL_COLA, cup.GetComponent<DrinkType>().GetOrder());
 
-        Tray tray = MakeTray();
+        Tray tray = CounterTray();
         hand.Grab(cup);
         Contacts.TriggerExit(slot, cup.GetComponent<Collider>());
         hand.Release();
@@ -106,7 +106,7 @@ public class DrinkTests : GameTest
         Assert.True(stream.isStopped);
         Assert.Equal(ConstructedFoodTypes.UNFILLED_DRINK, cup.GetComponent<DrinkType>().GetConstructedFoodType());
 
-        Tray tray = MakeTray();
+        Tray tray = CounterTray();
         hand.Release();
         Contacts.TriggerEnter(tray.transform.GetChild(0).GetComponent<Collider>(), cup.GetComponent<Collider>());
         Assert.Equal(OrderType.NONE, tray.orderCarrying);
@@ -213,21 +213,5 @@ public class DrinkTests : GameTest
             }
         }
         return hits;
-    }
-
-    /// <summary>A tray with one slot, made of the game's Tray and TrayTrigger as the counter's trays are.</summary>
-    private static Tray MakeTray()
-    {
-        GameObject prefab = Prefabs.Make("Tray", root =>
-        {
-            root.AddComponent<BoxCollider>();
-            Wire.Set(root.AddComponent<Tray>(), "trayMeshes", new TrayMeshes[0]);
-            GameObject trigger = Wire.Child(root, "Tray Trigger", typeof(BoxCollider), typeof(TrayTrigger));
-            trigger.tag = "TrayTrigger";
-            trigger.GetComponent<BoxCollider>().isTrigger = true;
-            Wire.Set(trigger.GetComponent<TrayTrigger>(), "trayObjects", new List<TrayObjects> { new TrayObjects { orderType = OrderType.SMALL_COLA, scale = Vector3.one } });
-            Wire.Child(trigger, "Preview", typeof(MeshFilter));
-        });
-        return Object.Instantiate(prefab).GetComponent<Tray>();
     }
 }

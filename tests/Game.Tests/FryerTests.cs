@@ -45,24 +45,6 @@ public class FryerTests : GameTest
         return basket;
     }
 
-    static Tray MakeTray()
-    {
-        GameObject trayObject = EngineLoop.CreatePrefab("Test Tray", root =>
-        {
-            root.AddComponent<BoxCollider>();
-            Wire.Set(root.AddComponent<Tray>(), "trayMeshes", new TrayMeshes[0]);
-            GameObject slot = Wire.Child(root, "Tray Trigger", typeof(BoxCollider), typeof(TrayTrigger));
-            slot.tag = "TrayTrigger";
-            Wire.Child(slot, "Preview", typeof(MeshFilter));
-            Wire.Set(slot.GetComponent<TrayTrigger>(), "trayObjects", new List<TrayObjects>
-            {
-                new TrayObjects { orderType = OrderType.FRIES_SMALL, scale = new Vector3(1f, 1f, 1f) },
-                new TrayObjects { orderType = OrderType.FRIES_MEDIUM, scale = new Vector3(1.2f, 1.2f, 1.2f) },
-            });
-        });
-        return Object.Instantiate(trayObject).GetComponent<Tray>();
-    }
-
     [Fact]
     public void PlacedStationSpawnsABasketThatTheFrySpawnLoadsForItsCost()
     {
@@ -147,7 +129,7 @@ public class FryerTests : GameTest
         FryBoxSpawn spawn = GameObject.Find("Small Fry Box Spawn").GetComponent<FryBoxSpawn>();
         GameObject box = (GameObject)Wire.Get(spawn, "currentPickupObject");
         Assert.NotNull(box);
-        Hand hand = new GameObject("Right Hand").AddComponent<Hand>();
+        Hand hand = Operator.GetRightHand();
 
         hand.Grab(box);
         Contacts.TriggerExit(Col(box.transform), Col(spawn));
@@ -164,8 +146,8 @@ public class FryerTests : GameTest
         Assert.Equal(10u, hopper.GetCurrentFries());
         Assert.True(box.transform.Find("Fries").GetComponent<MeshRenderer>().enabled);
 
-        Tray tray = MakeTray();
-        Collider slot = tray.transform.Find("Tray Trigger").GetComponent<Collider>();
+        Tray tray = CounterTray();
+        Collider slot = tray.transform.Find("Tray Trigger 1").GetComponent<Collider>();
         Contacts.TriggerEnter(Col(box.transform), slot);
         Assert.Equal(OrderType.NONE, tray.orderCarrying);
         hand.Release(box);
@@ -265,8 +247,8 @@ public class FryerTests : GameTest
         Assert.True(boxes["Large"].GetComponent<FryBox>().IsFilled());
         Assert.Equal(0u, hopper.GetCurrentFries());
 
-        Tray tray = MakeTray();
-        Contacts.TriggerEnter(Col(boxes["Large"].transform), tray.transform.Find("Tray Trigger").GetComponent<Collider>());
+        Tray tray = CounterTray();
+        Contacts.TriggerEnter(Col(boxes["Large"].transform), tray.transform.Find("Tray Trigger 1").GetComponent<Collider>());
         Assert.Equal(OrderType.FRIES_LARGE, tray.orderCarrying);
         Assert.Equal(new Vector3(2.22f, 80f, 2.85f), boxes["Large"].transform.localScale);
 

@@ -38,6 +38,20 @@ public abstract class GameTest : IDisposable
         throw new InvalidOperationException("No customer arrived at spot " + spot);
     }
 
+    /// <summary>The tray standing ready on that side of the counter, or null.</summary>
+    protected static Tray TrayOn(Side side)
+    {
+        return Array.Find(UnityEngine.Object.FindObjectsOfType<Tray>(), t => t.side == side && !t.isAccepted && t.transform.parent == null);
+    }
+
+    /// <summary>The counter's left tray: the shift starts, and the counter sets it out once the first customer has arrived.</summary>
+    protected static Tray CounterTray()
+    {
+        Play.StartShift();
+        ArrivedCustomer(0);
+        return TrayOn(Side.LEFT);
+    }
+
     public void Dispose()
     {
         EngineLoop.Reset();

@@ -175,8 +175,7 @@ public class PlayerTests : GameTest
     {
         HighlighterSystem highlighter = HighlighterSystem.Instance;
         Mesh patty = new Mesh();
-        Transform place = Wire.Child(null, "Patty").transform;
-        place.position = new Vector3(1f, 1f, 1f);
+        Transform place = Operator.GetRightHand().transform;
 
         int first = highlighter.CreateNewHighlight(patty, place);
         int second = highlighter.CreateNewHighlight(patty, place);
@@ -197,7 +196,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void GrabPinchClearsTheShownHighlights()
     {
-        Transform place = Wire.Child(null, "Patty").transform;
+        Transform place = Operator.GetRightHand().transform;
         HighlighterSystem.Instance.CreateNewHighlight(new Mesh(), place);
         EngineLoop.Step(Play.Frame);
         Assert.Single(GameObject.FindGameObjectsWithTag("Highlighter"));
