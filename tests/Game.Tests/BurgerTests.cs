@@ -439,9 +439,9 @@ public class BurgerTests : GameTest
         EngineLoop.Run(1f, Play.Frame);
         Assert.False(fire == null);
 
-        // The level is restarted with the fire burning, as the end panel does.
-        Operator.GetActiveSceneController().LoadLevel(BuildSceneIndex.GAME_LEVEL, 0);
-        EngineLoop.Run(3f, Play.Frame);
+        // The level is restarted from the pause menu with the fire burning.
+        Play.Press("Restart Option");
+        Play.Settle();
         Assert.True(fire == null);
 
         // The room light is one of the scene's lights that fires dim.
