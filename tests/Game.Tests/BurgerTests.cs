@@ -55,7 +55,7 @@ public class BurgerTests : GameTest
 
     static GameObject FrontPatty()
     {
-        return ((List<GameObject>)Wire.Get(PattyDispenser(), "pattySpawnList"))[0];
+        return FrontItem(PattyDispenser());
     }
 
     static GameObject Spawned(string point)

@@ -181,7 +181,7 @@ public class CustomerTests : GameTest
     {
         StartLevelOneShift();
         BurgerPattySpawn dispenser = GameObject.Find("Bun Dispenser").GetComponent<BurgerPattySpawn>();
-        GameObject bun = ((List<GameObject>)Wire.Get(dispenser, "pattySpawnList"))[0];
+        GameObject bun = FrontItem(dispenser);
         Hand hand = Operator.GetRightHand();
         hand.Grab(bun);
         Contacts.TriggerExit(dispenser.GetComponent<Collider>(), bun.GetComponent<Collider>());

@@ -162,7 +162,7 @@ public class EnvironmentTests : GameTest
         // A patty pulled out of the grill's dispenser is reported once, however often it leaves it.
         Hand hand = Operator.GetRightHand();
         BurgerPattySpawn dispenser = GameObject.Find("Patty Dispenser").GetComponent<BurgerPattySpawn>();
-        GameObject food = ((List<GameObject>)Wire.Get(dispenser, "pattySpawnList"))[0];
+        GameObject food = FrontItem(dispenser);
         hand.Grab(food);
         Contacts.TriggerExit(food.GetComponent<Collider>(), dispenser.GetComponent<Collider>());
         Contacts.TriggerExit(food.GetComponent<Collider>(), dispenser.GetComponent<Collider>());

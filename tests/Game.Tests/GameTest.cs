@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,12 @@ public abstract class GameTest : IDisposable
             EngineLoop.Step(Play.Frame);
         }
         throw new InvalidOperationException("No customer arrived at spot " + spot);
+    }
+
+    /// <summary>The item at the front of a dispenser's queue, the one the player takes.</summary>
+    protected static GameObject FrontItem(BurgerPattySpawn dispenser)
+    {
+        return ((List<GameObject>)Wire.Get(dispenser, "pattySpawnList"))[0];
     }
 
     /// <summary>The tray standing ready on that side of the counter, or null.</summary>
