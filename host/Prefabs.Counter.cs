@@ -8,18 +8,20 @@ using TMPro;
 public static partial class Prefabs
 {
     /// <summary>
-    /// The two-slot service counter: score bar and tape, stars, customer count, the return-to-menu
-    /// triggers, a tray spawn point per side and a bun dispenser whose items cost money.
+    /// The two-slot service counter: score bar and tape, stars with their sound, customer count, the
+    /// return-to-menu triggers, a tray spawn point per side and a bun dispenser whose items cost money.
     /// </summary>
     public static GameObject ServiceCounter()
     {
         GameObject tray = CounterTray();
         GameObject costDisplay = Make("Cost Display", p => { p.AddComponent<TextMeshProUGUI>(); p.AddComponent<CostDisplay>(); });
         GameObject bun = BurgerIngredient("Bottom Bun", BurgerIngredientTypes.BOTTOM_BUN);
-        return Make("Service Counter", root =>
+        return Make("Service Counter", station =>
         {
-            root.AddComponent<AudioSource>();
-            ServiceCounter counter = root.AddComponent<ServiceCounter>();
+            // The counter sits on a child of the placed station, as the options counter does.
+            GameObject root = Wire.Child(station, "Counter", typeof(BoxCollider), typeof(AudioSource), typeof(ServiceCounter));
+            root.GetComponent<AudioSource>().clip = Clip("Star", 1f);
+            ServiceCounter counter = root.GetComponent<ServiceCounter>();
             Wire.Set(counter, "scoreBar", Wire.Child(root, "Score Bar", typeof(Image)).GetComponent<Image>());
             Wire.Set(counter, "scoreTape", Wire.Child(root, "Score Tape", typeof(RectTransform)).GetComponent<RectTransform>());
             Wire.Set(counter, "scoreTapeStartY", -0.5f);
@@ -112,7 +114,11 @@ public static partial class Prefabs
         return Make("Customer " + type, root =>
         {
             CustomerMovement movement = root.AddComponent<CustomerMovement>();
-            Wire.Set(movement, "myAudioReference", root.AddComponent<AudioSource>());
+            AudioSource voice = root.AddComponent<AudioSource>();
+            voice.clip = Clip("Customer Arrives", 1f);
+            Wire.Set(movement, "myAudioReference", voice);
+            Wire.Set(movement, "maleWaitingSound", Clip("Waiting Male", 1f));
+            Wire.Set(movement, "femaleWaitingSound", Clip("Waiting Female", 1f));
 
             GameObject body = Wire.Child(root, "Body", typeof(BoxCollider), typeof(Rigidbody), typeof(CustomerOrder), typeof(CustomerTypeSelector),
                 typeof(CustomerMaterials), typeof(CustomerScoreUpdating), typeof(CustomerTimeOutAnalytics), typeof(CustomerOrderCompletionAnalytics),
@@ -161,6 +167,10 @@ public static partial class Prefabs
             Wire.Set(pickup, "myParticles", pickupObject.GetComponent<ParticleSystem>());
             Wire.Set(pickup, "goodOrderColor", new Color32(0, 255, 0, 255));
             Wire.Set(pickup, "badOrderColor", new Color32(255, 0, 0, 255));
+            foreach (string line in new[] { "goodOrderSoundMale", "goodOrderSoundFemale", "badOrderSoundMale", "badOrderSoundFemale" })
+            {
+                Wire.Set(pickup, line, Clip(line, 1f));
+            }
             Wire.Set(order, "myPickupReference", pickup);
             Wire.Set(movement, "myPickupReference", pickup);
 
@@ -168,10 +178,19 @@ public static partial class Prefabs
             Wire.Child(body, "Anger Smoke", typeof(ParticleSystem)).tag = "Anger";
 
             CustomerScoreUpdating score = body.GetComponent<CustomerScoreUpdating>();
-            GameObject popup = Wire.Child(body, "Score Popup");
-            Wire.Set(score, "mySaleSubTotal", Wire.Child(popup, "Sale", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+            GameObject popup = Wire.Child(body, "Score Popup", typeof(AudioSource));
+            popup.GetComponent<AudioSource>().clip = Clip("Sale", 1f);
+            Wire.Set(score, "mySound", popup.GetComponent<AudioSource>());
+            // The sale label and the bad-order image are held by their constraints until the score lets them go.
+            GameObject sale = Wire.Child(popup, "Sale", typeof(TextMeshProUGUI), typeof(Rigidbody2D));
+            sale.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+            Wire.Set(score, "mySaleSubTotal", sale.GetComponent<TextMeshProUGUI>());
+            Wire.Set(score, "myScoreRigidbody", sale.GetComponent<Rigidbody2D>());
             Wire.Set(score, "myTipTotal", Wire.Child(popup, "Tip", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
-            Wire.Set(score, "myBadImage", Wire.Child(popup, "Bad Order", typeof(Image)).GetComponent<Image>());
+            GameObject bad = Wire.Child(popup, "Bad Order", typeof(Image), typeof(Rigidbody2D));
+            bad.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+            Wire.Set(score, "myBadImage", bad.GetComponent<Image>());
+            Wire.Set(score, "myBadImageRigidbody", bad.GetComponent<Rigidbody2D>());
         });
     }
 }

@@ -39,6 +39,7 @@ public static partial class Prefabs
             Wire.Set(tilt, "endRotationX", -20f);
 
             Wire.Set(fountain, "myParticleReference", fountainObject.GetComponent<ParticleSystem>());
+            fountainObject.GetComponent<AudioSource>().clip = Clip("Drink Pour", 2f);
             Wire.Set(fountain, "myAudio", fountainObject.GetComponent<AudioSource>());
             Wire.Set(fountain, "myFillCostUI", fillCost.GetComponent<SpawnCostFillUI>());
             Wire.Set(fountain, "colaColor", GlobalConstants.COLA);

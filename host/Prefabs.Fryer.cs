@@ -7,7 +7,8 @@ using TMPro;
 public static partial class Prefabs
 {
     /// <summary>
-    /// The fry station (FRYER_STATION_SINGLE): one fryer with its oil and basket, the fry spawn that
+    /// The fry station (FRYER_STATION_SINGLE): one fryer with its oil (which launches other food
+    /// dropped in it, trailing rocket particles) and basket, the fry spawn that
     /// loads an empty basket, the hopper with its pile, and a spawn point for each fry box size.
     /// StationWaypoint starts it through the root's FryStation.
     /// </summary>
@@ -15,6 +16,7 @@ public static partial class Prefabs
     {
         GameObject basket = FryBasketPrefab();
         GameObject costDisplay = FryCostDisplayPrefab();
+        GameObject rocket = Make("Rocket Particles", p => p.AddComponent<ParticleSystem>());
         return Make("Fry Station", root =>
         {
             FryStation station = root.AddComponent<FryStation>();
@@ -31,6 +33,7 @@ public static partial class Prefabs
             Wire.Set(oil, "myAttachPoint", Wire.Child(oilObject, "Basket Attach Point").transform);
             Wire.Set(oil, "myAudio", sizzle);
             Wire.Set(oil, "myBubblesParticles", Wire.Child(oilObject, "Bubbles", typeof(ParticleSystem)).GetComponent<ParticleSystem>());
+            Wire.Set(oil, "rocketParticlePrefab", rocket);
             GameObject basketSpawnPoint = Wire.Child(fryerObject, "Basket Spawn Point");
             basketSpawnPoint.transform.localPosition = new Vector3(0f, 0.3f, 0.4f);
             Fryer fryer = fryerObject.GetComponent<Fryer>();
@@ -72,6 +75,7 @@ public static partial class Prefabs
                 string size = sizes[i].ToString().Substring(0, 1) + sizes[i].ToString().Substring(1).ToLower();
                 GameObject boxSpawnObject = Wire.Child(root, size + " Fry Box Spawn", typeof(BoxCollider), typeof(FryBoxSpawn), typeof(SpawnCostUI));
                 boxSpawnObject.tag = "SpawnPoint";
+                boxSpawnObject.GetComponent<BoxCollider>().isTrigger = true;
                 boxSpawnObject.transform.localPosition = new Vector3(1.2f, 0.9f, -0.3f + 0.3f * i);
                 Wire.Set(boxSpawnObject.GetComponent<SpawnCostUI>(), "costDisplayPrefab", costDisplay);
                 FryBoxSpawn boxSpawn = boxSpawnObject.GetComponent<FryBoxSpawn>();

@@ -81,6 +81,7 @@ public class CustomerTests : GameTest
         Assert.False(((GameObject)Wire.Get(counter, "twoStar")).activeSelf);
         EngineLoop.Step(Play.Frame);
         Assert.Equal(sale.ToString("C2"), customer.transform.Find("Score Popup/Sale").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal(RigidbodyConstraints2D.None, customer.transform.Find("Score Popup/Sale").GetComponent<Rigidbody2D>().constraints);
 
         // The happy customer leaves for the departing spot on their side; a new tray stands ready there.
         EngineLoop.Run(2.1f, Play.Frame);
@@ -104,6 +105,7 @@ public class CustomerTests : GameTest
 
         Assert.Equal(0f, Operator.GetActiveSceneScoreTracker().GetSceneTotalSale());
         Assert.True(customer.transform.Find("Score Popup/Bad Order").GetComponent<Image>().enabled);
+        Assert.Equal(RigidbodyConstraints2D.None, customer.transform.Find("Score Popup/Bad Order").GetComponent<Rigidbody2D>().constraints);
         SceneController controller = Operator.GetActiveSceneController();
         Assert.Equal(1, controller.GetComponent<SceneCustomerOrderTracking>().GetCustomerHappiness().angryCustomers);
         Assert.Equal(1, controller.GetFailedOrderStreak());

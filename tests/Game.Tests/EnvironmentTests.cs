@@ -152,10 +152,11 @@ public class EnvironmentTests : GameTest
     }
 
     [Fact]
-    public void FoodHittingACustomerTheDistanceThrownAndAPulledItemAreEachReportedOnce()
+    public void FoodHittingACustomerTheDistanceThrownAPulledAndALaunchedItemAreEachReportedOnce()
     {
+        // Day 5 has the grill's patties and the fryer's oil.
         Play.EnterMainMenu();
-        Play.LoadLevel(1);
+        Play.LoadLevel(5);
         Play.StartShift();
         CustomerOrder customer = ArrivedCustomer(0);
 
@@ -183,10 +184,24 @@ public class EnvironmentTests : GameTest
         EngineLoop.Step(Play.Frame);
         Assert.Equal(new object[] { "BURGER PATTY : 5.099m" }, Events("Food Thrown Distance", "Food Item"));
 
-        // The level's pulled items are reported when it ends, here by going back to the menu.
+        // Dropped into the fryer's oil, the patty is launched straight up and removed 30 s later.
+        Collider oil = Object.FindObjectOfType<FryOil>().GetComponent<Collider>();
+        Contacts.TriggerEnter(food.GetComponent<Collider>(), oil);
+        Contacts.TriggerEnter(food.GetComponent<Collider>(), oil);
+        Assert.Equal(new Vector3(0f, 5.5f, 0f), food.GetComponent<Rigidbody>().velocity);
+        Assert.False(food.GetComponent<Rigidbody>().useGravity);
+        Assert.NotNull(food.transform.Find("Rocket Particles(Clone)"));
+        Assert.Equal(new object[] { "BURGER PATTY" }, Events("Food Items Launched", "Food"));
+        EngineLoop.Run(29.5f, 0.1f);
+        Assert.True(food);
+        EngineLoop.Run(1f, 0.1f);
+        Assert.False(food);
+
+        // The level's pulled and launched items are reported when it ends, here by going back to the menu.
         Play.Press("Main Menu Option");
         Play.Settle();
-        Assert.Equal(new object[] { "0 : BURGER PATTY - 1" }, Events("Pulled Food Items Per Level", "Level"));
+        Assert.Equal(new object[] { "4 : BURGER PATTY - 1" }, Events("Pulled Food Items Per Level", "Level"));
+        Assert.Equal(new object[] { "4 : BURGER PATTY - 1" }, Events("Food Items Launched Out Per Level", "Level - Food"));
     }
 
     // ---- the rules those jobs rest on ----

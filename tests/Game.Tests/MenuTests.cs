@@ -301,7 +301,7 @@ public class MenuTests : GameTest
         Play.EnterMainMenu();
         Play.LoadLevel(1);
         GameObject option = GameObject.Find("Main Menu Option");
-        Collider counter = Object.FindObjectOfType<OptionsStation>().GetComponent<Collider>();
+        Collider options = Object.FindObjectOfType<OptionsStation>().GetComponent<Collider>();
 
         GameObject pauseMenu = GameObject.Find("Pause Menu");
         PlayerHand().Grab(pauseMenu);
@@ -311,14 +311,18 @@ public class MenuTests : GameTest
         Assert.True(pauseMenu.GetComponent<Rigidbody>().isKinematic);
         PlayerHand().Release(pauseMenu);
 
-        Contacts.TriggerEnter(option.GetComponent<Collider>(), counter);
-        Assert.False(option.transform.Find("Highlight").gameObject.activeSelf);
-        Play.Press("Main Menu Option");
-        Play.Settle();
-        Assert.Equal(BuildSceneIndex.GAME_LEVEL, Operator.GetGameManager().GetCurrentLevel());
+        // Resting on the options counter or the service counter, the option does nothing.
+        foreach (Collider counter in new[] { options, Object.FindObjectOfType<ServiceCounter>().GetComponent<Collider>() })
+        {
+            Contacts.TriggerEnter(option.GetComponent<Collider>(), counter);
+            Assert.False(option.transform.Find("Highlight").gameObject.activeSelf);
+            Play.Press("Main Menu Option");
+            Play.Settle();
+            Assert.Equal(BuildSceneIndex.GAME_LEVEL, Operator.GetGameManager().GetCurrentLevel());
 
-        Contacts.TriggerExit(option.GetComponent<Collider>(), counter);
-        Assert.True(option.transform.Find("Highlight").gameObject.activeSelf);
+            Contacts.TriggerExit(option.GetComponent<Collider>(), counter);
+            Assert.True(option.transform.Find("Highlight").gameObject.activeSelf);
+        }
         Play.Press("Main Menu Option");
         Play.Settle();
         Assert.Equal(BuildSceneIndex.MAIN_MENU, Operator.GetGameManager().GetCurrentLevel());

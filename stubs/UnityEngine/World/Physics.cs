@@ -26,7 +26,8 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0
+        None = 0,
+        FreezeAll = 7
     }
 
     public enum QueryTriggerInteraction
