@@ -751,9 +751,9 @@ static class LevelData
         Buffer.BlockCopy(filedata, 0, tempscores2, 0, filedata.Length);
         filedata = gamesaveinput.ReadBytes(filedata.Length);
         Buffer.BlockCopy(filedata, 0, tempscores3, 0, filedata.Length);
-        // The index goes up to the count stored in the file. A file with more entries than there
-        // are loaded levels indexes past the table.
-        for (int i = 0; i < filenum; ++i)
+        // The index goes up to the count stored in the file or the number of loaded levels,
+        // whichever is smaller, so entries for levels not loaded are skipped.
+        for (int i = 0; i < filenum && i < stageLevelCompletion.Count; ++i)
         {
             LevelCompletedData tempdata = new LevelCompletedData();
             tempdata = stageLevelCompletion[i];

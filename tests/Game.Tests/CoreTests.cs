@@ -81,6 +81,25 @@ public class CoreTests : GameTest
     }
 
     [Fact]
+    public void SaveWithMoreLevelsThanLoadedKeepsTheLoadedLevelsProgress()
+    {
+        // A save written when there were thirteen levels: 13 states, then three blocks of 13 scores.
+        using (BinaryWriter save = new BinaryWriter(File.Open(SavePath, FileMode.Create)))
+        {
+            save.Write(13);
+            for (int i = 0; i < 13; i++) save.Write((int)LevelCompletedState.TWOSTAR);
+            for (int i = 0; i < 39; i++) save.Write(7f);
+        }
+
+        Play.Boot();
+        Assert.Equal(12, LevelData.GetLevelCount());
+        Assert.Equal(LevelCompletedState.TWOSTAR, LevelData.GetLevelCompletionState(11));
+        Assert.Equal(7f, LevelData.GetLevelTopScore(11));
+        Play.EnterMainMenu();
+        Assert.Equal(BuildSceneIndex.MAIN_MENU, Operator.GetGameManager().GetCurrentLevel());
+    }
+
+    [Fact]
     public void PauseStopsTheClockAndTheQueueUntilUnpaused()
     {
         Play.EnterMainMenu();
