@@ -735,7 +735,7 @@ static class LevelData
         }
         // Layout, matching SaveOutGameSaveData: an int count N, N int completion states, then
         // three blocks of N floats for the top, second and third scores.
-        BinaryReader gamesaveinput = new BinaryReader(File.Open(BuildLevelCompletionFileName(), FileMode.Open, FileAccess.Read));
+        using BinaryReader gamesaveinput = new BinaryReader(File.Open(BuildLevelCompletionFileName(), FileMode.Open, FileAccess.Read));
         int filenum = gamesaveinput.ReadInt32();
         byte[] filedata = new byte[filenum * sizeof(int)];
         int[] tempstates = new int[filenum];
