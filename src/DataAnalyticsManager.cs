@@ -63,9 +63,14 @@ public static class DataAnalyticsManager
             if (aResult == AnalyticsResult.Ok)
                 results = true;
 
-            // Only the served-item table is renewed on a new session. The other session counters
-            // keep their values across StartGame calls.
+            // Every session counter starts again from zero on a new session.
             totalFoodItemServedCorrectlyInSession = new Dictionary<SpawnItemType, int>();
+            totalLevelsPlayedInSession = 0;
+            totalLevelCompletionStarEarnedInSession = 0;
+            totalScoreAccumulatedInSession = 0;
+            totalGoodOrderCompletedInSession = 0;
+            totalPassingOrderCompletedInSession = 0;
+            totalFailedOrderInSession = 0;
         }
 
         return results;
@@ -87,21 +92,21 @@ public static class DataAnalyticsManager
                 });
 
             //Analytics Event
-            aResult &= AnalyticsEvent.Custom("Total Stars Earned in Session",
+            aResult |= AnalyticsEvent.Custom("Total Stars Earned in Session",
                 new Dictionary<string, object>
                 {
                     {"Star Count", totalLevelCompletionStarEarnedInSession }
                 });
 
             //Analytics Event
-            aResult &= AnalyticsEvent.Custom("Total Score in Session",
+            aResult |= AnalyticsEvent.Custom("Total Score in Session",
                 new Dictionary<string, object>
                 {
                     {"Total Score", totalScoreAccumulatedInSession }
                 });
 
             //Analytics Event
-            aResult &= AnalyticsEvent.Custom("Total Order Completion in Session",
+            aResult |= AnalyticsEvent.Custom("Total Order Completion in Session",
                 new Dictionary<string, object>
                 {
                     {"Total Good Orders Completed", totalGoodOrderCompletedInSession },
@@ -116,7 +121,7 @@ public static class DataAnalyticsManager
                 var tempstring = item.Key.ToString();
                 tempstring = Deenumerate(tempstring);
                 //Analytics Event
-                aResult &= AnalyticsEvent.Custom("Total Food Item Order Completion in Session",
+                aResult |= AnalyticsEvent.Custom("Total Food Item Order Completion in Session",
                     new Dictionary<string, object>
                     {
                         {"Data", string.Format("{0} - {1}", tempstring, item.Value.ToString("D0")) }
@@ -124,7 +129,7 @@ public static class DataAnalyticsManager
             }
 
             //Analytics Event
-            aResult &= AnalyticsEvent.GameOver(); //Ends game
+            aResult |= AnalyticsEvent.GameOver(); //Ends game
 
             if (aResult == AnalyticsResult.Ok)
                 results = true;
@@ -204,21 +209,20 @@ public static class DataAnalyticsManager
 
             // True only when both the completion event and every per-level report returned true.
             results &= UpdatePerLevelItems(levelid);
-        }
 
-
-        //Update the amount of star completed
-        switch (levelstate)
-        {
-            case LevelCompletedState.ONESTAR:
-                totalLevelCompletionStarEarnedInSession++;
-                break;
-            case LevelCompletedState.TWOSTAR:
-                totalLevelCompletionStarEarnedInSession += 2;
-                break;
-            case LevelCompletedState.THREESTAR:
-                totalLevelCompletionStarEarnedInSession += 3;
-                break;
+            //Update the amount of star completed
+            switch (levelstate)
+            {
+                case LevelCompletedState.ONESTAR:
+                    totalLevelCompletionStarEarnedInSession++;
+                    break;
+                case LevelCompletedState.TWOSTAR:
+                    totalLevelCompletionStarEarnedInSession += 2;
+                    break;
+                case LevelCompletedState.THREESTAR:
+                    totalLevelCompletionStarEarnedInSession += 3;
+                    break;
+            }
         }
 
         return results;
@@ -336,7 +340,7 @@ public static class DataAnalyticsManager
                 var tempstring = a.Key.ToString();
                 tempstring = Deenumerate(tempstring);
                 //Analytics Event
-                aResult &= AnalyticsEvent.Custom("Pulled Food Items Per Level",
+                aResult |= AnalyticsEvent.Custom("Pulled Food Items Per Level",
                     new Dictionary<string, object>
                     {
                     {"Level", string.Format("{0} : {1} - {2}", levelid.ToString("D0"), tempstring, a.Value.ToString("D0")) }
@@ -393,7 +397,7 @@ public static class DataAnalyticsManager
                 var tempstring = a.Key.ToString();
                 tempstring = Deenumerate(tempstring);
                 //Analytics Event
-                aResult &= AnalyticsEvent.Custom("Despawned Food Items Per Level",
+                aResult |= AnalyticsEvent.Custom("Despawned Food Items Per Level",
                     new Dictionary<string, object>
                     {
                     {"Level", string.Format("{0} : {1} - {2}", levelid.ToString("D0"), tempstring, a.Value.ToString("D0")) }
@@ -446,14 +450,14 @@ public static class DataAnalyticsManager
             AnalyticsResult aResult = 0;
 
             //Analytics Event
-            aResult &= AnalyticsEvent.Custom("Burnt Burgers Per Level",
+            aResult |= AnalyticsEvent.Custom("Burnt Burgers Per Level",
                 new Dictionary<string, object>
                 {
                     {"Level", string.Format("{0} - {1}", levelid.ToString("D0"), burgerPattiesBurntPerLevel.ToString("D0")) }
                 });
 
             //Analytics Event
-            aResult &= AnalyticsEvent.Custom("Burnt Fries Per Level",
+            aResult |= AnalyticsEvent.Custom("Burnt Fries Per Level",
                 new Dictionary<string, object>
                 {
                     {"Level", string.Format("{0} - {1}", levelid.ToString("D0"), fryBatchesBurntPerLevel.ToString("D0")) }
@@ -620,7 +624,7 @@ public static class DataAnalyticsManager
                 var tempstring = a.Key.ToString();
                 tempstring = Deenumerate(tempstring);
 
-                aResult &= AnalyticsEvent.Custom("Customers Timed Out Per Level",
+                aResult |= AnalyticsEvent.Custom("Customers Timed Out Per Level",
                 new Dictionary<string, object>
                 {
                     {"Level - Customer", string.Format("{0} : {1} - {2}", levelid.ToString("D0"), tempstring, a.Value.ToString("D0")) }
@@ -649,7 +653,7 @@ public static class DataAnalyticsManager
             var foodstring = newitem.ToString();
             foodstring = Deenumerate(foodstring);
 
-            aResult &= AnalyticsEvent.Custom("Food Items Launched",
+            aResult |= AnalyticsEvent.Custom("Food Items Launched",
             new Dictionary<string, object>
             {
                     {"Food", foodstring }
@@ -681,7 +685,7 @@ public static class DataAnalyticsManager
                 var tempstring = a.Key.ToString();
                 tempstring = Deenumerate(tempstring);
                 //Analytics Event
-                aResult &= AnalyticsEvent.Custom("Food Items Launched Out Per Level",
+                aResult |= AnalyticsEvent.Custom("Food Items Launched Out Per Level",
                     new Dictionary<string, object>
                     {
                     {"Level - Food", string.Format("{0} : {1} - {2}", levelid.ToString("D0"), tempstring, a.Value.ToString("D0")) }
