@@ -73,7 +73,7 @@ public class HandWatch : MonoBehaviour
         float minuteangle = System.DateTime.Now.Minute * 6.0f;
         //use hour angle later in the game after we know how to follow time
         float hourangle = System.DateTime.Now.Hour > 11 ? (System.DateTime.Now.Hour - 12) / 12.0f : System.DateTime.Now.Hour / 12.0f;
-        hourangle *= 30.0f; //set up will add to the end result
+        hourangle *= 360.0f; //set up will add to the end result
         hourangle += System.DateTime.Now.Minute * 0.5f; //how much each minute moves
 
 

@@ -42,6 +42,9 @@ public class TutorialHoverButton : MonoBehaviour
     {
         bool opponentBeingUser = false;
 
+        // A hand turned off or destroyed inside the trigger sends no exit, so it is dropped here.
+        handsInMyArea.RemoveAll(hand => !hand || !hand.activeInHierarchy);
+
         if (myOpponent)
         {
             opponentBeingUser = myOpponent.IsInteracting();

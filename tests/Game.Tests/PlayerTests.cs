@@ -171,6 +171,27 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void AHandLostInsideTheNextButtonStopsFillingItAndNoLongerBlocksTheOther()
+    {
+        Play.EnterMainMenu();
+        Operator.GetPlayerHead().transform.LookAt(GameObject.Find("Tutorial Point Left").transform.position);
+        EngineLoop.Run(3f, Step);
+        Transform bot = GameObject.Find("Tutorial Bot Left").transform;
+        BoxCollider next = bot.Find("Next Button").GetComponent<BoxCollider>();
+        BoxCollider previous = bot.Find("Previous Button").GetComponent<BoxCollider>();
+        UnityEngine.Contacts.TriggerStay(next, Operator.GetRightHand().GetComponent<BoxCollider>());
+        EngineLoop.Run(1f, Step);
+
+        // Tracking is lost: the hand is hidden inside the button and no exit comes.
+        Operator.GetRightHand().gameObject.SetActive(false);
+        UnityEngine.Contacts.TriggerStay(previous, Operator.GetLeftHand().GetComponent<BoxCollider>());
+        EngineLoop.Run(2f, Step);
+        Assert.Equal(0f, next.GetComponent<Image>().fillAmount);
+        Assert.Equal("Hi.", BotText("Left").text);
+        Assert.True(previous.GetComponent<Image>().fillAmount > 0.5f);
+    }
+
+    [Fact]
     public void HighlighterHandsOutAndTakesBackHighlightsByIndex()
     {
         HighlighterSystem highlighter = HighlighterSystem.Instance;
@@ -211,6 +232,7 @@ public class PlayerTests : GameTest
     {
         Transform minute = Operator.GetLeftHand().transform.Find("LeftHand Model/LeftHand Watch Open/Watch/Minute Hand");
         Assert.True(ShowsRealMinute(minute));
+        Assert.True(ShowsRealHour(minute.parent.Find("Hour Hand")));
 
         Play.EnterMainMenu();
         Play.LoadLevel(1);
@@ -286,5 +308,12 @@ public class PlayerTests : GameTest
     {
         return Quaternion.Angle(Quaternion.Euler(0f, 0f, DateTime.Now.Minute * 6f), minute.localRotation) < 0.1f
             || Quaternion.Angle(Quaternion.Euler(0f, 0f, DateTime.Now.AddMinutes(-1).Minute * 6f), minute.localRotation) < 0.1f;
+    }
+
+    /// <summary>30 degrees an hour on a twelve-hour face, plus half a degree a minute.</summary>
+    static bool ShowsRealHour(Transform hour)
+    {
+        return new[] { DateTime.Now, DateTime.Now.AddMinutes(-1) }.Any(t =>
+            Quaternion.Angle(Quaternion.Euler(0f, 0f, t.Hour % 12 * 30f + t.Minute * 0.5f), hour.localRotation) < 0.1f);
     }
 }
