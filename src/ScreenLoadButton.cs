@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 public class ScreenLoadButton : MonoBehaviour
 {
-    private bool isLoadingComplete;
+    // True while no load is under way, so a press starts one only then.
+    private bool isLoadingComplete = true;
 
     [SerializeField] private int sceneToLoadIndex = 0;
 
@@ -29,7 +30,8 @@ public class ScreenLoadButton : MonoBehaviour
             Debug.Log("Button was pressed.");
         }
 
-        StartCoroutine(LoadNewScene(sceneToLoadIndex));
+        if (isLoadingComplete)
+            StartCoroutine(LoadNewScene(sceneToLoadIndex));
     }
 
     private IEnumerator LoadNewScene(int scenetoload)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Audio;
@@ -416,8 +417,13 @@ public class MenuTests : GameTest
         GameObject button = GameObject.Find("Scene Load Button");
         Assert.False(SceneManager.GetSceneByBuildIndex((int)BuildSceneIndex.MAIN_MENU).isLoaded);
         button.GetComponent<HoverButton>().Press(PlayerHand());
+        button.GetComponent<HoverButton>().Release(PlayerHand());
+        EngineLoop.Step(Play.Frame);
+        // A second press while the scene is still loading loads nothing more.
+        button.GetComponent<HoverButton>().Press(PlayerHand());
         EngineLoop.Run(1f, Play.Frame);
         Assert.True(SceneManager.GetSceneByBuildIndex((int)BuildSceneIndex.MAIN_MENU).isLoaded);
+        Assert.Equal(1, Enumerable.Range(0, SceneManager.sceneCount).Count(i => SceneManager.GetSceneAt(i).buildIndex == (int)BuildSceneIndex.MAIN_MENU));
         Assert.Equal(Color.clear, button.GetComponent<Image>().color);
     }
 
