@@ -25,12 +25,12 @@ public class LevelTile : MonoBehaviour
     private void Awake()
     {
         // Stories are built once and shared; they are rebuilt only when the array length no longer
-        // matches the level count.
-        if(LevelStories.Length != LevelData.GetLevelCount()|| LevelStories == null)
+        // matches the level count, or twelve when there are fewer levels.
+        if(LevelStories.Length != Mathf.Max(LevelData.GetLevelCount(), 12)|| LevelStories == null)
         {
-            // Twelve stories are written below, so a level count under 12 throws here, and any
-            // level past 12 keeps a null story.
-            LevelStories = new string[LevelData.GetLevelCount()];
+            // Twelve stories are written below, so the array holds at least twelve, and any level
+            // past 12 keeps a null story.
+            LevelStories = new string[Mathf.Max(LevelData.GetLevelCount(), 12)];
             LevelStories[0] = "There's only one way to kick things off at your new job and that's by learning how to make the all-time classic, Original Burger. If you're gonna start somewhere this is the best way to start. Especially considering this is the only burger we can serve.";
             LevelStories[1] = "It looks like you're getting the hang of this. Not only that, but it looks like we made just enough money to double things up. It's time to bring in the long-forgotten menu item, the double burger. With this bad boy, you'll be asking for seconds.";
             LevelStories[2] = "Things are starting to pick up. It is time to bring back all the long forgotten burgers. Make sure you don't burn anything!";
