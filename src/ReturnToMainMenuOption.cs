@@ -17,9 +17,8 @@ public class ReturnToMainMenuOption : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         GameObject current = other.gameObject;
-        // Walks up from the touching collider; the scene root itself is never checked because the
-        // loop stops once there is no parent.
-        while(current.transform.parent)
+        // Walks up from the touching collider to the scene root, the root included.
+        while(current)
         {
             if (current.gameObject.GetComponent<OptionsStation>() ||
                 current.gameObject.GetComponent<ServiceCounter>())
@@ -30,13 +29,13 @@ public class ReturnToMainMenuOption : MonoBehaviour
                 return;
             }
 
-            current = current.transform.parent.gameObject;
+            current = current.transform.parent ? current.transform.parent.gameObject : null;
         }
     }
     private void OnTriggerExit(Collider other)
     {
         GameObject current = other.gameObject;
-        while (current.transform.parent)
+        while (current)
         {
             if (current.gameObject.GetComponent<OptionsStation>() ||
                 current.gameObject.GetComponent<ServiceCounter>())
@@ -46,7 +45,7 @@ public class ReturnToMainMenuOption : MonoBehaviour
                 return;
             }
 
-            current = current.transform.parent.gameObject;
+            current = current.transform.parent ? current.transform.parent.gameObject : null;
         }
     }
     #endregion
