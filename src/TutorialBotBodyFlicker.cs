@@ -82,12 +82,13 @@ public class TutorialBotBodyFlicker : MonoBehaviour
         }
         else
         {
-            // While disabled, state is reset and the normal materials are reapplied every frame.
+            // While disabled, state is reset and a blink cut short gets the normal materials back.
+            bool wasFlickering = isFlickering;
             flickerTimer = 1f;
             isFlickering = false;
             unFlickerDelay = 0f;
 
-            if (myBody)
+            if (wasFlickering && myBody)
             {
                 if (bodyMaterial)
                 {
@@ -137,6 +138,13 @@ public class TutorialBotBodyFlicker : MonoBehaviour
 
 
                     myBody.materials = mats;
+
+                    // Outside a blink these faded copies are the normal materials a blink restores.
+                    if (!isFlickering)
+                    {
+                        bodyMaterial = mats[0];
+                        accessoryMaterial = mats[1];
+                    }
                 }
             }
         }

@@ -192,6 +192,23 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void AFadedBotStaysFadedWhileStillAndAfterABlink()
+    {
+        Play.EnterMainMenu();
+        GameObject bot = GameObject.Find("Tutorial Bot Left");
+        TutorialBotBodyFlicker flicker = bot.GetComponent<TutorialBotBodyFlicker>();
+        EngineLoop.Step(Play.Frame);
+        flicker.AdjustMeshTransparency(0.5f);
+        EngineLoop.Run(0.5f, Step);
+        Assert.All(bot.GetComponent<MeshRenderer>().materials, m => Assert.Equal(0.5f, m.GetColor("_Color").a));
+
+        // The first blink comes a second after flickering starts and lasts a sixteenth of a second.
+        flicker.StartFlicker();
+        EngineLoop.Run(1.5f, Step);
+        Assert.All(bot.GetComponent<MeshRenderer>().materials, m => Assert.Equal(0.5f, m.GetColor("_Color").a));
+    }
+
+    [Fact]
     public void HighlighterHandsOutAndTakesBackHighlightsByIndex()
     {
         HighlighterSystem highlighter = HighlighterSystem.Instance;
