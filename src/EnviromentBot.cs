@@ -23,8 +23,8 @@ public class EnviromentBot : MonoBehaviour
     // This is named differently so you don't trip up and use the wrong one
     public static bool IsPrime(uint newnumber)
     {
-        // Start by assuming you have the number in question
-        bool isafactor = true;
+        // Start by assuming you have the number in question; 0 and 1 are not prime
+        bool isafactor = newnumber > 1;
 
         // we don't want to awkwardly evaluate for 0,2,3
         if (newnumber > 3)
@@ -43,7 +43,7 @@ public class EnviromentBot : MonoBehaviour
                 if ((newnumber % currentvalue) == 0)
                 {
                     // Trial division by odd numbers up to the square root, e.g. 49 stops at 7;
-                    // values 0 to 3, including 0 and 1, return true.
+                    // values 2 and 3 return true, 0 and 1 false.
                     isafactor = false;
                     break;
                 }

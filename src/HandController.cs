@@ -259,6 +259,12 @@ public class HandController : MonoBehaviour
     //used to toggle between hands
     public void SwapHands(bool isrighthanded)
     {
+        // The current handedness again changes nothing.
+        if (isrighthanded == isRightHanded)
+        {
+            return;
+        }
+
         // Branches on the old isRightHanded, before it is overwritten at the end. The models for
         // the previous handedness are turned off and the other set is turned on in the current
         // pose.
@@ -377,8 +383,7 @@ public class HandController : MonoBehaviour
                 }
                 break;
         }
-        // Stored last because every branch above reads the previous value. The argument is not
-        // compared to it, so passing the current handedness still flips the models.
+        // Stored last because every branch above reads the previous value.
         isRightHanded = isrighthanded;
     }
 

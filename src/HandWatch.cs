@@ -139,8 +139,8 @@ public class HandWatch : MonoBehaviour
     //split off from ondisable, destroy to reduce copy/past code
     private void DeactivateEventListener(GameClock tempclock)
     {
-        // Only TimeRemaining is removed. The Destroying handler stays registered on the clock.
         tempclock.TimeRemaining -= new GameClock._RemainingTime(UpdateRemainingTime); //if already estblished, remove
+        tempclock.Destroying -= new GameClock._GameTimer(IsClockDestroyed);
         UpdateRemainingTime(0.0f); //reset 
         isAttached = false;
         clockLookupTimer = 1.0f;

@@ -39,14 +39,14 @@ public class PlayerTutorialLookAt : MonoBehaviour
                 if (raylist.Length > 0)
                 {
                     //determine which target the user most wants to look at
-                    float aimdegree = -1.0f;
+                    float aimdegree = float.MaxValue;
                     int bestguess = -1;
                     for (int i = 0; i < raylist.Length; i++)
                     {
-                        // Picks the hit farthest along the view direction. Because all hits are on
-                        // one ray, this is the farthest hit, not the nearest.
+                        // Picks the hit nearest along the view direction, the one not hidden
+                        // behind another.
                         float tempcheck = Vector3.Dot(transform.forward, raylist[i].point - transform.position);
-                        if (tempcheck > aimdegree)
+                        if (tempcheck < aimdegree)
                         {
                             aimdegree = tempcheck;
                             bestguess = i;

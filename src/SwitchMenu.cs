@@ -49,8 +49,8 @@ public class SwitchMenu : MonoBehaviour
 
         // Translate by the difference moves each page straight to its target every frame with no
         // easing.
-        levelSelect.transform.Translate(levelSelectPosition - levelSelect.transform.position);
-        options.transform.Translate(optionsPosition - options.transform.position);
-        credits.transform.Translate(creditsPosition - credits.transform.position);
+        levelSelect.transform.Translate(levelSelectPosition - levelSelect.transform.position, Space.World);
+        options.transform.Translate(optionsPosition - options.transform.position, Space.World);
+        credits.transform.Translate(creditsPosition - credits.transform.position, Space.World);
     }
 }

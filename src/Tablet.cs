@@ -155,7 +155,7 @@ public class Tablet : PickupObject
                 transform.position = Vector3.Lerp(transform.position,
                     this.position, 1 - (timer -= Time.deltaTime) / 4);
                 transform.rotation = Quaternion.Lerp(transform.rotation, this.rotation,
-                    1 - (timer -= Time.deltaTime) / 4);
+                    1 - timer / 4);
             }
             
             //if the tablet is at the right position it stops setting the tablet back
