@@ -143,8 +143,8 @@ public class CustomerPickup : MonoBehaviour, IPauseableObject
             return;
         }
 
-        // After one decision the pickup stays idle until ResetPickup clears the flags;
-        // isOrderCompleted is never cleared in this class.
+        // After one decision the pickup stays idle until ResetPickup clears the flags for the
+        // next order.
         if (isOrderCompleted == true)
         {
             return;
@@ -416,6 +416,7 @@ public class CustomerPickup : MonoBehaviour, IPauseableObject
         // Turnning Bools Off
         goodOrder = false;
         badOrder = false;
+        isOrderCompleted = false;
     }
 
     // Customer Order Timer Expired

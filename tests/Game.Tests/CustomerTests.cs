@@ -95,6 +95,23 @@ public class CustomerTests : GameTest
     }
 
     [Fact]
+    public void CustomerSentToTheCounterAgainHasTheTrayForTheirNextOrderJudged()
+    {
+        StartLevelOneShift();
+        CustomerOrder customer = ArrivedCustomer(0);
+        Serve(customer, Food(Burger));
+        EngineLoop.Run(2.1f, Play.Frame);
+
+        // On their way out the customer is sent to the counter spot again, as the queue sends a customer there, and orders anew.
+        customer.transform.parent.GetComponent<CustomerMovement>().TranslateToPosition(new Vector3(-1f, 0f, 2f), true, Side.LEFT, 1f);
+        EngineLoop.Run(1.1f, Play.Frame);
+        Assert.Equal(OrderType.ORIGINAL_BURGER, customer.GetOrderItem());
+        Tray tray = Serve(customer, Food(Burger));
+        Assert.True(tray.isAccepted);
+        Assert.Same(customer.transform.Find("Pickup Area"), tray.transform.parent);
+    }
+
+    [Fact]
     public void WrongTrayIsABadOrder()
     {
         StartLevelOneShift();
