@@ -138,7 +138,9 @@ public static partial class Prefabs
             string[] fields = { "defaultCustomer", "generousCustomer", "laxCustomer", "impatientCustomer" };
             for (int i = 0; i < looks.Length; i++)
             {
-                GameObject look = Wire.Child(body, "Look " + looks[i], typeof(SkinnedMeshRenderer), typeof(Animator), typeof(CustomerAnimationController));
+                // As an imported model has it, the skinned mesh sits on a child of the look.
+                GameObject look = Wire.Child(body, "Look " + looks[i], typeof(Animator), typeof(CustomerAnimationController));
+                Wire.Child(look, "Mesh", typeof(SkinnedMeshRenderer));
                 look.SetActive(false);
                 Wire.Set(selector, fields[i], look);
                 foreach (string state in new[] { "Normal", "Normal2", "Angry", "Angry2" })

@@ -183,10 +183,9 @@ public class CustomerTypeSelector : MonoBehaviour
                 case CharacterModel.GUY:
                     if (defaultCustomer)
                     {
-                        // This reads the renderer on the model object itself, while the angry
-                        // state searches children too; a renderer only on a child is changed here
-                        // by the angry state but not restored.
-                        skinRenderer = defaultCustomer.GetComponent<SkinnedMeshRenderer>();
+                        // Searches the model's children too, like the angry state, so a renderer
+                        // on a child of the model gets its normal material back.
+                        skinRenderer = defaultCustomer.GetComponentInChildren<SkinnedMeshRenderer>();
                         if (skinRenderer) 
                         {
                             skinRenderer.material = myMaterialList.GetMaterial(isVariant ?
@@ -198,7 +197,7 @@ public class CustomerTypeSelector : MonoBehaviour
                 case CharacterModel.WERID_GUY:
                     if (laxCustomer)
                     {
-                        skinRenderer = laxCustomer.GetComponent<SkinnedMeshRenderer>();
+                        skinRenderer = laxCustomer.GetComponentInChildren<SkinnedMeshRenderer>();
                         if (skinRenderer) 
                         {
                             skinRenderer.material = myMaterialList.GetMaterial(isVariant ?
@@ -210,7 +209,7 @@ public class CustomerTypeSelector : MonoBehaviour
                 case CharacterModel.GIRL:
                     if (generousCustomer)
                     {
-                        skinRenderer = generousCustomer.GetComponent<SkinnedMeshRenderer>();
+                        skinRenderer = generousCustomer.GetComponentInChildren<SkinnedMeshRenderer>();
                         if (skinRenderer) 
                         {
                             skinRenderer.material = myMaterialList.GetMaterial(isVariant ?
@@ -222,7 +221,7 @@ public class CustomerTypeSelector : MonoBehaviour
                 case CharacterModel.CAT:
                     if (impatientCustomer)
                     {
-                        skinRenderer = impatientCustomer.GetComponent<SkinnedMeshRenderer>();
+                        skinRenderer = impatientCustomer.GetComponentInChildren<SkinnedMeshRenderer>();
                         if (skinRenderer) 
                         {
                             skinRenderer.material = myMaterialList.GetMaterial(isVariant ?

@@ -45,6 +45,8 @@ public class CustomerTests : GameTest
         Assert.InRange(patience, min, max);
         Assert.Equal(LevelData.GetCustomerWaitTime(order.GetMyCustomerType()) * patience, (float)Wire.Get(order, "maxWaitTime"), 3);
         Assert.NotNull(TrayOn(Side.LEFT));
+        // The look's skinned mesh sits on a child of the look, as on an imported model; it wears the normal material.
+        Assert.Contains(" Normal", order.GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial.name);
         Assert.Equal("8", Object.FindObjectOfType<ServiceCounter>().GetComponentInChildren<TextMeshPro>().text);
         Assert.Equal("Customer\nRemaining\n\n8", GameObject.Find("Customer Remaining Display").GetComponentInChildren<Text>().text);
 
