@@ -125,7 +125,8 @@ public class SceneEndGame : MonoBehaviour
 				currentHappiness.greatCustomers = 0;
 			}
 
-			endOfGameReference.SetScore(newTimeExpired, ScoreFromLevel.GetSceneTotalSale(), ScoreFromLevel.GetSceneTotalTip(), ScoreFromLevel.GetSceneTotalExpenses(), currentHappiness, finalScore);
+			// Without a tracker the totals show as zero, like the level score above.
+			endOfGameReference.SetScore(newTimeExpired, ScoreFromLevel ? ScoreFromLevel.GetSceneTotalSale() : 0f, ScoreFromLevel ? ScoreFromLevel.GetSceneTotalTip() : 0f, ScoreFromLevel ? ScoreFromLevel.GetSceneTotalExpenses() : 0f, currentHappiness, finalScore);
 		}
 
 		// Confetti plays only on a completed level, since CLOSED compares below ONESTAR.
