@@ -123,12 +123,13 @@ public class SceneController : MonoBehaviour
 				if(inactiveObjectTracking < 0f)
 				{
 					// Objects are gathered on one sweep and handled on the next one, about thirty
-					// seconds later. This spreads the find and destroy work across two passes.
+					// seconds later. This spreads the find and destroy work across two passes; an
+					// object shown again in between is kept, one destroyed meanwhile is skipped.
 					int ic = inactiveObjectToCleanup.Count;
 
 					for(int i = 0; i < ic; i++)
 					{
-						if (inactiveObjectToCleanup[i].activeSelf)
+						if (inactiveObjectToCleanup[i] && !inactiveObjectToCleanup[i].activeSelf)
 						{
 							Destroy(inactiveObjectToCleanup[i]);
 						}
@@ -136,9 +137,8 @@ public class SceneController : MonoBehaviour
 
 					inactiveObjectToCleanup.Clear();
 
-					// FindObjectsOfType returns active objects only, so the activeSelf check below
-					// sees only what the search returns.
-					FiveSecondRule[] ic01 = FindObjectsOfType<FiveSecondRule>();
+					// Inactive objects are included in the search, so the hidden food can be gathered.
+					FiveSecondRule[] ic01 = FindObjectsOfType<FiveSecondRule>(true);
 
 					foreach (FiveSecondRule go in ic01)
 					{

@@ -321,12 +321,12 @@ namespace UnityEngine
             return received;
         }
 
-        /// <summary>Active objects in scenes (creation order), or their components of the given type.</summary>
-        internal static IEnumerable<Object> FindActive(Type type)
+        /// <summary>Active objects in scenes (creation order), or their components of the given type; with includeInactive also inactive ones.</summary>
+        internal static IEnumerable<Object> FindActive(Type type, bool includeInactive = false)
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (!IsLive(go))
+                if (includeInactive ? go.sceneData == null || go.destroyed || go.destroying : !IsLive(go))
                 {
                     continue;
                 }

@@ -118,10 +118,10 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             List<T> found = new List<T>();
-            foreach (Object o in Engine.FindActive(typeof(T)))
+            foreach (Object o in Engine.FindActive(typeof(T), includeInactive))
             {
                 found.Add((T)o);
             }

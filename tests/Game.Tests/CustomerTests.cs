@@ -225,6 +225,8 @@ public class CustomerTests : GameTest
         RunOutTheShift();
         string result = GameObject.Find("End Of Game Panel").transform.Find("finalScoreText").GetComponent<TextMeshProUGUI>().text;
         Assert.StartsWith(string.Format(" $0.00\n $0.00\n -${0}\n -${0}\n", cost.ToString("N2")), result);
+        // The bun, hidden once the burger took its place, was cleared away by the shift's cleanup sweeps.
+        Assert.False(bun);
     }
 
     [Fact]
