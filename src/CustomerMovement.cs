@@ -138,9 +138,9 @@ public class CustomerMovement : MonoBehaviour, IPauseableObject
 
                 // Positioning Cleanup
                 transform.position = endPosition;
-                // Points the customer at the world point (0,0,-1), not along a direction; the
+                // Faces the customer backward (toward -z) from where they stand; the
                 // service-counter branch below overwrites this rotation.
-                transform.LookAt(Vector3.back);
+                transform.LookAt(transform.position + Vector3.back);
                 isFinishedMoving = true;
                 // Fired before the counter logic, so listeners see the stop before ordering is
                 // enabled.

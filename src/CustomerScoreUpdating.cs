@@ -57,6 +57,7 @@ public class CustomerScoreUpdating : MonoBehaviour
                 if (isTimerCompleted)
                 {
                     if (mySaleSubTotal) { mySaleSubTotal.text = ""; }
+                    if (myTipTotal) { myTipTotal.text = ""; }
                     if (myBadImage) { myBadImage.color = Color.clear; }
                 }
                 else 

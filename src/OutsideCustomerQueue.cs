@@ -125,9 +125,9 @@ public class OutsideCustomerQueue : MonoBehaviour
     private float GetNewCustomerSpawnTimer()
     {
         float newtimer = 1.0f;
-        // The randomizer field is not used. The extra delay is 0 to 3.5 seconds, so with the
-        // default of 10 the total is 1 to 13.5 seconds.
-        newtimer = Random.Range(1.0f, newCustomerDelay) + (Random.Range(0.0f, 7.0f) * 0.5f);
+        // The extra delay is up to half the randomizer, so with the defaults of 10 and 7 the
+        // total is 1 to 13.5 seconds.
+        newtimer = Random.Range(1.0f, newCustomerDelay) + (Random.Range(0.0f, newCustomerDelayRandomizer) * 0.5f);
         return newtimer;
     }
 

@@ -43,7 +43,7 @@ public class StationWaypoint : MonoBehaviour
     [SerializeField] private GameObject emptyCornerStation = null;
 
     /// <summary>
-    /// Never set to true here, so IsStationSet always returns false.
+    /// Set once SetStation has placed a station here.
     /// </summary>
     private bool isStationLoaded = false;
 
@@ -264,6 +264,8 @@ public class StationWaypoint : MonoBehaviour
                 }
                 break;
         }
+
+        if (newStation) { isStationLoaded = true; }
 
         return newStation;
     }

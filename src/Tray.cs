@@ -81,12 +81,10 @@ public class Tray : PickupObject
                     {
                         if (activeQueue.GetCustomersAtCounter()[(int)side].transform.GetChild(0).GetComponent<CustomerOrder>())
                         {
-                            // XOR leaves the bits that differ between the order and the carried
-                            // items. If the tray holds exactly the order, the result is NONE and
-                            // nothing is drawn. Any item on the tray that was not ordered also
-                            // sets a bit, so the result can be a combination that no case matches,
-                            // and then the tray shows nothing.
-                            OrderType orderType = activeQueue.GetCustomersAtCounter()[(int)side].transform.GetChild(0).GetComponent<CustomerOrder>().GetOrderItem() ^ orderCarrying;
+                            // Masking out the carried bits leaves what the order still lacks. If
+                            // the tray holds the whole order, the result is NONE and nothing is
+                            // drawn; an item on the tray that was not ordered adds no bit.
+                            OrderType orderType = activeQueue.GetCustomersAtCounter()[(int)side].transform.GetChild(0).GetComponent<CustomerOrder>().GetOrderItem() & ~orderCarrying;
                             // Single-item results preview on child 0; two-item meals use child 0
                             // for the burger and child 1 for the side or drink. A child already
                             // consumed by a filled TrayTrigger shifts these indices.

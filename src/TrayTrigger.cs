@@ -12,6 +12,8 @@ public class TrayTrigger : MonoBehaviour
     private List<TrayObjects> trayObjects;
 
     private Tray parentTray;
+    // Set once this slot takes an item, as Destroy only removes the slot at the end of the frame.
+    private bool isFilled = false;
 
     /// <summary>
     /// Static and shared by all triggers, the first entry for each order type wins, and Tray reads
@@ -105,7 +107,7 @@ public class TrayTrigger : MonoBehaviour
 
     private void AddOrderToTray(Transform newObject)
     {
-        if (newObject.CompareTag("ConstructedFood"))
+        if (newObject.CompareTag("ConstructedFood") && !isFilled)
         {
             if (newObject.GetComponent<PickupObject>())
             {
@@ -158,6 +160,7 @@ public class TrayTrigger : MonoBehaviour
 
                             // Each trigger takes only one item; destroying it frees the slot, and
                             // the item now sits in its place.
+                            isFilled = true;
                             Destroy(gameObject);
                             break;
 
@@ -172,6 +175,7 @@ public class TrayTrigger : MonoBehaviour
                             DestroyComponents(newObject.gameObject);
                             newObject.localScale = new Vector3(2.22f, 80f, 2.85f);
 
+                            isFilled = true;
                             Destroy(gameObject);
                             break;
 
