@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps one tray at this side of the counter, respawning it when taken, missing or left unused too
-/// long.
+/// Keeps one tray at this side of the counter, respawning it when taken or missing while that
+/// side's customer waits.
 /// </summary>
 public class TraySpawnPoint : MonoBehaviour, IStationStartup, IPauseableObject
 {
