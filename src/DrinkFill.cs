@@ -18,8 +18,8 @@ public class DrinkFill : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Resets rotation each frame so the fill surface stays level while the cup tilts.
-        transform.localRotation = Quaternion.identity;
+        // Resets the world rotation each frame so the fill surface stays level while the cup tilts.
+        transform.rotation = Quaternion.identity;
     }
 
     private void OnParticleCollision(GameObject other)

@@ -25,14 +25,14 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
     [SerializeField]
     private DrinkSelection myDrinkSelection;
     /// <summary>
-    /// Below 0 means idle and lets StartPour begin. It counts down for 1 s before fill updates are
-    /// sent.
+    /// Below 0 lets StartPour begin: idle, or a pour already sending fill updates. It counts down
+    /// for 1 s before fill updates are sent.
     /// </summary>
     private float newPourDelay;
     private bool isPouring;
     /// <summary>
-    /// Set by StopPour. While set, fill updates keep going at quarter rate until the particle stop
-    /// callback clears it.
+    /// Set by StopPour while the stream still runs. While set, fill updates keep going at quarter
+    /// rate until the particle stop callback clears it.
     /// </summary>
     private bool isStoppingPour;
     private DrinkMachine myMachineAttach = null;
@@ -68,11 +68,12 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
         if (isPaused)
             return;
 
-        // isPouring is cleared in every branch below, so this block runs for one frame per
-        // StartPour; it sets the stream up and plays it.
+        // isPouring stays set while an unfilled cup is poured into, until StopPour or the stop
+        // callback; the other branches clear it. The stream is set up and played once, while it
+        // isn't playing yet.
         if (isPouring)
         {
-            if (myParticleReference)
+            if (myParticleReference && !myParticleReference.isPlaying)
             {
                 //Get the station reference.
                 if (myMachineAttach)
@@ -106,7 +107,6 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
                                 // until StopPour.
                                 myParticleMainModule.loop = true;
                                 myParticleMainModule.duration = 0.1f;
-                                isPouring = false;
                                 if (Debug.isDebugBuild)
                                 {
                                     Debug.LogWarning("UN-FILLED CUP!");
@@ -277,8 +277,8 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
     }
 
     /// <summary>
-    /// The argument isn't used. A call during a pour is ignored until StopPour sets the delay back
-    /// to -1.
+    /// The argument isn't used. A call in the first second of a pour is ignored, until the delay is
+    /// back at -1.
     /// </summary>
     public void StartPour(float newpourtime = 0f)
     {
@@ -319,7 +319,8 @@ public class DrinkFountain : MonoBehaviour, IPauseableObject
     {
         newPourDelay = -1f;
         isPouring = false;
-        isStoppingPour = true;
+        // A stream that has already ended raises no stop callback, so it isn't waited for.
+        isStoppingPour = myParticleReference && !myParticleReference.isStopped;
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ public class DrinkMachine : MonoBehaviour
                                 // upright whatever the machine's own rotation.
                                 tempOtherReference.transform.rotation = Quaternion.identity;
 
-                                Rigidbody cupbody = presentCup.GetComponent<Rigidbody>();
+                                Rigidbody cupbody = tempOtherReference.GetComponent<Rigidbody>();
                                 if (cupbody)
                                 {
                                     // Velocity is cleared after snapping so the cup does not carry
@@ -103,7 +103,8 @@ public class DrinkMachine : MonoBehaviour
                     }
                 }
             }
-            else
+            // As on entering, another cup is taken up only while none is tracked.
+            else if (!presentCup)
             {
                 //Check if other has drink type
                 DrinkType tempcupscript = tempOtherReference.GetComponent<DrinkType>();

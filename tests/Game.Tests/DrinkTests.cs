@@ -48,12 +48,17 @@ public class DrinkTests : GameTest
         PutInMachine(cup);
         Assert.Equal(slot.transform.GetChild(0).position, cup.transform.position);
 
+        float sent = 0f;
+        fountain.DrinkFillUpdate += delta => sent += delta;
         Play.Press("Grape Button");
         Assert.True(stream.isPlaying);
         Assert.Equal((Color)GlobalConstants.GRAPE, stream.main.startColor.color);
 
         // Half full: the liquid stands halfway up, and the cup is not yet a drink (that takes 80%).
+        // The fountain is still pouring and has sent fill updates since its first second.
         Assert.Equal(5, Pour(cup, 2f));
+        Assert.True(fountain.IsPouring());
+        Assert.InRange(sent, 0.9f, 1f);
         MeshRenderer liquid = cup.GetComponentInChildren<DrinkFill>().GetComponent<MeshRenderer>();
         Assert.Equal(0.5f, liquid.transform.localScale.y, 3);
         Assert.Equal(ConstructedFoodTypes.UNFILLED_DRINK, cup.GetComponent<DrinkType>().GetConstructedFoodType());
@@ -68,6 +73,13 @@ public class DrinkTests : GameTest
         Assert.Equal(cup.transform.Find("Full Level").localScale, liquid.transform.localScale);
         // The large cup (0.90) and three whole seconds of pouring (0.10 each).
         Assert.Equal(-1.2f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
+
+        // Taken out after its pour has ended, the cup leaves the fountain sending no more updates.
+        hand.Grab(cup);
+        Contacts.TriggerExit(slot, cup.GetComponent<Collider>());
+        sent = 0f;
+        EngineLoop.Run(1f, Play.Frame);
+        Assert.Equal(0f, sent);
     }
 
     [Fact]
@@ -106,6 +118,11 @@ public class DrinkTests : GameTest
         Assert.True(stream.isStopped);
         Assert.Equal(ConstructedFoodTypes.UNFILLED_DRINK, cup.GetComponent<DrinkType>().GetConstructedFoodType());
 
+        // Tilted in the hand, the cup keeps its liquid level.
+        cup.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+        EngineLoop.Step(Play.Frame);
+        Assert.True(cup.GetComponentInChildren<DrinkFill>().transform.rotation == Quaternion.identity);
+
         Tray tray = CounterTray();
         hand.Release();
         Contacts.TriggerEnter(tray.transform.GetChild(0).GetComponent<Collider>(), cup.GetComponent<Collider>());
@@ -117,6 +134,22 @@ public class DrinkTests : GameTest
         Play.Press("Cola Button");
         Pour(cup, 3f);
         Assert.Equal(OrderType.SMALL_ORANGE, cup.GetComponent<DrinkType>().GetOrder());
+        Assert.True(stream.isStopped);
+    }
+
+    [Fact]
+    public void SecondCupSetIntoAnOccupiedSlotStaysWhereItWasLetGoAndTheFirstStillFills()
+    {
+        GameObject first = TakeCup("Small Cup Spawn");
+        PutInMachine(first);
+        GameObject second = TakeCup("Medium Cup Spawn");
+        Vector3 dropped = second.transform.position;
+        PutInMachine(second);
+        Assert.Equal(dropped, second.transform.position);
+
+        Play.Press("Cola Button");
+        Pour(first, 3f);
+        Assert.Equal(OrderType.SMALL_COLA, first.GetComponent<DrinkType>().GetOrder());
         Assert.True(stream.isStopped);
     }
 
