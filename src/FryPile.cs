@@ -88,9 +88,10 @@ public class FryPile : MonoBehaviour
                 }
                 if (isDuplicate)
                 {
-                    // Each step adds the squared distance from the pile centre, not the distance
-                    // moved, so a box held still far from the centre still fills.
-                    var distance = (transform.position - fryBoxObdject.transform.position).sqrMagnitude;
+                    // Each step adds the distance moved since the last step, so only a box dragged
+                    // through the pile fills.
+                    var distance = (currentDraggingPositions[j] - fryBoxObdject.transform.position).magnitude;
+                    currentDraggingPositions[j] = fryBoxObdject.transform.position;
                     currentDraggingDistances[j] += distance;
 
                     if (currentDraggingDistances[j] >= fillDragDistance)

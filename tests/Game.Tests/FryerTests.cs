@@ -138,8 +138,13 @@ public class FryerTests : GameTest
         FryHopper hopper = Object.FindObjectOfType<FryHopper>();
         hopper.AddFries(20);
         FryPile pile = Object.FindObjectOfType<FryPile>();
-        box.transform.position = pile.transform.position + new Vector3(0.5f, 0f, 0f);
+        // Held still off the pile's centre the box stays empty; dragged 0.3 through the pile it fills.
+        box.transform.position = pile.transform.position + new Vector3(0.2f, 0f, 0f);
         Contacts.TriggerEnter(Col(box.transform), Col(pile));
+        Contacts.TriggerStay(Col(box.transform), Col(pile));
+        Contacts.TriggerStay(Col(box.transform), Col(pile));
+        Assert.False(box.GetComponent<FryBox>().IsFilled());
+        box.transform.position = pile.transform.position - new Vector3(0.1f, 0f, 0f);
         Contacts.TriggerStay(Col(box.transform), Col(pile));
 
         Assert.True(box.GetComponent<FryBox>().IsFilled());
@@ -230,6 +235,7 @@ public class FryerTests : GameTest
             Contacts.TriggerExit(Col(boxes[size].transform), Col(spawn));
             boxes[size].transform.position = pile.transform.position + new Vector3(0.5f, 0f, 0f);
             Contacts.TriggerEnter(Col(boxes[size].transform), Col(pile));
+            boxes[size].transform.position = pile.transform.position;
         }
         Assert.Equal(-1.45f, Operator.GetActiveSceneScoreTracker().GetSceneTotalExpenses(), 3);
 
