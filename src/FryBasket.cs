@@ -83,7 +83,7 @@ public class FryBasket : PickupObject, IPauseableObject
     {
         // Keeps failCookTime above goodCookTime, e.g. good 5 and fail 3 becomes fail 5.1, so the
         // burn stage always comes after cooking.
-        if (goodCookTime > failCookTime)
+        if (goodCookTime >= failCookTime)
         {
             failCookTime = goodCookTime + 0.1f;
         }
@@ -190,6 +190,8 @@ public class FryBasket : PickupObject, IPauseableObject
                     {
                         myAudio?.Stop();
                     }
+                    // A sound paused with the game isn't playing; it must not resume on UnPause.
+                    wasAudioOn = false;
                 }
             }
         }

@@ -246,6 +246,9 @@ public class FryOil : MonoBehaviour, IStationStartup, IPauseableObject
         {
             myBubblesParticles?.Stop();
         }
+        // Effects paused with the game aren't playing; they must not resume on UnPause either.
+        wasParticleOn = false;
+        wasAudioOn = false;
     }
 
     #region PAUSING
