@@ -6,6 +6,7 @@ public class FireExtinguisher : MonoBehaviour
     [SerializeField] private ParticleSystem particleSystem;
 
     AudioSource myAudioSource;
+    Coroutine volumeFade;
 
     private void Awake()
     {
@@ -25,7 +26,7 @@ public class FireExtinguisher : MonoBehaviour
 
         //Fire extinguisher sound
         AudioPool.PlayClip(Resources.Load("Audio Clips/FIN_Fire_Ext_Start_01") as AudioClip, transform.position);
-        StartCoroutine(VolumeLerp());
+        volumeFade = StartCoroutine(VolumeLerp());
     }
 
     public void OnButtonDown(Hand fromHand)
@@ -33,7 +34,11 @@ public class FireExtinguisher : MonoBehaviour
         particleSystem.Stop();
         AudioPool.PlayClip(Resources.Load("Audio Clips/FIN_Fire_Ext_End_01") as AudioClip, transform.position);
         myAudioSource.Stop();
-        // Volume goes back to 0 so the next spray fades in from silence.
+        // The fade is stopped and the volume goes back to 0 so the next spray fades in from silence.
+        if (volumeFade != null)
+        {
+            StopCoroutine(volumeFade);
+        }
         myAudioSource.volume = 0.0f;
     }
 

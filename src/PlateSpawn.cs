@@ -12,7 +12,10 @@ public class PlateSpawn : MonoBehaviour
 
     private GameObject lastSpawned;
 
-    private bool constructedFoodInside=false;
+    /// <summary>
+    /// The constructed food last seen inside. Destroyed there it leaves no exit, but counts as null.
+    /// </summary>
+    private Collider constructedFoodInside=null;
 
     void Start()
     {
@@ -32,14 +35,14 @@ public class PlateSpawn : MonoBehaviour
         }
         else if (other.CompareTag("InnerConstructedFood"))
         {
-            constructedFoodInside = false;
+            constructedFoodInside = null;
         }
     }
 
     private void Update()
     {
         // No plate spawns while constructed food is still inside the trigger, so it doesn't appear
-        // under a burger.
+        // under a burger; food destroyed there no longer counts.
         if (!constructedFoodInside)
         {
             if (shouldSpawn)
@@ -61,7 +64,7 @@ public class PlateSpawn : MonoBehaviour
     {
         if (other.CompareTag("InnerConstructedFood"))
         {
-            constructedFoodInside=true;
+            constructedFoodInside=other;
         }
     }
 }
