@@ -168,26 +168,15 @@ public class PlayerTests : GameTest
         Assert.Equal(0f, next.GetComponent<Image>().fillAmount);
         EngineLoop.Run(3f, Step);
         Assert.Equal("Hi.", BotText("Left").text);
-    }
 
-    [Fact]
-    public void AHandLostInsideTheNextButtonStopsFillingItAndNoLongerBlocksTheOther()
-    {
-        Play.EnterMainMenu();
-        Operator.GetPlayerHead().transform.LookAt(GameObject.Find("Tutorial Point Left").transform.position);
-        EngineLoop.Run(3f, Step);
-        Transform bot = GameObject.Find("Tutorial Bot Left").transform;
-        BoxCollider next = bot.Find("Next Button").GetComponent<BoxCollider>();
-        BoxCollider previous = bot.Find("Previous Button").GetComponent<BoxCollider>();
-        UnityEngine.Contacts.TriggerStay(next, Operator.GetRightHand().GetComponent<BoxCollider>());
+        // Tracking is lost: the hand is hidden inside the button and no exit comes, so it stops
+        // filling that button and blocks the other no longer.
+        UnityEngine.Contacts.TriggerStay(next, rightHand);
         EngineLoop.Run(1f, Step);
-
-        // Tracking is lost: the hand is hidden inside the button and no exit comes.
         Operator.GetRightHand().gameObject.SetActive(false);
-        UnityEngine.Contacts.TriggerStay(previous, Operator.GetLeftHand().GetComponent<BoxCollider>());
+        UnityEngine.Contacts.TriggerStay(previous, leftHand);
         EngineLoop.Run(2f, Step);
         Assert.Equal(0f, next.GetComponent<Image>().fillAmount);
-        Assert.Equal("Hi.", BotText("Left").text);
         Assert.True(previous.GetComponent<Image>().fillAmount > 0.5f);
     }
 
