@@ -22,7 +22,7 @@ public class OutsideCustomerQueue : MonoBehaviour
     /// by-value data.
     /// </summary>
     private OutsideCustomer[] activecustomers = new OutsideCustomer[8];
-    private List<GameObject> avaliableCustomers = new List<GameObject>(50);
+    private List<GameObject> availableCustomers = new List<GameObject>(50);
     bool isCustomerListReady = false;
 
 
@@ -33,7 +33,7 @@ public class OutsideCustomerQueue : MonoBehaviour
         nextCustomerTimer = GetNewCustomerSpawnTimer();
         activecustomers = new OutsideCustomer[8];
         isCustomerListReady = false;
-        StartCoroutine(LoadAvalibilityPool());
+        StartCoroutine(LoadAvailabilityPool());
 
     }
 
@@ -56,7 +56,7 @@ public class OutsideCustomerQueue : MonoBehaviour
                     {
                         if (customer.customerObject.transform.position.x < xMinimum)
                         {
-                            avaliableCustomers.Add(customer.customerObject);
+                            availableCustomers.Add(customer.customerObject);
                             customer.customerObject.SetActive(false);
                             customer.customerObject = null;
                         }
@@ -65,7 +65,7 @@ public class OutsideCustomerQueue : MonoBehaviour
                     {
                         if (customer.customerObject.transform.position.x > xMaximum)
                         {
-                            avaliableCustomers.Add(customer.customerObject);
+                            availableCustomers.Add(customer.customerObject);
                             customer.customerObject.SetActive(false);
                             customer.customerObject = null;
                         }
@@ -79,18 +79,18 @@ public class OutsideCustomerQueue : MonoBehaviour
             {
                 nextCustomerTimer = GetNewCustomerSpawnTimer();
 
-                if (avaliableCustomers.Count > 0)
+                if (availableCustomers.Count > 0)
                 {
                     int counter = 0;
-                    counter = Random.Range(0, avaliableCustomers.Count);
+                    counter = Random.Range(0, availableCustomers.Count);
 
                     //allocate new data hold
                     OutsideCustomer newcustomer = new OutsideCustomer();
-                    newcustomer.customerObject = avaliableCustomers[counter];
+                    newcustomer.customerObject = availableCustomers[counter];
                     // This is a roughly even chance to walk left.
                     newcustomer.isCustomerMovingLeft = Random.Range(0, 9000) % 2 == 0;
                     newcustomer.moveSpeed = Random.Range(2.0f, 9.0f);
-                    avaliableCustomers.RemoveAt(counter);
+                    availableCustomers.RemoveAt(counter);
 
                     //find an open spot
                     counter = Random.Range(0, 8);
@@ -109,7 +109,7 @@ public class OutsideCustomerQueue : MonoBehaviour
                     }
                     else //spot taken, return customer to the pool
                     {
-                        avaliableCustomers.Add(newcustomer.customerObject);
+                        availableCustomers.Add(newcustomer.customerObject);
                     }
                 }
             }
@@ -131,7 +131,7 @@ public class OutsideCustomerQueue : MonoBehaviour
         return newtimer;
     }
 
-    private IEnumerator LoadAvalibilityPool()
+    private IEnumerator LoadAvailabilityPool()
     {
         // With no prefabs, the pool is never marked ready, so Update does nothing.
         if (customerPrefabs == null) { yield return null; yield break; }
@@ -139,7 +139,7 @@ public class OutsideCustomerQueue : MonoBehaviour
 
         isCustomerListReady = false;
         int total = 0;
-        avaliableCustomers = new List<GameObject>(50);
+        availableCustomers = new List<GameObject>(50);
         yield return null;
         do
         {
@@ -148,11 +148,11 @@ public class OutsideCustomerQueue : MonoBehaviour
             index = Random.Range(0, customerPrefabs.Count);
             //spawn and add instance
             GameObject tempobject = Instantiate(customerPrefabs[index], new Vector3(15.0f,0.0f,20.0f), Quaternion.identity);
-            avaliableCustomers.Add(tempobject);
+            availableCustomers.Add(tempobject);
             tempobject.SetActive(false);
             // Creates one instance per frame, 50 in total, to spread out the spawn cost.
             yield return null;
-            total = avaliableCustomers.Count;
+            total = availableCustomers.Count;
         }
         while(total<50);
         isCustomerListReady = true;

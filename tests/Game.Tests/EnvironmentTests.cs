@@ -83,7 +83,7 @@ public class EnvironmentTests : GameTest
         }
         Assert.False(body.activeSelf);
         Assert.True(walker.isCustomerMovingLeft ? body.transform.position.x < -15f : body.transform.position.x > 15f);
-        Assert.Contains(body, (List<GameObject>)Wire.Get(street, "avaliableCustomers"));
+        Assert.Contains(body, (List<GameObject>)Wire.Get(street, "availableCustomers"));
     }
 
     [Fact]
