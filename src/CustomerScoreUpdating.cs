@@ -244,7 +244,7 @@ public class CustomerScoreUpdating : MonoBehaviour
 
                 // The sale is rounded to cents before being recorded and shown; the tip is
                 // recorded unrounded.
-                subTotal = (float)Math.Round((double)saleTotal, 2);
+                subTotal = (float)Math.Round(saleTotal, 2);
 
                 //Update Order Summary
                 SceneScoreTracking tracker = Operator.GetActiveSceneScoreTracker();
