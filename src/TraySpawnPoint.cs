@@ -68,16 +68,16 @@ public class TraySpawnPoint : MonoBehaviour, IStationStartup, IPauseableObject
     /// </summary>
     private void UpdateMissingTraySpawn()
     {
-        CustomerActiveQueue customerQue = Operator.GetCurrentSceneCustomerQueue();
-        if (customerQue)
+        CustomerActiveQueue customerQueue = Operator.GetCurrentSceneCustomerQueue();
+        if (customerQueue)
         {
-            GameObject currentCustomer = customerQue.GetCustomerAtServiceCounter(mySide);
+            GameObject currentCustomer = customerQueue.GetCustomerAtServiceCounter(mySide);
             if (currentCustomer)
             {
-                CustomerMovement cusotmerMovement = currentCustomer.GetComponent<CustomerMovement>();
+                CustomerMovement customerMovement = currentCustomer.GetComponent<CustomerMovement>();
 
                 // Assumes every queued customer has CustomerMovement; one without it would throw.
-                if (cusotmerMovement.IsMovingToPosition() == false)
+                if (customerMovement.IsMovingToPosition() == false)
                 {
                     missingTrayRespawn -= Time.deltaTime;
 
