@@ -125,9 +125,9 @@ public class SceneController : MonoBehaviour
 					// Objects are gathered on one sweep and handled on the next one, about thirty
 					// seconds later. This spreads the find and destroy work across two passes; an
 					// object shown again in between is kept, one destroyed meanwhile is skipped.
-					int ic = inactiveObjectToCleanup.Count;
+					int cleanupCount = inactiveObjectToCleanup.Count;
 
-					for(int i = 0; i < ic; i++)
+					for(int i = 0; i < cleanupCount; i++)
 					{
 						if (inactiveObjectToCleanup[i] && !inactiveObjectToCleanup[i].activeSelf)
 						{
@@ -138,9 +138,9 @@ public class SceneController : MonoBehaviour
 					inactiveObjectToCleanup.Clear();
 
 					// Inactive objects are included in the search, so the hidden food can be gathered.
-					FiveSecondRule[] ic01 = FindObjectsOfType<FiveSecondRule>(true);
+					FiveSecondRule[] foodItems = FindObjectsOfType<FiveSecondRule>(true);
 
-					foreach (FiveSecondRule go in ic01)
+					foreach (FiveSecondRule go in foodItems)
 					{
 						if (go?.gameObject?.activeSelf == false)
 						{
