@@ -105,14 +105,14 @@ public class ServiceCounter : MonoBehaviour, IStationStartup
             if (gamemanager)
             {
                 //If the current scene isn't the Main Menu, starts up all stations
-                bool isingame = (gamemanager.GetCurrentLevel() == BuildSceneIndex.MAIN_MENU);
+                bool isinmainmenu = (gamemanager.GetCurrentLevel() == BuildSceneIndex.MAIN_MENU);
 
                 foreach (GameObject menutrigger in returnToMainMenuObjects)
                 {
                     menutrigger.SetActive(false);
                 }
 
-                if (isingame == false)
+                if (isinmainmenu == false)
                 {
                     // Also finds this counter's own IStationStartup; the isStarted guard stops it
                     // recursing.
