@@ -146,7 +146,7 @@ public class StationWaypoint : MonoBehaviour
                     // after being placed.
                     newStation.transform.Rotate(0f, 180f, 0f);
                     // Startup runs after the rotation so spawners start from the final pose.
-                    InitalizeBurgerPattySpawn(newStation);
+                    InitializeBurgerPattySpawn(newStation);
                 }
                 break;
 
@@ -156,7 +156,7 @@ public class StationWaypoint : MonoBehaviour
                     newStation = GameObject.Instantiate(burgerStationDouble);
                     RepositionNewStation(callingcontroller, newStation);
                     newStation.transform.Rotate(0f, 180f, 0f);
-                    InitalizeBurgerPattySpawn(newStation);
+                    InitializeBurgerPattySpawn(newStation);
                 }
                 break;
 
@@ -166,7 +166,7 @@ public class StationWaypoint : MonoBehaviour
                     newStation = GameObject.Instantiate(burgerStationTriple);
                     RepositionNewStation(callingcontroller, newStation);
                     newStation.transform.Rotate(0f, 180f, 0f);
-                    InitalizeBurgerPattySpawn(newStation);
+                    InitializeBurgerPattySpawn(newStation);
                 }
                 break;
 
@@ -176,7 +176,7 @@ public class StationWaypoint : MonoBehaviour
                     newStation = GameObject.Instantiate(burgerStationQuad);
                     RepositionNewStation(callingcontroller, newStation);
                     newStation.transform.Rotate(0f, 180f, 0f);
-                    InitalizeBurgerPattySpawn(newStation);
+                    InitializeBurgerPattySpawn(newStation);
                 }
                 break;
 
@@ -297,7 +297,7 @@ public class StationWaypoint : MonoBehaviour
         }
     }
 
-    private static void InitalizeBurgerPattySpawn(GameObject newstation)
+    private static void InitializeBurgerPattySpawn(GameObject newstation)
     {
         IStationStartup[] startUps = newstation.GetComponentsInChildren<IStationStartup>();
         foreach (IStationStartup startUp in startUps)
