@@ -24,7 +24,7 @@ public class Fire : MonoBehaviour
     /// Filled by the first fire to hold the original light levels, so fires burning with it don't
     /// store the already dimmed 0.2 value; cleared when the last fire is gone.
     /// </summary>
-    public static float[] intesities;
+    public static float[] intensities;
 
     //audio
     AudioSource myAudioSource;
@@ -55,12 +55,12 @@ public class Fire : MonoBehaviour
         }
         fireAlarms = GameObject.FindGameObjectsWithTag("Fire Alarm");
         lights = GameObject.FindGameObjectsWithTag("Light");
-        if(intesities == null)
+        if(intensities == null)
         {
-            intesities = new float[lights.Length];
-            for (int i = 0; i < intesities.Length; i++)
+            intensities = new float[lights.Length];
+            for (int i = 0; i < intensities.Length; i++)
             {
-                intesities[i] = lights[i].GetComponent<Light>().intensity;
+                intensities[i] = lights[i].GetComponent<Light>().intensity;
                 lights[i].GetComponent<Light>().intensity = 0.2f;
             }
         }
@@ -134,9 +134,9 @@ public class Fire : MonoBehaviour
             }
             for(int i = 0; i < lights.Length; i++)
             {
-                lights[i].GetComponent<Light>().intensity = intesities[i];
+                lights[i].GetComponent<Light>().intensity = intensities[i];
             }
-            intesities = null;
+            intensities = null;
         }
         // Destroy is called after the counter check so the last fire still restores the lights in
         // the same frame.
@@ -196,7 +196,7 @@ public class Fire : MonoBehaviour
     {
         if (!destroySelf && --firesCurrently == 0)
         {
-            intesities = null;
+            intensities = null;
         }
     }
 }

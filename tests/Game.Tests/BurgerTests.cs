@@ -12,7 +12,7 @@ public class BurgerTests : GameTest
     {
         // A fresh run of the game has no fire burning; Fire counts them in statics the engine reset keeps.
         typeof(Fire).GetField("firesCurrently", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-        Fire.intesities = null;
+        Fire.intensities = null;
         Play.EnterMainMenu();
         Play.LoadLevel(1);
     }
