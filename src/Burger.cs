@@ -171,11 +171,11 @@ public class Burger : PickupObject
 
                         // Unlike AddFoodItem, this does not check that the prefab exists before
                         // spawning.
-                        GameObject burgerCheeseBun = Instantiate(Resources.Load("Prefabs/Food/Burger/" + myBurgerType.GetConstructedFoodType().ToString()) as GameObject, transform.position, Quaternion.identity);
-                        burgerCheeseBun.GetComponent<BurgerType>().SetConstructedFoodType(myBurgerType.GetConstructedFoodType());
-                        burgerCheeseBun.GetComponent<BurgerType>().SetCookedType(myBurgerType.GetCookedType());
-                        burgerCheeseBun.GetComponent<Burger>().ChangeMaterial();
-                        burgerCheeseBun.GetComponent<Burger>().lastIngredient = lastIngredient;
+                        GameObject burger = Instantiate(Resources.Load("Prefabs/Food/Burger/" + myBurgerType.GetConstructedFoodType().ToString()) as GameObject, transform.position, Quaternion.identity);
+                        burger.GetComponent<BurgerType>().SetConstructedFoodType(myBurgerType.GetConstructedFoodType());
+                        burger.GetComponent<BurgerType>().SetCookedType(myBurgerType.GetCookedType());
+                        burger.GetComponent<Burger>().ChangeMaterial();
+                        burger.GetComponent<Burger>().lastIngredient = lastIngredient;
 
                         gameObject.SetActive(false);
                     }
@@ -186,11 +186,11 @@ public class Burger : PickupObject
                     {
                         myBurgerType.AddIngredient(BurgerOptions.MUSTARD);
 
-                        GameObject burgerCheeseBun = Instantiate(Resources.Load("Prefabs/Food/Burger/" + myBurgerType.GetConstructedFoodType().ToString()) as GameObject, transform.position, Quaternion.identity);
-                        burgerCheeseBun.GetComponent<BurgerType>().SetConstructedFoodType(myBurgerType.GetConstructedFoodType());
-                        burgerCheeseBun.GetComponent<BurgerType>().SetCookedType(myBurgerType.GetCookedType());
-                        burgerCheeseBun.GetComponent<Burger>().ChangeMaterial();
-                        burgerCheeseBun.GetComponent<Burger>().lastIngredient = lastIngredient;
+                        GameObject burger = Instantiate(Resources.Load("Prefabs/Food/Burger/" + myBurgerType.GetConstructedFoodType().ToString()) as GameObject, transform.position, Quaternion.identity);
+                        burger.GetComponent<BurgerType>().SetConstructedFoodType(myBurgerType.GetConstructedFoodType());
+                        burger.GetComponent<BurgerType>().SetCookedType(myBurgerType.GetCookedType());
+                        burger.GetComponent<Burger>().ChangeMaterial();
+                        burger.GetComponent<Burger>().lastIngredient = lastIngredient;
 
                         gameObject.SetActive(false);
                     }
