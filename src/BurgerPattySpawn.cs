@@ -83,8 +83,7 @@ public class BurgerPattySpawn : MonoBehaviour, IStationStartup
                     Rigidbody temprigidbody = pattySpawnList[0].GetComponent<Rigidbody>();
                     if (temprigidbody)
                     {
-                        // 0 means RigidbodyConstraints.None.
-                        temprigidbody.constraints = 0;
+                        temprigidbody.constraints = RigidbodyConstraints.None;
                     }
 
                     //Get all colliders.
@@ -202,7 +201,7 @@ public class BurgerPattySpawn : MonoBehaviour, IStationStartup
                         Rigidbody temprigidbody = tempitem.GetComponent<Rigidbody>();
                         if (temprigidbody)
                         {
-                            temprigidbody.constraints = i > 0 ? RigidbodyConstraints.FreezeAll : 0;
+                            temprigidbody.constraints = i > 0 ? RigidbodyConstraints.FreezeAll : RigidbodyConstraints.None;
                         }
 
                         //Get all colliders.
