@@ -47,8 +47,7 @@ public class BurgerPattySpawn : MonoBehaviour, IStationStartup
             //Check if spawn timer is done.
             if (currentSpawnCounter >= 0f)
             {
-                float deltatime = Time.deltaTime;
-                currentSpawnCounter -= deltatime;
+                currentSpawnCounter -= Time.deltaTime;
                 // A spawnDelay of 0 makes this divide by zero; the same frame then jumps past the
                 // end.
                 float lerp = 1f - currentSpawnCounter / spawnDelay;

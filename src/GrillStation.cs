@@ -37,9 +37,7 @@ public class GrillStation : MonoBehaviour, IPauseableObject
         if(isPaused)
         { return; }
 
-        float delta = Time.deltaTime;
-
-        GrillUpdate?.Invoke(delta);
+        GrillUpdate?.Invoke(Time.deltaTime);
     }
 
     #region PAUSING

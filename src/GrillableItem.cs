@@ -168,10 +168,8 @@ public class GrillableItem : MonoBehaviour
 
     public float GetGoodCookState()
     {
-        float GoodTime = 0;
         // goodCookTime of zero would make this divide by zero.
-        GoodTime = Mathf.Clamp((currentCookTime / goodCookTime), 0, 1);
-        return GoodTime;
+        return Mathf.Clamp((currentCookTime / goodCookTime), 0, 1);
     }
     public float GetFailCookState()
     {
@@ -185,15 +183,11 @@ public class GrillableItem : MonoBehaviour
     }
     public bool IsGoodCook()
     {
-        bool GoodCook = false;
-        GoodCook = isGoodCook;
-        return GoodCook;
+        return isGoodCook;
     }
     public bool IsFailedCook()
     {
-        bool FailedCook = false;
-        FailedCook = isFailedCook;
-        return FailedCook;
+        return isFailedCook;
     }
 
     public bool AddUpdateListener(GrillStation newreference)
