@@ -39,12 +39,12 @@ public class FryPile : MonoBehaviour
         if(other.CompareTag("FryBox"))
         {
             bool isDuplicate = false;
-            var fryBoxObdject = other.gameObject;
-            if(fryBoxObdject)
+            var fryBoxObject = other.gameObject;
+            if(fryBoxObject)
             {
                 foreach (var droppedObject in currentDraggingObjects)
                 {
-                    if (droppedObject == fryBoxObdject)
+                    if (droppedObject == fryBoxObject)
                     {
                         isDuplicate = true;
                         break;
@@ -52,9 +52,9 @@ public class FryPile : MonoBehaviour
                 }
                 if(!isDuplicate)
                 {
-                    currentDraggingObjects.Add(fryBoxObdject);
+                    currentDraggingObjects.Add(fryBoxObject);
                     currentDraggingDistances.Add(0);
-                    currentDraggingPositions.Add(fryBoxObdject.transform.position);
+                    currentDraggingPositions.Add(fryBoxObject.transform.position);
                 }
             }
         }
@@ -66,10 +66,10 @@ public class FryPile : MonoBehaviour
     {
         if (other.CompareTag("FryBox"))
         {
-            var fryBoxObdject = other.gameObject;
-            if (fryBoxObdject)
+            var fryBoxObject = other.gameObject;
+            if (fryBoxObject)
             {
-                var fryScript = fryBoxObdject.GetComponent<FryBox>();
+                var fryScript = fryBoxObject.GetComponent<FryBox>();
                 if(!fryScript || fryScript.IsFilled())
                 {
                     return;
@@ -80,7 +80,7 @@ public class FryPile : MonoBehaviour
                 int j = 0;
                 for(; j < droppedObjectCount; ++j)
                 {
-                    if (currentDraggingObjects[j] == fryBoxObdject)
+                    if (currentDraggingObjects[j] == fryBoxObject)
                     {
                         isDuplicate = true;
                         break;
@@ -90,8 +90,8 @@ public class FryPile : MonoBehaviour
                 {
                     // Each step adds the distance moved since the last step, so only a box dragged
                     // through the pile fills.
-                    var distance = (currentDraggingPositions[j] - fryBoxObdject.transform.position).magnitude;
-                    currentDraggingPositions[j] = fryBoxObdject.transform.position;
+                    var distance = (currentDraggingPositions[j] - fryBoxObject.transform.position).magnitude;
+                    currentDraggingPositions[j] = fryBoxObject.transform.position;
                     currentDraggingDistances[j] += distance;
 
                     if (currentDraggingDistances[j] >= fillDragDistance)
@@ -113,9 +113,9 @@ public class FryPile : MonoBehaviour
                 }
                 else
                 {
-                    currentDraggingObjects.Add(fryBoxObdject);
+                    currentDraggingObjects.Add(fryBoxObject);
                     currentDraggingDistances.Add(0);
-                    currentDraggingPositions.Add(fryBoxObdject.transform.position);
+                    currentDraggingPositions.Add(fryBoxObject.transform.position);
                 }
             }
         }
@@ -124,8 +124,8 @@ public class FryPile : MonoBehaviour
     {
         if (other.CompareTag("FryBox"))
         {
-            var fryBoxObdject = other.gameObject;
-            if (fryBoxObdject)
+            var fryBoxObject = other.gameObject;
+            if (fryBoxObject)
             {
                 bool hasFryBox = false;
 
@@ -133,7 +133,7 @@ public class FryPile : MonoBehaviour
                 int j = 0;
                 for (; j < droppedObjectCount; ++j)
                 {
-                    if (currentDraggingObjects[j] == fryBoxObdject)
+                    if (currentDraggingObjects[j] == fryBoxObject)
                     {
                         hasFryBox = true;
                         break;
