@@ -25,14 +25,14 @@ public class FryBox : PickupObject
 
     public uint FillBox(uint newfrycount)
     {
-        uint fryLeftovers = 0;
+        uint usedFryCount = 0;
         // Fills only when enough fries are offered; fewer than filledFryCount leaves the box
         // unchanged and returns 0.
         if (newfrycount >= filledFryCount)
         {
             // Returns the count used, not what remains: offering 12 with filledFryCount 8 returns
             // 8.
-            fryLeftovers = filledFryCount;
+            usedFryCount = filledFryCount;
             fryCount = filledFryCount;
             isFilled = true;
             // Retagging makes FoodItem treat the filled box as a burger target.
@@ -42,7 +42,7 @@ public class FryBox : PickupObject
                 meshRenderer.enabled = true;
             }
         }
-        return fryLeftovers;
+        return usedFryCount;
     }
 
     public bool IsFilled()
