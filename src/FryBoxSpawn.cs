@@ -37,10 +37,10 @@ public class FryBoxSpawn : MonoBehaviour, IStationStartup
                     currentPickupObject.transform.position = transform.position;
                     currentPickupObject.transform.rotation = transform.rotation;
 
-                    Rigidbody tempcupRB = currentPickupObject.GetComponent<Rigidbody>();
-                    if (tempcupRB)
+                    Rigidbody tempboxRB = currentPickupObject.GetComponent<Rigidbody>();
+                    if (tempboxRB)
                     {
-                        tempcupRB.constraints = RigidbodyConstraints.None;
+                        tempboxRB.constraints = RigidbodyConstraints.None;
                     }
 
                     ToggleColliders(currentPickupObject, true);
