@@ -227,8 +227,7 @@ public class DrinkMachine : MonoBehaviour
     /// </summary>
     public void ChangeFlavor(int newselection)
     {
-        DrinkSelection tempselect = (DrinkSelection)newselection;
-        ChangeFlavor(tempselect);
+        ChangeFlavor((DrinkSelection)newselection);
     }
 
     /// <summary>
