@@ -28,29 +28,29 @@ public class HighlighterSystem : MonoBehaviour {
 	}
 
 	public int CreateNewHighlight( Mesh incomingMesh, Transform incomingTransform ) {
-		int unusedHightlighterIndex = -1;
+		int unusedHighlighterIndex = -1;
 
 		// Keeps the last unused entry found, not the first.
 		for ( int count = 0; count < this.highlightPool.Count; count++ ) {
 			if ( !this.highlightPool[count].isBeingUsed ) {
-				unusedHightlighterIndex = count;
+				unusedHighlighterIndex = count;
 			}
 		}
 
 		// The returned index is the handle to pass to SetInactiveHighlight.
-		if ( unusedHightlighterIndex >= 0 ) {
+		if ( unusedHighlighterIndex >= 0 ) {
 			if ( Debug.isDebugBuild )
 				Debug.Log( "Found something" );
-			HighlightObject reused = this.highlightPool[unusedHightlighterIndex];
+			HighlightObject reused = this.highlightPool[unusedHighlighterIndex];
 			reused.ChangeUse( true );
-			this.highlightPool[unusedHightlighterIndex] = reused;
-			this.highlightPool[unusedHightlighterIndex].gameObject.SetActive( true );
-			this.highlightPool[unusedHightlighterIndex].gameObject.GetComponent<MeshFilter>( ).mesh = incomingMesh;
-			this.highlightPool[unusedHightlighterIndex].gameObject.transform.position = incomingTransform.position;
-			this.highlightPool[unusedHightlighterIndex].gameObject.transform.rotation = incomingTransform.rotation;
-			this.highlightPool[unusedHightlighterIndex].gameObject.transform.localScale = incomingTransform.localScale;
+			this.highlightPool[unusedHighlighterIndex] = reused;
+			this.highlightPool[unusedHighlighterIndex].gameObject.SetActive( true );
+			this.highlightPool[unusedHighlighterIndex].gameObject.GetComponent<MeshFilter>( ).mesh = incomingMesh;
+			this.highlightPool[unusedHighlighterIndex].gameObject.transform.position = incomingTransform.position;
+			this.highlightPool[unusedHighlighterIndex].gameObject.transform.rotation = incomingTransform.rotation;
+			this.highlightPool[unusedHighlighterIndex].gameObject.transform.localScale = incomingTransform.localScale;
 
-			return unusedHightlighterIndex;
+			return unusedHighlighterIndex;
 		} else {
 			if ( Debug.isDebugBuild )
 				Debug.Log( "Found nothing." );

@@ -50,53 +50,53 @@ public class LevelSelector : MonoBehaviour
                     //given per level information, set the button light up coloring
                     if (LevelData.GetLevelCount() > 0)
                     {
-                        LevelSelectButton butoninfo = newbutton?.GetComponent<LevelSelectButton>();
-                        butoninfo?.SetPanelReference(this);
-                        butoninfo?.SetLevelNumber(i);
+                        LevelSelectButton buttoninfo = newbutton?.GetComponent<LevelSelectButton>();
+                        buttoninfo?.SetPanelReference(this);
+                        buttoninfo?.SetLevelNumber(i);
                         LevelCompletedState levelstate = LevelData.GetLevelCompletionState(i);
                         switch (levelstate)
                         {
                             case LevelCompletedState.OPENED:
                                 {
-                                    butoninfo?.EnableLevel(true);
-                                    butoninfo?.SetCompletedStarLevel(0);
+                                    buttoninfo?.EnableLevel(true);
+                                    buttoninfo?.SetCompletedStarLevel(0);
                                 }
                                 break;
                             case LevelCompletedState.ONESTAR:
                                 {
-                                    butoninfo?.EnableLevel(true);
-                                    butoninfo?.SetCompletedStarLevel(1);
+                                    buttoninfo?.EnableLevel(true);
+                                    buttoninfo?.SetCompletedStarLevel(1);
                                 }
                                 break;
                             case LevelCompletedState.TWOSTAR:
                                 {
-                                    butoninfo?.EnableLevel(true);
-                                    butoninfo?.SetCompletedStarLevel(2);
+                                    buttoninfo?.EnableLevel(true);
+                                    buttoninfo?.SetCompletedStarLevel(2);
                                 }
                                 break;
                             case LevelCompletedState.THREESTAR:
                                 {
-                                    butoninfo?.EnableLevel(true);
-                                    butoninfo?.SetCompletedStarLevel(3);
+                                    buttoninfo?.EnableLevel(true);
+                                    buttoninfo?.SetCompletedStarLevel(3);
                                 }
                                 break;
                             default: //CLOSED
                                 {
-                                    butoninfo?.EnableLevel(false);
-                                    butoninfo?.SetCompletedStarLevel(0);
+                                    buttoninfo?.EnableLevel(false);
+                                    buttoninfo?.SetCompletedStarLevel(0);
                                 }
                                 break;
                         }
                     }
                     else
                     {
-                        LevelSelectButton butoninfo = newbutton?.GetComponent<LevelSelectButton>();
-                        butoninfo?.SetPanelReference(this);
-                        butoninfo?.SetLevelNumber(i);
+                        LevelSelectButton buttoninfo = newbutton?.GetComponent<LevelSelectButton>();
+                        buttoninfo?.SetPanelReference(this);
+                        buttoninfo?.SetLevelNumber(i);
                         // Random placeholder state. Stars are set before EnableLevel, so they only
                         // take effect if a button that was already open is reused.
-                        butoninfo?.SetCompletedStarLevel(Random.Range(0, 4));
-                        butoninfo?.EnableLevel(Random.Range(0, 101) % 2 == 0);
+                        buttoninfo?.SetCompletedStarLevel(Random.Range(0, 4));
+                        buttoninfo?.EnableLevel(Random.Range(0, 101) % 2 == 0);
                     }
 
                     //set the level number on the button
@@ -159,8 +159,8 @@ public class LevelSelector : MonoBehaviour
         // i holds the count, which is 0 when Start never built the list, so the loop skips.
         for (int i = currentLevelButtonList?.Count ?? 0, j = 0; j < i; j++)
         {
-            LevelSelectButton butoninfo = currentLevelButtonList[j].GetComponent<LevelSelectButton>();
-            butoninfo.EnableClicking();
+            LevelSelectButton buttoninfo = currentLevelButtonList[j].GetComponent<LevelSelectButton>();
+            buttoninfo.EnableClicking();
         }
     }
 
@@ -169,8 +169,8 @@ public class LevelSelector : MonoBehaviour
     {
         for (int i = currentLevelButtonList?.Count ?? 0, j = 0; j < i; j++)
         {
-            LevelSelectButton butoninfo = currentLevelButtonList[j].GetComponent<LevelSelectButton>();
-            butoninfo.DisableClicking();
+            LevelSelectButton buttoninfo = currentLevelButtonList[j].GetComponent<LevelSelectButton>();
+            buttoninfo.DisableClicking();
         }
     }
 }

@@ -8,7 +8,7 @@ public class VolumeChannelSlider : MonoBehaviour
     [SerializeField] private AudioMixer audioMixer;
     [SerializeField] private VolumeKnobs volumeKnob;
     private LinearDrive myLinearDrive;
-    private Vector3 previousPostion;
+    private Vector3 previousPosition;
 
     private VolumeKnob[] volumeKnobs;
 
@@ -62,14 +62,14 @@ public class VolumeChannelSlider : MonoBehaviour
                 break;
         }
 
-        previousPostion = transform.position;
+        previousPosition = transform.position;
         volumeKnobs = FindObjectsOfType<VolumeKnob>();
     }
 
     private void Update()
     {
         // Knob rotations refresh only after a move over 0.2 in x, so small jitter does nothing.
-        if (Mathf.Abs(transform.position.x - previousPostion.x) > 0.2f)
+        if (Mathf.Abs(transform.position.x - previousPosition.x) > 0.2f)
         {
             // Fewer than three knobs means they are not all loaded yet, so the search is redone
             // instead.
@@ -88,7 +88,7 @@ public class VolumeChannelSlider : MonoBehaviour
                 volumeKnobs = FindObjectsOfType<VolumeKnob>();
             }
 
-            previousPostion = transform.position;
+            previousPosition = transform.position;
         }
 
         // Runs every frame, so the mixer and PlayerPrefs are written each frame even while the
