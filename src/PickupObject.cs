@@ -96,13 +96,13 @@ public class PickupObject : MonoBehaviour
     /// </summary>
     public void UnToggleHapticAwareness()
     {
-        Hand leftHand = Operator.GetLeftHand();
+        Hand hand = Operator.GetLeftHand();
 
-        if (leftHand)
+        if (hand)
         {
-            if (leftHand.hoveringInteractable != null)
+            if (hand.hoveringInteractable != null)
             {
-                if (leftHand.hoveringInteractable.gameObject == this.gameObject)
+                if (hand.hoveringInteractable.gameObject == this.gameObject)
                 {
                     isLeftHandOn = false;
                 }
@@ -110,13 +110,13 @@ public class PickupObject : MonoBehaviour
         }
 
         // Reuses the variable for the right hand.
-        leftHand = Operator.GetRightHand();
+        hand = Operator.GetRightHand();
 
-        if (leftHand)
+        if (hand)
         {
-            if (leftHand.hoveringInteractable != null)
+            if (hand.hoveringInteractable != null)
             {
-                if (leftHand.hoveringInteractable.gameObject == this.gameObject)
+                if (hand.hoveringInteractable.gameObject == this.gameObject)
                 {
                     isRightHandOn = false;
                 }

@@ -39,16 +39,16 @@ public class PlayerTutorialLookAt : MonoBehaviour
                 if (raylist.Length > 0)
                 {
                     //determine which target the user most wants to look at
-                    float aimdegree = float.MaxValue;
+                    float aimdistance = float.MaxValue;
                     int bestguess = -1;
                     for (int i = 0; i < raylist.Length; i++)
                     {
                         // Picks the hit nearest along the view direction, the one not hidden
                         // behind another.
                         float tempcheck = Vector3.Dot(transform.forward, raylist[i].point - transform.position);
-                        if (tempcheck < aimdegree)
+                        if (tempcheck < aimdistance)
                         {
-                            aimdegree = tempcheck;
+                            aimdistance = tempcheck;
                             bestguess = i;
                         }
                     }
