@@ -55,13 +55,13 @@ public class OptionsStation : MonoBehaviour
         bool hasSucceeded = true;
 
         //Clamping the Volume Value to be between -80 to -20
-        if (newvalue < -80)
+        if (newvalue < GlobalConstants.MIN_VOLUME_LEVEL)
         {
-            currentMasterVolume = -80;
+            currentMasterVolume = GlobalConstants.MIN_VOLUME_LEVEL;
         }
-        else if (newvalue > -20)
+        else if (newvalue > GlobalConstants.MAX_VOLUME_LEVEL)
         {
-            currentMasterVolume = -20;
+            currentMasterVolume = GlobalConstants.MAX_VOLUME_LEVEL;
         }
         else
         {
@@ -97,13 +97,13 @@ public class OptionsStation : MonoBehaviour
         bool hasSucceeded = true;
 
         // Same -80..-20 clamp as the master; e.g. -95 becomes -80 and -10 becomes -20.
-        if (newvalue < -80)
+        if (newvalue < GlobalConstants.MIN_VOLUME_LEVEL)
         {
-            currentSFXVolume = -80;
+            currentSFXVolume = GlobalConstants.MIN_VOLUME_LEVEL;
         }
-        else if (newvalue > -20)
+        else if (newvalue > GlobalConstants.MAX_VOLUME_LEVEL)
         {
-            currentSFXVolume = -20;
+            currentSFXVolume = GlobalConstants.MAX_VOLUME_LEVEL;
         }
         else
         {
@@ -128,13 +128,13 @@ public class OptionsStation : MonoBehaviour
     {
         bool hasSucceeded = true;
 
-        if (newvalue < -80)
+        if (newvalue < GlobalConstants.MIN_VOLUME_LEVEL)
         {
-            currentBGMVolume = -80;
+            currentBGMVolume = GlobalConstants.MIN_VOLUME_LEVEL;
         }
-        else if (newvalue > -20)
+        else if (newvalue > GlobalConstants.MAX_VOLUME_LEVEL)
         {
-            currentBGMVolume = -20;
+            currentBGMVolume = GlobalConstants.MAX_VOLUME_LEVEL;
         }
         else
         {
@@ -180,8 +180,8 @@ public class OptionsStation : MonoBehaviour
     private void UpdateSFXUI()
     {
         //Gets percentage that the volume currently is to show an accurate indicator when changing SFX Volume
-        float MasterPercentage = Mathf.InverseLerp(-80, -20, currentMasterVolume);
-        float percentage = Mathf.InverseLerp(-80, -20, currentSFXVolume);
+        float MasterPercentage = Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, currentMasterVolume);
+        float percentage = Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, currentSFXVolume);
         percentage *= MasterPercentage;
 
         //Set the SFX UI Bar to what placement the SFX Volume is at
@@ -193,8 +193,8 @@ public class OptionsStation : MonoBehaviour
     private void UpdateBGMUI()
     {
         //Gets percentage that the volume currently is to show an accurate indicator when changing BGM Volume
-        float MasterPercentage = Mathf.InverseLerp(-80, -20, currentMasterVolume);
-        float percentage = Mathf.InverseLerp(-80, -20, currentBGMVolume);
+        float MasterPercentage = Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, currentMasterVolume);
+        float percentage = Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, currentBGMVolume);
         percentage *= MasterPercentage;
 
         //Set the BGM UI Bar to what placement the BGM Volume is at
@@ -228,15 +228,15 @@ public class OptionsStation : MonoBehaviour
                 bool hasvol = myAudioMixerReference.GetFloat("masterVolume", out mastervol);
                 // -80 dB gives minAngle, -20 dB gives maxAngle; values outside are clamped by
                 // InverseLerp.
-                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(-80f, -20f, mastervol));
+                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, mastervol));
             case VolumeKnobs.SFX:
                 float sfxvol = 0f;
                 bool sfxhasvol = myAudioMixerReference.GetFloat("sfxVolume", out sfxvol);
-                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(-80f, -20f, sfxvol));
+                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, sfxvol));
             case VolumeKnobs.BGM:
                 float bgmvol = 0f;
                 bool bgmhasvol = myAudioMixerReference.GetFloat("bgmVolume", out bgmvol);
-                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(-80f, -20f, bgmvol));
+                return Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, bgmvol));
 
         }
     }

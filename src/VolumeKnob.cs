@@ -70,7 +70,7 @@ public class VolumeKnob : MonoBehaviour
 		{
 			// Rotation 0..180 maps linearly onto -80..-20, e.g. 90 degrees gives 0.5 and then -50.
 			float newpercent = newRotation / 180f;
-			newpercent = Mathf.Lerp(-80f, -20f, newpercent);
+			newpercent = Mathf.Lerp(GlobalConstants.MIN_VOLUME_LEVEL, GlobalConstants.MAX_VOLUME_LEVEL, newpercent);
 
 			switch (myKnob)
 			{
