@@ -15,11 +15,11 @@ public class HandController : MonoBehaviour
     private HandIDs myHand = HandIDs.NONE;
 
     //simple state saving things
-    private bool isRightHanded = false;
     /// <summary>
     /// isRightHanded decides which side wears the watch: right when true, left when false. It
     /// starts false, so the left hand gets the watch at start.
     /// </summary>
+    private bool isRightHanded = false;
     private bool isPointing = false;
 
     //reference to the hand transform

@@ -4,12 +4,12 @@ using UnityEngine;
 public struct HighlightObject
 {
     public bool isBeingUsed;
+    public GameObject gameObject;
+
     /// <summary>
     /// As a struct, copies do not share ChangeUse updates; only the instance it is called on
     /// changes.
     /// </summary>
-    public GameObject gameObject;
-
     public void ChangeUse(bool use)
     {
         isBeingUsed = use;
