@@ -40,19 +40,19 @@ public class TutorialHoverButton : MonoBehaviour
 
     private void Update()
     {
-        bool opponentBeingUser = false;
+        bool opponentBeingUsed = false;
 
         // A hand turned off or destroyed inside the trigger sends no exit, so it is dropped here.
         handsInMyArea.RemoveAll(hand => !hand || !hand.activeInHierarchy);
 
         if (myOpponent)
         {
-            opponentBeingUser = myOpponent.IsInteracting();
+            opponentBeingUsed = myOpponent.IsInteracting();
         }
 
         if (handsInMyArea.Count > 0)
         {
-            if (opponentBeingUser)
+            if (opponentBeingUsed)
             {
                 //do nothing
             }
