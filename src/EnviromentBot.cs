@@ -24,7 +24,7 @@ public class EnviromentBot : MonoBehaviour
     public static bool IsPrime(uint newnumber)
     {
         // Start by assuming you have the number in question; 0 and 1 are not prime
-        bool isafactor = newnumber > 1;
+        bool isprime = newnumber > 1;
 
         // we don't want to awkwardly evaluate for 0,2,3
         if (newnumber > 3)
@@ -32,25 +32,25 @@ public class EnviromentBot : MonoBehaviour
             // even numbers above 2 are never prime
             if ((newnumber % 2) == 0)
             {
-                // An even number skips the loop because the loop condition checks isafactor first.
-                isafactor = false;
+                // An even number skips the loop because the loop condition checks isprime first.
+                isprime = false;
             }
 
             // calculate a sqrt to make sure you don't exceed the square root of the number so you don't need to test those numbers.
-            for (int i = Mathf.FloorToInt(Mathf.Sqrt(newnumber)), currentvalue = 3; isafactor && currentvalue <= i; currentvalue += 2)
+            for (int i = Mathf.FloorToInt(Mathf.Sqrt(newnumber)), currentvalue = 3; isprime && currentvalue <= i; currentvalue += 2)
             {
                 // if there's no remainder, then we know this is a factor, thus not a prime number.
                 if ((newnumber % currentvalue) == 0)
                 {
                     // Trial division by odd numbers up to the square root, e.g. 49 stops at 7;
                     // values 2 and 3 return true, 0 and 1 false.
-                    isafactor = false;
+                    isprime = false;
                     break;
                 }
             }
         }
 
         // assume the number is a multiple or not prime if it doesn't make it through the check
-        return isafactor;
+        return isprime;
     }
 }
