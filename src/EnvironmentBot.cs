@@ -35,7 +35,7 @@ public class EnvironmentBot : MonoBehaviour
     public void StartPlay(bool enabledestroy)
     {
         // do they have an empty tray or are they carrying mugs?
-        int anger = Random.Range(0, 101);
+        int roll = Random.Range(0, 101);
 
         // we're either going to be killed off or not
         canBeDestroyed = enabledestroy;
@@ -45,13 +45,13 @@ public class EnvironmentBot : MonoBehaviour
         {
             // job got done, time to leave or hang out
             // typically this is a low percentage job, like 5-10% of the time.
-            if (anger > 90)
+            if (roll > 90)
             {
                 // roll again to pick what happens next
-                anger = Random.Range(0, 101);
+                roll = Random.Range(0, 101);
 
                 // spawned in with a tray and wants to go home
-                if (anger > 50)
+                if (roll > 50)
                 {
                     // Roughly a 10% chance times 50% gives a leaving action, 10 or 20, which skips
                     // the tray setup.
@@ -61,7 +61,7 @@ public class EnvironmentBot : MonoBehaviour
             }
 
             // they're just wandering the street aimlessly, favoring the wandering around
-            if (anger > 50)
+            if (roll > 50)
             {
                 // Random.Range(0, 101) is 0 to 100, so the even/odd split favours action 3 by 51
                 // to 50.
