@@ -34,7 +34,7 @@ public class TutorialBotBodyFlicker : MonoBehaviour
                         {
                             if (accessoryMaterial)
                             {
-                                // Materials are only restored when the body, body and accessory
+                                // Materials are only restored when the renderer, body and accessory
                                 // materials are all assigned; otherwise the highlight stays.
                                 myBody.materials = new Material[] {bodyMaterial,accessoryMaterial};
                             }
