@@ -517,8 +517,7 @@ static class LevelData
 
     static string BuildLevelDataFileName()
     {
-        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameMemory.dll");
-        return tempfilename;
+        return Path.Combine(Application.streamingAssetsPath, GlobalConstants.LEVEL_DATA_FILE_NAME);
     }
 
     /// <summary>
@@ -617,8 +616,7 @@ static class LevelData
 
     static string BuildCustomerDataFileName()
     {
-        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameUpdate.dll");
-        return tempfilename;
+        return Path.Combine(Application.streamingAssetsPath, GlobalConstants.CUSTOMER_DATA_FILE_NAME);
     }
 
     /// <summary>
@@ -809,8 +807,7 @@ static class LevelData
     /// </summary>
     static string BuildLevelCompletionFileName()
     {
-        string tempfilename = Path.Combine(Application.streamingAssetsPath, "Runtime.dll");
-        return tempfilename;
+        return Path.Combine(Application.streamingAssetsPath, GlobalConstants.GAME_SAVE_FILE_NAME);
     }
 
     public static LevelCompletedState GetLevelCompletionState(int levelid)
@@ -904,14 +901,12 @@ static class LevelData
 
     static string BuildCookingDataFileName()
     {
-        string tempfilename = Path.Combine(Application.streamingAssetsPath, "GameMemory.dll");
-        return tempfilename;
+        return Path.Combine(Application.streamingAssetsPath, "GameMemory.dll");
     }
 
     static string BuildFoodItemDataFilename()
     {
-        string tempfilename = Path.Combine(Application.streamingAssetsPath, "Network.dll");
-        return tempfilename;
+        return Path.Combine(Application.streamingAssetsPath, GlobalConstants.FOOD_ITEM_DATA_FILE_NAME);
     }
 
     /// <summary>
