@@ -572,40 +572,40 @@ static class LevelData
             // values are fractions; 0.1 to 0.175 means a 10% to 17.5% tip.
             CustomerSettings tempsettings = new CustomerSettings();
             tempsettings.customerID = CustomerTypes.DEFAULT;
-            tempsettings.waitTime = 45.0f;
-            tempsettings.minPatienceLevel = 0.9f;
-            tempsettings.maxPatienceLevel = 1.1f;
+            tempsettings.waitTime = GlobalConstants.DEFAULT_CUSTOMER_WAIT_TIME;
+            tempsettings.minPatienceLevel = GlobalConstants.DEFAULT_CUSTOMER_PATIENCE_MIN;
+            tempsettings.maxPatienceLevel = GlobalConstants.DEFAULT_CUSTOMER_PATIENCE_MAX;
             tempsettings.minTippingLevel = 0.1f;
             tempsettings.maxTippingLevel = 0.175f;
             gameCustomerSettings.Add(tempsettings.customerID, tempsettings);
             tempsettings = new CustomerSettings();
             tempsettings.customerID = CustomerTypes.LAX;
-            tempsettings.waitTime = 60.0f;
-            tempsettings.minPatienceLevel = 0.95f;
-            tempsettings.maxPatienceLevel = 1.25f;
+            tempsettings.waitTime = GlobalConstants.LAX_CUSTOMER_WAIT_TIME;
+            tempsettings.minPatienceLevel = GlobalConstants.LAX_CUSTOMER_PATIENCE_MIN;
+            tempsettings.maxPatienceLevel = GlobalConstants.LAX_CUSTOMER_PATIENCE_MAX;
             tempsettings.minTippingLevel = 0.125f;
             tempsettings.maxTippingLevel = 0.15f;
             gameCustomerSettings.Add(tempsettings.customerID, tempsettings);
             tempsettings = new CustomerSettings();
             tempsettings.customerID = CustomerTypes.IMPATIENT;
-            tempsettings.waitTime = 30.0f;
-            tempsettings.minPatienceLevel = 0.8f;
-            tempsettings.maxPatienceLevel = 1.025f;
+            tempsettings.waitTime = GlobalConstants.IMPATIENT_CUSTOMER_WAIT_TIME;
+            tempsettings.minPatienceLevel = GlobalConstants.IMPATIENT_CUSTOMER_PATIENCE_MIN;
+            tempsettings.maxPatienceLevel = GlobalConstants.IMPATIENT_CUSTOMER_PATIENCE_MAX;
             tempsettings.minTippingLevel = 0.05f;
             tempsettings.maxTippingLevel = 0.3f;
             gameCustomerSettings.Add(tempsettings.customerID, tempsettings);
             tempsettings = new CustomerSettings();
             tempsettings.customerID = CustomerTypes.GENEROUS;
-            tempsettings.waitTime = 50.0f;
-            tempsettings.minPatienceLevel = 0.85f;
-            tempsettings.maxPatienceLevel = 1.15f;
+            tempsettings.waitTime = GlobalConstants.GENEROUS_CUSTOMER_WAIT_TIME;
+            tempsettings.minPatienceLevel = GlobalConstants.GENEROUS_CUSTOMER_PATIENCE_MIN;
+            tempsettings.maxPatienceLevel = GlobalConstants.GENEROUS_CUSTOMER_PATIENCE_MAX;
             tempsettings.minTippingLevel = 0.15f;
             tempsettings.maxTippingLevel = 0.25f;
             gameCustomerSettings.Add(tempsettings.customerID, tempsettings);
             tempsettings = new CustomerSettings();
             tempsettings.customerID = CustomerTypes.STINGY;
-            tempsettings.waitTime = 40.0f;
-            tempsettings.minPatienceLevel = 0.825f;
+            tempsettings.waitTime = GlobalConstants.STINGY_CUSTOMER_WAIT_TIME;
+            tempsettings.minPatienceLevel = GlobalConstants.STINGY_CUSTOMER_PATIENCE_MIN;
             tempsettings.maxPatienceLevel = 1.075f;
             tempsettings.minTippingLevel = 0.05f;
             tempsettings.maxTippingLevel = 0.125f;
@@ -920,7 +920,7 @@ static class LevelData
         foodItemValueSettings = new Dictionary<FoodItemValues, float>();
         // 25 = 12 sale entries + 13 cost entries. This matches the cases below, and each index is
         // cast straight to FoodItemValues.
-        int numitems = 25;
+        int numitems = (int)FoodItemValues._COUNT;
         FoodItemValues itemtoupdate = FoodItemValues._COUNT;
         if (File.Exists(datafilename))
         {
@@ -956,251 +956,251 @@ static class LevelData
                     case FoodItemValues.SALE_SINGLE_BURGER:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 2.0f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_SINGLE_BURGER;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 2.0f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_SINGLE_BURGER);
                         }
                         break;
                     case FoodItemValues.SALE_DOUBLE_BURGER:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 3.75f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_DOUBLE_BURGER;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 3.75f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_DOUBLE_BURGER);
                         }
                         break;
                     case FoodItemValues.SALE_ADD_CHEESE:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.5f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_ADD_CHEESE;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.5f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_ADD_CHEESE);
                         }
                         break;
                     case FoodItemValues.SALE_ADD_TOMATO:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.4f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_ADD_TOMATO;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.4f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_ADD_TOMATO);
                         }
                         break;
                     case FoodItemValues.SALE_ADD_KETCHUP:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.25f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_ADD_KETCHUP;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.25f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_ADD_KETCHUP);
                         }
                         break;
                     case FoodItemValues.SALE_ADD_MUSTARD:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.25f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_ADD_MUSTARD;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.25f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_ADD_MUSTARD);
                         }
                         break;
                     case FoodItemValues.SALE_SMALL_FRY:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 1.0f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_SMALL_FRY;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 1.0f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_SMALL_FRY);
                         }
                         break;
                     case FoodItemValues.SALE_MEDIUM_FRY:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 1.6f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_MEDIUM_FRY;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 1.6f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_MEDIUM_FRY);
                         }
                         break;
                     case FoodItemValues.SALE_LARGE_FRY:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 2.0f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_LARGE_FRY;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 2.0f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_LARGE_FRY);
                         }
                         break;
                     case FoodItemValues.SALE_SMALL_DRINK:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 1.0f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_SMALL_DRINK;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 1.0f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_SMALL_DRINK);
                         }
                         break;
                     case FoodItemValues.SALE_MEDIUM_DRINK:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 1.5f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_MEDIUM_DRINK;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 1.5f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_MEDIUM_DRINK);
                         }
                         break;
                     case FoodItemValues.SALE_LARGE_DRINK:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 2.0f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.SALE_LARGE_DRINK;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 2.0f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.SALE_LARGE_DRINK);
                         }
                         break;
                     case FoodItemValues.COST_BURGER_BOTTOM_BUN:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.3f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_BURGER_BOTTOM_BUN;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.3f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_BURGER_BOTTOM_BUN);
                         }
                         break;
                     case FoodItemValues.COST_BURGER_PATTY:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.45f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_BURGER_PATTY;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.45f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_BURGER_PATTY);
                         }
                         break;
                     case FoodItemValues.COST_BURGER_TOP_BUN:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.3f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_BURGER_TOP_BUN;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.3f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_BURGER_TOP_BUN);
                         }
                         break;
                     case FoodItemValues.COST_CHEESE:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.25f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_CHEESE;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.25f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_CHEESE);
                         }
                         break;
                     case FoodItemValues.COST_TOMATO:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.2f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_TOMATO;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.2f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_TOMATO);
                         }
                         break;
                     case FoodItemValues.COST_SMALL_FRY_BOX:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.25f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_SMALL_FRY_BOX;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.25f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_SMALL_FRY_BOX);
                         }
                         break;
                     case FoodItemValues.COST_MEDIUM_FRY_BOX:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.6f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_MEDIUM_FRY_BOX;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.6f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_MEDIUM_FRY_BOX);
                         }
                         break;
                     case FoodItemValues.COST_LARGE_FRY_BOX:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.85f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_LARGE_FRY_BOX;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.85f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_LARGE_FRY_BOX);
                         }
                         break;
                     case FoodItemValues.COST_FRY_BASKET_FILL:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.4f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_FRY_BASKET_FILL;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.4f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_FRY_BASKET_FILL);
                         }
                         break;
                     case FoodItemValues.COST_SMALL_DRINK_CUP:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.3f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_SMALL_DRINK_CUP;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.3f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_SMALL_DRINK_CUP);
                         }
                         break;
                     case FoodItemValues.COST_MEDIUM_DRINK_CUP:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.6f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_MEDIUM_DRINK_CUP;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.6f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_MEDIUM_DRINK_CUP);
                         }
                         break;
                     case FoodItemValues.COST_LARGE_DRINK_CUP:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.9f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_LARGE_DRINK_CUP;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.9f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_LARGE_DRINK_CUP);
                         }
                         break;
                     case FoodItemValues.COST_DRINK_FILL_PER_SECOND:
                         if (foodItemValueSettings.ContainsKey(itemtoupdate))
                         {
-                            foodItemValueSettings[itemtoupdate] = 0.1f;
+                            foodItemValueSettings[itemtoupdate] = GlobalConstants.COST_DRINK_FILL_PER_SECOND;
                         }
                         else
                         {
-                            foodItemValueSettings.Add(itemtoupdate, 0.1f);
+                            foodItemValueSettings.Add(itemtoupdate, GlobalConstants.COST_DRINK_FILL_PER_SECOND);
                         }
                         break;
                 }
