@@ -179,8 +179,7 @@ public class DistanceThrownAnalytics : MonoBehaviour
 
             // For example a release at (0,1,0) that lands at (3,0,4) reports a distance of about
             // 5.10.
-            float distance = Vector3.Magnitude(finalPosition - startPosition);
-            DataAnalyticsManager.FoodItemDistanceThrown(myType, distance);
+            DataAnalyticsManager.FoodItemDistanceThrown(myType, Vector3.Magnitude(finalPosition - startPosition));
         }
     }
 }
